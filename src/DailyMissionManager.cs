@@ -1,0 +1,110 @@
+using UnityEngine;
+using LitJsonX;
+using System.Collections.Generic;
+
+[System.Serializable]
+public class DailyMissionManager {
+
+	static DailyMissionManager _Instance;
+	public static DailyMissionManager Instance{
+		get{
+			if(_Instance==null){
+				_Instance = new DailyMissionManager();
+				_Instance.ReadData();
+			}
+			return _Instance;
+		}
+	}
+
+	public List<DailyMission> MissionArr = new List<DailyMission>(); 
+	public List<DMR> MissionReward = new List<DMR>(); 
+	public int[] ActivenessPoint = new int[4]; 
+
+    [System.Serializable]
+    public enum DailyMissionType{
+        DMT_PassLevelTime,
+        DMT_GetCoins,
+        DMT_EndlessOnceDis,
+        DMT_UpgradeCarsOrItems,
+        DMT_UseCoins,
+        DMT_EndlessTotalDis,
+        DMT_Lottery,
+        DMT_EndlessOnceScore,
+        DMT_DoLotteryTen
+    }
+    [System.Serializable]
+    public struct DailyMission
+    {
+        public DailyMissionType DMType;
+        public int TargetNum;
+        public int Activeness;
+        public string Describe;
+    }
+
+    [System.Serializable]
+    public struct DMR{
+        public DailyMissionReward[] dmr;
+    }
+
+    [System.Serializable]
+    public struct DailyMissionReward
+    {
+        public GameConfig.DailyRewardType RewardType;
+        public int RewardAmount;
+    }
+
+	public void ReadData()
+	{
+		JsonData DailyData = JsonMapper.ToObject<JsonData>(Resources.Load<TextAsset>("Data_EN/" + "DailyMissionData").text);
+
+		//先清除旧数据，防止重复添加
+		MissionArr.Clear();
+		JsonData JD = DailyData["MissionArr"];
+		DailyMission TE;
+		for(int gg=0;gg<JD.Count;gg++){
+			// The JSON integer is cast straight to DailyMissionType, so it must follow the enum
+			// order.
+			TE.DMType = (DailyMissionType)(int)JD[gg]["DMType"];
+			TE.TargetNum = (int)JD[gg]["TargetNum"];
+			TE.Activeness = (int)JD[gg]["Activeness"];
+			TE.Describe = (string)JD[gg]["Describe"];
+			// TE is a struct, so Add stores a copy and reusing TE for the next row is harmless.
+			MissionArr.Add(TE);
+		}
+
+		MissionReward.Clear();
+		JD = DailyData["MissionReward"];
+		for(int gg=0;gg<JD.Count;gg++){
+			JsonData JJ = JD[gg];
+			DMR d;
+			d.dmr = new DailyMissionReward[JJ.Count];
+			for(int ggg=0;ggg<JJ.Count;ggg++){
+				DailyMissionReward DTE;
+				DTE.RewardType = (GameConfig.DailyRewardType)(int)JJ[ggg]["RewardType"];
+				DTE.RewardAmount = (int)JJ[ggg]["RewardAmount"];
+				d.dmr[ggg] = DTE;
+			}
+			MissionReward.Add(d);
+		}
+
+		// The array length follows the JSON, not the initial size of 4.
+		ActivenessPoint = JsonMapper.ToObject<int[]>((DailyData["ActivenessPoint"]).ToJson());
+	}
+
+    public void UpdateMission(int missionid,int value,float tipsdelay = 0){
+        // Stored progress equal to TargetNum + 9527 marks the mission done, so later updates are
+        // ignored.
+        if(PlayerData.DailyMissionProgressArr[missionid] == MissionArr[missionid].TargetNum+9527){
+            return;
+        }
+        // value is compared with 9527 added to TargetNum. With TargetNum 5, 9531 is saved as
+        // progress. 9532 or more completes the mission, stores 9532 and grants activeness once.
+        if(value < MissionArr[missionid].TargetNum + 9527){
+            PlayerData.UpdateDailyMissionProgress(missionid,value);
+        }else{
+            PlayerData.UpdateCurrentActiveness(PlayerData.CurrentActivess + MissionArr[missionid].Activeness);
+            PlayerData.UpdateDailyMissionProgress(missionid,MissionArr[missionid].TargetNum +9527);
+            TipsManager.AddTip (MissionArr[missionid].Describe+",complete!");
+        }
+    }
+}

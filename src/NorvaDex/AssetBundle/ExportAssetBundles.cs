@@ -1,0 +1,9 @@
+using UnityEngine;
+
+namespace NorvaDex.AssetBundle{
+	/// <summary>
+	/// Empty type with no members or behaviour.
+	/// </summary>
+	public class ExportAssetBundles {
+	}
+}
