@@ -255,18 +255,18 @@ public class GameUIMediator : Mediator
                 PopupUIList.Add (ratingForm.trans);
                 break;
             case NorvaDex.Constant.NotificationName.LOAD_EN_GAME_UI_SCENE:
-                LoadScene("UI_EN", NorvaDex.Constant.NotificationName.LOAD_EN_GAME_UI_SCENE);
+                LoadScene(GameConfig.SCENE_MAIN_UI, NorvaDex.Constant.NotificationName.LOAD_EN_GAME_UI_SCENE);
                 break;
             case NorvaDex.Constant.NotificationName.LOAD_GAME_UI_SCENE:
                 // Both UI-scene requests load "UI_EN" with loading-form id 122, not the
                 // notification name.
-                LoadScene("UI_EN", 122);
+                LoadScene(GameConfig.SCENE_MAIN_UI, 122);
                 break;
             case NorvaDex.Constant.NotificationName.LOAD_MAIN_UI_SCENE:
-                LoadScene("UI_EN", 122);
+                LoadScene(GameConfig.SCENE_MAIN_UI, 122);
                 break;
             case NorvaDex.Constant.NotificationName.RELOAD_SCENE:
-                LoadScene("Game_EN", NorvaDex.Constant.NotificationName.RELOAD_SCENE);
+                LoadScene(GameConfig.SCENE_GAME, NorvaDex.Constant.NotificationName.RELOAD_SCENE);
                 break;
             // POPUP_VIP and SHOW_UPGRADE_PANEL close their forms here instead of opening them.
             case NorvaDex.Constant.NotificationName.POPUP_VIP:

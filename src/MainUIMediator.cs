@@ -636,7 +636,7 @@ public class MainUIMediator : Mediator
                 ShowBlackMask();
                 PlayerData.SaveData();
                 Facade.Instance.RemoveMediator(MediatorName);
-                UILoadingForm.LoadSceneName = "Game_EN";
+                UILoadingForm.LoadSceneName = GameConfig.SCENE_GAME;
                 GameUIRoot.gameObject.SetActive(false);
                 Game.readData();
                 loadingForm.Show();

@@ -714,7 +714,7 @@ public class UISelectCarForm : BasePopupUI
 					this.IsDelay = true;
 					RiseSdk.Instance.Login();
 					// A fallback clears IsDelay after 10 s in case the login never calls back.
-					base.StartCoroutine(DelayInvoke.start(delegate
+					base.StartCoroutine(DelayTime.DelayToDo(delegate
 					{
 						this.IsDelay = false;
 					}, 10f));

@@ -1,0 +1,5 @@
+public enum CarLabel
+{
+    COMMANDER_VIP = 4,
+    SPACESHIP = 7
+}

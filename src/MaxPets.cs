@@ -1,0 +1,4 @@
+public enum MaxPets
+{
+    Count = GameConfig.PETS_AMOUNT - PlayerData.SALT
+}

@@ -1,0 +1,9 @@
+public enum Pets
+{
+    Mixed,
+    Corgi,
+    GoldenHair,
+    Chihuahua,
+    Greyhound,
+    Alaska
+}

@@ -1,0 +1,4 @@
+public enum PlayerBuildings
+{
+    Count = GameConfig.ITEMS_TYPE_AMOUNT - PlayerData.SALT
+}

@@ -1,0 +1,4 @@
+public enum RoleLabel
+{
+    ALIEN = 4
+}

@@ -1,0 +1,4 @@
+public enum Roles
+{
+    PoliceMen = 0
+}

@@ -1,0 +1,46 @@
+using UnityEngine;
+using NorvaDex.Patterns;
+
+public class UIBuyPetFoodForm : BasePopupUI
+{
+    public override void Show()
+    {
+        base.Show();
+        if (trans == null)
+        {
+            trans = transform;
+            AddAnimatorControlerList(trans);
+        }
+        PlayShowAnimation();
+    }
+
+    public override void OnClick(GameObject obj)
+    {
+        if (IsDelay)
+            return;
+        switch (obj.name)
+        {
+            case "Close":
+                PlayHideAnimation();
+                break;
+        }
+    }
+
+    public override void HideAnimationeEnd()
+    {
+        Hide();
+        if (MainUIMediator.Instance != null && Facade.Instance.HasMediator(MainUIMediator.Instance.MediatorName))
+        {
+            MainUIMediator.ClosePopupUI(trans);
+        }
+        else
+        {
+            GameUIMediator.ClosePopupUI(trans);
+        }
+    }
+
+    public void BuyCoinsSuccess()
+    {
+        throw new System.NotImplementedException("[Popups]");
+    }
+}

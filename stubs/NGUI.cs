@@ -1,0 +1,40 @@
+// Stand-in for NGUI (the UI widget library): labels, sprites, sliders and panels that keep the values set on them.
+using UnityEngine;
+
+public class UIWidget : MonoBehaviour
+{
+    [SerializeField] private Color mColor = Color.white;
+
+    public Color color { get { return mColor; } set { mColor = value; } }
+
+    // The colour's alpha, as in NGUI.
+    public float alpha { get { return mColor.a; } set { mColor.a = value; } }
+}
+
+public class UISprite : UIWidget
+{
+    [SerializeField] private string mSpriteName = "";
+
+    public string spriteName { get { return mSpriteName; } set { mSpriteName = value; } }
+}
+
+public class UILabel : UIWidget
+{
+    [SerializeField] private string mText = "";
+
+    public string text { get { return mText; } set { mText = value; } }
+}
+
+public class UIPanel : MonoBehaviour
+{
+    [SerializeField] private float mAlpha = 1f;
+
+    public float alpha { get { return mAlpha; } set { mAlpha = Mathf.Clamp01(value); } }
+}
+
+public class UISlider : MonoBehaviour
+{
+    [SerializeField] private float mValue;
+
+    public float value { get { return mValue; } set { mValue = Mathf.Clamp01(value); } }
+}
