@@ -120,6 +120,7 @@ public class GameUIMediator : Mediator
 
 				//养虎为患亦或亡羊补牢，销毁不需要的gameObject
 				switch (Game.gameMode) {
+				case Game.GameMode.Rand:
 				case Game.GameMode.Level:
 						UnityEngine.Object.Destroy (rankForm.gameObject);
 						UnityEngine.Object.Destroy (endlessCompleteForm.gameObject);
@@ -305,6 +306,7 @@ public class GameUIMediator : Mediator
                 PlayerCar.instance.resetFlashMaterial();
                 switch (Game.gameMode)
                 {
+                    case Game.GameMode.Rand:
                     case Game.GameMode.Level:
                         pauseForm.Show();
                         PopupUIList.Add(pauseForm.trans);

@@ -614,6 +614,46 @@ public class MainUIMediator : Mediator
                 PopupUIList.Add(midAutumnCardForm.trans);
                 break;
 
+            case (int)U3DNotice.U3DShopForm:
+                shopForm.Show();
+                PopupUIList.Add(shopForm.trans);
+                break;
+
+            case (int)U3DNotice.U3DVipForm:
+                vipForm.Show();
+                PopupUIList.Add(vipForm.trans);
+                break;
+
+            case (int)U3DNotice.U3DBuyCoinsForm:
+                buyCoinsForm.Show();
+                PopupUIList.Add(buyCoinsForm.trans);
+                break;
+
+            case (int)U3DNotice.U3DBuyPowerForm:
+                buyPowerForm.Show();
+                PopupUIList.Add(buyPowerForm.trans);
+                break;
+
+            case (int)U3DNotice.U3DRolesGiftForm:
+                rolesGiftForm.Show();
+                PopupUIList.Add(rolesGiftForm.trans);
+                break;
+
+            case (int)U3DNotice.U3DUnlockAUForm:
+                astronautAndUFOForm.Show();
+                PopupUIList.Add(astronautAndUFOForm.trans);
+                break;
+
+            case (int)U3DNotice.U3DTimeRewardForm:
+                timeRewardForm.Show();
+                PopupUIList.Add(timeRewardForm.trans);
+                break;
+
+            case (int)U3DNotice.U3DBuyPetFood:
+                buyPetFoodForm.Show();
+                PopupUIList.Add(buyPetFoodForm.trans);
+                break;
+
             case (int)U3DNotice.U3DMainForm:
                 ShowWhiteMask();
                 mainForm.Show();

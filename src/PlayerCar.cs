@@ -24,35 +24,116 @@ public class PlayerCar : MonoBehaviour
     public static int defenseHurtCount;
 
     public Transform trans;
+    // The gas left and a full tank; one unit burns for each second of driving.
+    public float gas;
+    public float maxGas;
+
+    private Scene curScene;
+    private float speed;
+    private Transform endCam;
+    private Renderer[] bodies;
+    private Material[] carMaterials;
 
     void Awake()
     {
         instance = this;
         trans = transform;
+        endCam = trans.Find("EndCam");
+        bodies = GetComponentsInChildren<Renderer>();
+        carMaterials = new Material[bodies.Length];
+        for (int i = 0; i < bodies.Length; i++)
+        {
+            carMaterials[i] = bodies[i].sharedMaterial;
+        }
+    }
+
+    /// <summary>
+    /// At the start of that scene with a full tank of the chosen car.
+    /// </summary>
+    public void startOn(Scene scene)
+    {
+        curScene = scene;
+        curSplineDis = 0f;
+        speed = DTCarsData.Instance.GetSlineSpeed(Player.ChoseCarId);
+        maxGas = DTCarsData.Instance.GetAbility(Player.ChoseCarId, DTCarsData.CarsAbility.Gas);
+        gas = maxGas;
+        place();
+    }
+
+    /// <summary>
+    /// Along the spline of the current scene; a finished scene's length goes to Game.distance.
+    /// Out of gas the car stops and the HUD asks for a revive; at the end of the road it has
+    /// completed the race.
+    /// </summary>
+    void FixedUpdate()
+    {
+        if (!isReady || completed || failed || UIGameForm.IsGamePause)
+        {
+            return;
+        }
+        gas -= Time.fixedDeltaTime;
+        if (gas <= 0f)
+        {
+            gas = 0f;
+            UIGameForm.Instance.ShowFailed();
+            return;
+        }
+        curSplineDis += speed * Time.fixedDeltaTime;
+        float len = curScene.spline.Length;
+        while (curSplineDis >= len)
+        {
+            if (curScene.nextScene == null)
+            {
+                curSplineDis = len;
+                completed = true;
+                showEndCam();
+                break;
+            }
+            Game.distance += len;
+            curSplineDis -= len;
+            curScene = curScene.nextScene;
+            len = curScene.spline.Length;
+        }
+        place();
+    }
+
+    private void place()
+    {
+        trans.position = curScene.spline.GetPositionOnSpline(getPassedTime());
+        trans.rotation = curScene.spline.GetOrientationOnSpline(getPassedTime());
     }
 
     public Scene getCurScene()
     {
-        throw new System.NotImplementedException("[Race]");
+        return curScene;
     }
 
     public float getCurSceneLeftLen()
     {
-        throw new System.NotImplementedException("[Race]");
+        return curScene.spline.Length - curSplineDis;
     }
 
     public float getPassedTime()
     {
-        throw new System.NotImplementedException("[Race]");
+        return curSplineDis / curScene.spline.Length;
     }
 
     public void showEndCam()
     {
-        throw new System.NotImplementedException("[Race]");
+        if (endCam != null)
+        {
+            endCam.gameObject.SetActive(true);
+        }
     }
 
+    /// <summary>
+    /// Puts the car's own materials back on its bodies after a hit flash.
+    /// </summary>
     public void resetFlashMaterial()
     {
-        throw new System.NotImplementedException("[Race]");
+        for (int i = 0; i < bodies.Length; i++)
+        {
+            bodies[i].sharedMaterial = carMaterials[i];
+        }
     }
 }

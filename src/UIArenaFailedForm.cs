@@ -11,6 +11,11 @@ public class UIArenaFailedForm : BasePopupUI
             trans = transform;
             AddAnimatorControlerList(trans);
         }
+        // The arena score is the best race score, kept plus 9527.
+        if (UIGameForm.Instance.GameScore > PlayerData.ArenaScore)
+        {
+            PlayerData.UpdateArenaScore(UIGameForm.Instance.GameScore);
+        }
         PlayShowAnimation();
     }
 
@@ -21,7 +26,7 @@ public class UIArenaFailedForm : BasePopupUI
         switch (obj.name)
         {
             case "Close":
-                PlayHideAnimation();
+                Facade.Instance.SendNotification(NorvaDex.Constant.NotificationName.LOAD_MAIN_UI_SCENE);
                 break;
         }
     }

@@ -3,6 +3,8 @@ using NorvaDex.Patterns;
 
 public class UIArenaReviveForm : BasePopupUI
 {
+    private bool IsRevive;
+
     public override void Show()
     {
         base.Show();
@@ -11,6 +13,7 @@ public class UIArenaReviveForm : BasePopupUI
             trans = transform;
             AddAnimatorControlerList(trans);
         }
+        IsRevive = false;
         PlayShowAnimation();
     }
 
@@ -22,6 +25,12 @@ public class UIArenaReviveForm : BasePopupUI
         {
             case "Close":
                 PlayHideAnimation();
+                break;
+            case "Revive":
+                if (RiseSdk.Instance.IsPayEnabled())
+                {
+                    RiseSdk.Instance.Pay(NorvaDex.Constant.Billing.BILLING_ARENA_REVIVE);
+                }
                 break;
         }
     }
@@ -37,10 +46,23 @@ public class UIArenaReviveForm : BasePopupUI
         {
             GameUIMediator.ClosePopupUI(trans);
         }
+        // Declined, the arena race is lost.
+        if (IsRevive)
+        {
+            UIGameForm.Instance.Revive();
+        }
+        else
+        {
+            Facade.Instance.SendNotification(NorvaDex.Constant.NotificationName.ARENA_GAME_FAILED);
+        }
     }
 
+    /// <summary>
+    /// The revive is paid: the form closes and the race goes on.
+    /// </summary>
     public void reviveSuccess()
     {
-        throw new System.NotImplementedException("[Race]");
+        IsRevive = true;
+        PlayHideAnimation();
     }
 }

@@ -23,6 +23,12 @@ public class UIAstronautAndUFOForm : BasePopupUI
             case "Close":
                 PlayHideAnimation();
                 break;
+            case "DoBilling":
+                if (RiseSdk.Instance.IsPayEnabled())
+                {
+                    RiseSdk.Instance.Pay(GameConfig.BILLING_ASTRONAUT_AND_UFO);
+                }
+                break;
         }
     }
 
@@ -39,13 +45,25 @@ public class UIAstronautAndUFOForm : BasePopupUI
         }
     }
 
+    /// <summary>
+    /// Paid: the mediator unlocked the astronaut and the UFO; the offer closes.
+    /// </summary>
     public void DoBillingSuccess()
     {
-        throw new System.NotImplementedException("[Popups]");
+        if (gameObject.activeInHierarchy)
+        {
+            PlayHideAnimation();
+        }
     }
 
+    /// <summary>
+    /// Not paid: the offer closes, as the roles gift does.
+    /// </summary>
     public void DoBillingFailed()
     {
-        throw new System.NotImplementedException("[Popups]");
+        if (gameObject.activeInHierarchy)
+        {
+            PlayHideAnimation();
+        }
     }
 }

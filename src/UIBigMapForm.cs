@@ -1,12 +1,17 @@
 using UnityEngine;
+using NorvaDex.Patterns;
 
 /// <summary>
-/// The level map.
+/// The level map: its LevelButtons open the ready popup of their level, Back returns to the
+/// garage; the top bar is the garage's.
 /// </summary>
 public class UIBigMapForm : BasePopupUI
 {
     public static UIBigMapForm Instance = null;
     public static bool HasActive = false;
+
+    private UITopBar TopBar;
+    private LevelButton[] LevelButtons;
 
     void Awake()
     {
@@ -19,48 +24,167 @@ public class UIBigMapForm : BasePopupUI
         if (trans == null)
         {
             trans = transform;
+            TopBar = trans.Find("TopBar").GetComponent<UITopBar>();
+            LevelButtons = trans.GetComponentsInChildren<LevelButton>(true);
             AddAnimatorControlerList(trans);
         }
+        // Start finds the button's parts once, then draws its lock and stars.
+        for (int i = 0; i < LevelButtons.Length; i++)
+        {
+            LevelButtons[i].Start();
+        }
+        UpdateTopBar();
+        SetTimeBarActive(!PlayerData.IsInfinitePower && PlayerData.Power < GameConfig.MAX_POWER);
+        UpdateTimeBar((!PlayerData.IsVip ? GameConfig.POWER_INTERVAL_TIME : GameConfig.POWER_INTERVAL_TIME_VIP) - PlayerData.PowerRemaindertSecends);
+        trans.Find("Activity/Dot").gameObject.SetActive(HasActive);
+        UpdateGiftCenterButtDot();
         PlayShowAnimation();
     }
 
     public override void OnClick(GameObject obj)
     {
-        throw new System.NotImplementedException("[Garage]");
+        if (IsDelay || !MainUIMediator.isCurrentTransform(trans))
+            return;
+        switch (obj.name)
+        {
+            case "Back":
+                Back();
+                break;
+            case "AddLife":
+                Global.getFreePower();
+                break;
+            case "BuyCoin":
+                Global.getFreeGold();
+                break;
+            case "TimeReward":
+                Facade.Instance.SendNotification((int)U3DNotice.U3DTimeRewardForm);
+                break;
+            case "GiftCenter":
+                Facade.Instance.SendNotification((int)U3DNotice.U3DGiftCenterForm);
+                break;
+        }
+    }
+
+    private void Update()
+    {
+        if (!IsDelay && MainUIMediator.isCurrentTransform(trans) && Input.GetKeyDown(KeyCode.Escape) && !GuideManager.Instance.IsShowGuide)
+        {
+            Back();
+        }
+    }
+
+    private void Back()
+    {
+        PlayHideAnimation();
     }
 
     public override void HideAnimationeEnd()
     {
+        IsDelay = false;
         Hide();
+        Facade.Instance.SendNotification((int)U3DNotice.U3DStartGame);
     }
 
+    /// <summary>
+    /// A level that its button shows locked is refused with a tip; another is chosen and its
+    /// ready popup opens.
+    /// </summary>
     public void PressLevelButton(int levelId)
     {
-        throw new System.NotImplementedException("[Garage]");
+        if (IsDelay || !MainUIMediator.isCurrentTransform(trans))
+            return;
+        if (PlayerData.IsLevelLocked(levelId) || Player.CurrentLevel < levelId)
+        {
+            TipsManager.AddTip("Locked!");
+            return;
+        }
+        Player.ChoseLevelId = levelId;
+        Game.gameMode = Game.GameMode.Level;
+        Facade.Instance.SendNotification((int)U3DNotice.U3DReadyForm);
     }
 
     public void UpdateTopBar()
     {
-        throw new System.NotImplementedException("[Garage]");
+        if (TopBar != null)
+        {
+            TopBar.UpdateTopBar();
+        }
     }
 
     public void UpdateTimeBar(int time)
     {
-        throw new System.NotImplementedException("[Garage]");
+        if (TopBar != null)
+        {
+            TopBar.UpdatTime(time);
+        }
     }
 
     public void SetTimeBarActive(bool isShow)
     {
-        throw new System.NotImplementedException("[Garage]");
+        if (TopBar != null)
+        {
+            TopBar.SetTimeBarActive(isShow);
+        }
     }
 
+    /// <summary>
+    /// Grants the next reward of TIME_REWARD_LIST once TIME_REWARD_TIME of it has passed: the
+    /// seconds counted before (TimeRewardInterval) and those since TimeRewardGetTimePoint of this
+    /// run. Each day has TIME_REWARD_TIME.Length of them.
+    /// </summary>
     public void GetTimeReward()
     {
-        throw new System.NotImplementedException("[Garage]");
+        int progress = PlayerData.TimeRewardProgress - PlayerData.SALT;
+        int now = (int)Time.realtimeSinceStartup;
+        int passed = PlayerData.TimeRewardInterval - PlayerData.SALT + now - (PlayerData.TimeRewardGetTimePoint - PlayerData.SALT);
+        if (progress >= GameConfig.TIME_REWARD_TIME.Length || passed < GameConfig.TIME_REWARD_TIME[progress] - PlayerData.SALT)
+            return;
+        for (int i = 0; i < GameConfig.TIME_REWARD_LIST.GetLength(1); i++)
+        {
+            AddReward((GameConfig.DailyRewardType)GameConfig.TIME_REWARD_LIST[progress, i, 0], GameConfig.TIME_REWARD_LIST[progress, i, 1] - PlayerData.SALT);
+        }
+        PlayerData.UpateteTimeRewardProgress(PlayerData.TimeRewardProgress + 1);
+        PlayerData.UpdateTimeRewardInterval(PlayerData.SALT);
+        PlayerData.UpdateTimeRewardGetTimePoint(now + PlayerData.SALT);
+        UpdateTopBar();
+        PlayerData.SaveData();
     }
 
+    private void AddReward(GameConfig.DailyRewardType type, int amount)
+    {
+        switch (type)
+        {
+            case GameConfig.DailyRewardType.Coins:
+                PlayerData.UpdateCoins(PlayerData.Coins + amount);
+                TipsManager.AddTip(TipsManager.TipType.TipCoins, amount);
+                break;
+            case GameConfig.DailyRewardType.EndlessStartSprints:
+                PlayerData.UpdateEndlessStartSprints(PlayerData.EndlessStartSprints + amount);
+                TipsManager.AddTip(TipsManager.TipType.TipEndlessStartSprint, amount);
+                break;
+            case GameConfig.DailyRewardType.EndlessRadars:
+                PlayerData.UpdateEndlessRadars(PlayerData.EndlessRadars + amount);
+                TipsManager.AddTip(TipsManager.TipType.TipEndlessRadar, amount);
+                break;
+            case GameConfig.DailyRewardType.EndlessComboLastTimes:
+                PlayerData.UpdateEndlessComboLastTimes(PlayerData.EndlessComboLastTimes + amount);
+                TipsManager.AddTip(TipsManager.TipType.TipEndlessComboLastTime, amount);
+                break;
+            case GameConfig.DailyRewardType.EndlessScoreAddition:
+                PlayerData.UpdateEndlessScoreAddition(PlayerData.EndlessScoreAddition + amount);
+                TipsManager.AddTip(TipsManager.TipType.TipEndlessScoreAddition, amount);
+                break;
+        }
+    }
+
+    /// <summary>
+    /// The gift centre's dot shows while mail rewards wait.
+    /// </summary>
     public void UpdateGiftCenterButtDot()
     {
-        throw new System.NotImplementedException("[Garage]");
+        if (trans != null)
+        {
+            trans.Find("GiftCenter/Dot").gameObject.SetActive(PlayerData.GetMailRewardCount() > 0);
+        }
     }
 }

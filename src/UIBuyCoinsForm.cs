@@ -23,6 +23,24 @@ public class UIBuyCoinsForm : BasePopupUI
             case "Close":
                 PlayHideAnimation();
                 break;
+            case "Coins":
+                if (RiseSdk.Instance.IsPayEnabled())
+                {
+                    RiseSdk.Instance.Pay(GameConfig.BILLING_150K_COINS);
+                }
+                break;
+            case "Coin20000":
+                if (RiseSdk.Instance.IsPayEnabled())
+                {
+                    RiseSdk.Instance.Pay(GameConfig.BILLING_20K_COINS);
+                }
+                break;
+            case "Coin80000":
+                if (RiseSdk.Instance.IsPayEnabled())
+                {
+                    RiseSdk.Instance.Pay(GameConfig.BILLING_80K_COINS);
+                }
+                break;
         }
     }
 
@@ -39,8 +57,18 @@ public class UIBuyCoinsForm : BasePopupUI
         }
     }
 
+    /// <summary>
+    /// Paid: the mediator added the coins; the top bar shows them and the offer closes.
+    /// </summary>
     public void BuyCoinsSuccess()
     {
-        throw new System.NotImplementedException("[Popups]");
+        if (MainUIMediator.Instance != null && Facade.Instance.HasMediator(MainUIMediator.Instance.MediatorName))
+        {
+            MainUIMediator.UpdateTopBar();
+        }
+        if (gameObject.activeInHierarchy)
+        {
+            PlayHideAnimation();
+        }
     }
 }

@@ -23,6 +23,12 @@ public class UIBuyPetFoodForm : BasePopupUI
             case "Close":
                 PlayHideAnimation();
                 break;
+            case "DoBilling":
+                if (RiseSdk.Instance.IsPayEnabled())
+                {
+                    RiseSdk.Instance.Pay(GameConfig.BILLING_PETS_FOOD);
+                }
+                break;
         }
     }
 
@@ -39,8 +45,14 @@ public class UIBuyPetFoodForm : BasePopupUI
         }
     }
 
+    /// <summary>
+    /// Paid: the mediator added the pet food; the offer closes.
+    /// </summary>
     public void BuyCoinsSuccess()
     {
-        throw new System.NotImplementedException("[Popups]");
+        if (gameObject.activeInHierarchy)
+        {
+            PlayHideAnimation();
+        }
     }
 }

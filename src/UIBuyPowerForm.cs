@@ -23,6 +23,16 @@ public class UIBuyPowerForm : BasePopupUI
             case "Close":
                 PlayHideAnimation();
                 break;
+            case "Buy":
+                if (!PlayerData.IsCoinsEnough(GameConfig.MAX_POWER_COST_COINS - PlayerData.SALT))
+                {
+                    Global.getFreeGold();
+                    return;
+                }
+                PlayerData.UpdateCoins(PlayerData.Coins - GameConfig.MAX_POWER_COST_COINS + PlayerData.SALT);
+                MainUIMediator.getPower();
+                PlayHideAnimation();
+                break;
         }
     }
 

@@ -31,6 +31,12 @@ public class UIBuyTFPropsForm : BasePopupUI
             case "Close":
                 PlayHideAnimation();
                 break;
+            case "Buy":
+                if (RiseSdk.Instance.IsPayEnabled())
+                {
+                    RiseSdk.Instance.Pay(PropsType == TFPropsType.Missile ? NorvaDex.Constant.Billing.BILLING_TFPROPS_SIXTY : NorvaDex.Constant.Billing.BILLING_TFPROPS_THIRTY);
+                }
+                break;
         }
     }
 
@@ -47,8 +53,19 @@ public class UIBuyTFPropsForm : BasePopupUI
         }
     }
 
+    /// <summary>
+    /// One more of the prop that was bought, then the form closes.
+    /// </summary>
     public void BuyTFPropsSuccess()
     {
-        throw new System.NotImplementedException("[Race]");
+        if (PropsType == TFPropsType.Missile)
+        {
+            PlayerData.UpdateTowerDefanceMissile(PlayerData.TowerDefanceMissile + 1);
+        }
+        else
+        {
+            PlayerData.UpdateTowerDefanceSheild(PlayerData.TowerDefanceSheild + 1);
+        }
+        PlayHideAnimation();
     }
 }

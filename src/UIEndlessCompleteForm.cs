@@ -11,6 +11,13 @@ public class UIEndlessCompleteForm : BasePopupUI
             trans = transform;
             AddAnimatorControlerList(trans);
         }
+        // The best score is kept plus 9527, as the other counters.
+        if (UIGameForm.Instance.GameScore > PlayerData.EndlessBestScore)
+        {
+            PlayerData.UpdateEndlessBestScore(UIGameForm.Instance.GameScore);
+        }
+        trans.Find("Score").GetComponent<UILabel>().text = (UIGameForm.Instance.GameScore - PlayerData.SALT).ToString();
+        trans.Find("Best").GetComponent<UILabel>().text = (PlayerData.EndlessBestScore - PlayerData.SALT).ToString();
         PlayShowAnimation();
     }
 
@@ -21,7 +28,10 @@ public class UIEndlessCompleteForm : BasePopupUI
         switch (obj.name)
         {
             case "Close":
-                PlayHideAnimation();
+                Facade.Instance.SendNotification(NorvaDex.Constant.NotificationName.LOAD_MAIN_UI_SCENE);
+                break;
+            case "Rank":
+                Facade.Instance.SendNotification(NorvaDex.Constant.NotificationName.UPLOAD_ENDLESS_SCORE);
                 break;
         }
     }

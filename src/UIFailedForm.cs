@@ -20,8 +20,11 @@ public class UIFailedForm : BasePopupUI
             return;
         switch (obj.name)
         {
+            case "Retry":
+                Facade.Instance.SendNotification(NorvaDex.Constant.NotificationName.RELOAD_SCENE);
+                break;
             case "Close":
-                PlayHideAnimation();
+                Facade.Instance.SendNotification(NorvaDex.Constant.NotificationName.LOAD_GAME_UI_SCENE);
                 break;
         }
     }

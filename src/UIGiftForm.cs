@@ -23,6 +23,12 @@ public class UIGiftForm : BasePopupUI
             case "Close":
                 PlayHideAnimation();
                 break;
+            case "DoBilling":
+                if (RiseSdk.Instance.IsPayEnabled())
+                {
+                    RiseSdk.Instance.Pay(GameConfig.BILLING_NEW_GUY_GIFT);
+                }
+                break;
         }
     }
 
@@ -39,13 +45,25 @@ public class UIGiftForm : BasePopupUI
         }
     }
 
+    /// <summary>
+    /// Paid: the mediator granted the gift; the offer closes.
+    /// </summary>
     public void DoBillingSuccess()
     {
-        throw new System.NotImplementedException("[Popups]");
+        if (gameObject.activeInHierarchy)
+        {
+            PlayHideAnimation();
+        }
     }
 
+    /// <summary>
+    /// Not paid: the offer closes, as the roles gift does.
+    /// </summary>
     public void DoBillingFailed()
     {
-        throw new System.NotImplementedException("[Popups]");
+        if (gameObject.activeInHierarchy)
+        {
+            PlayHideAnimation();
+        }
     }
 }

@@ -1,3 +1,4 @@
+using System;
 using UnityEngine;
 using NorvaDex.Patterns;
 
@@ -17,6 +18,13 @@ public class UILotteryForm : BasePopupUI
     public static string[] EGG_ANIMTION_STRING = new string[] { "EggIdle", "EggBreak", "EggHatch" };
     public static bool IsFreeLottery = false;
 
+    /// <summary>
+    /// A single paid draw costs a tenth of the ten draws.
+    /// </summary>
+    private const int ONCE_COST = (GameConfig.LOTTERY_COST - PlayerData.SALT) / 10;
+
+    private LotteryDataManger lotteryData;
+
     public override void Show()
     {
         base.Show();
@@ -25,6 +33,7 @@ public class UILotteryForm : BasePopupUI
             trans = transform;
             AddAnimatorControlerList(trans);
         }
+        UpdateOnceButton();
         PlayShowAnimation();
     }
 
@@ -36,6 +45,34 @@ public class UILotteryForm : BasePopupUI
         {
             case "Close":
                 PlayHideAnimation();
+                break;
+            case "Once":
+                if (IsFreeLottery)
+                {
+                    IsFreeLottery = false;
+                    PlayerData.UpdateLotteryFreeTime(DateTime.Now.Ticks + PlayerData.SALT);
+                }
+                else if (PlayerData.IsCoinsEnough(ONCE_COST))
+                {
+                    PlayerData.UpdateCoins(PlayerData.Coins - ONCE_COST);
+                }
+                else
+                {
+                    Global.getFreeGold();
+                    return;
+                }
+                DoLotteryOnce();
+                break;
+            case "Ten":
+                if (PlayerData.IsCoinsEnough(GameConfig.LOTTERY_COST - PlayerData.SALT))
+                {
+                    PlayerData.UpdateCoins(PlayerData.Coins - GameConfig.LOTTERY_COST + PlayerData.SALT);
+                    DoLotteryTen();
+                }
+                else if (RiseSdk.Instance.IsPayEnabled())
+                {
+                    RiseSdk.Instance.Pay(GameConfig.BILLING_LOTTERY_TEN);
+                }
                 break;
         }
     }
@@ -53,13 +90,92 @@ public class UILotteryForm : BasePopupUI
         }
     }
 
+    /// <summary>
+    /// One draw, already paid for: shown on Result.
+    /// </summary>
     public void DoLotteryOnce()
     {
-        throw new System.NotImplementedException("[Popups]");
+        ShowResult(Draw());
+        DailyMissionManager.Instance.UpdateMission((int)DailyMissionManager.DailyMissionType.DMT_Lottery,
+            PlayerData.DailyMissionProgressArr[(int)DailyMissionManager.DailyMissionType.DMT_Lottery] + 1);
     }
 
+    /// <summary>
+    /// Ten draws, already paid for (coins, or billing 14 through the mediator).
+    /// </summary>
     public void DoLotteryTen()
     {
-        throw new System.NotImplementedException("[Popups]");
+        string result = Draw();
+        for (int i = 1; i < 10; i++)
+        {
+            result += "\n" + Draw();
+        }
+        ShowResult(result);
+        DailyMissionManager.Instance.UpdateMission((int)DailyMissionManager.DailyMissionType.DMT_DoLotteryTen,
+            PlayerData.DailyMissionProgressArr[(int)DailyMissionManager.DailyMissionType.DMT_DoLotteryTen] + 1);
+    }
+
+    /// <summary>
+    /// Draws a table by TableRate, then a reward of it by RewardRate, and grants it.
+    /// </summary>
+    private string Draw()
+    {
+        if (lotteryData == null)
+        {
+            lotteryData = GetComponent<LotteryDataManger>();
+            lotteryData.ReadLotteryData();
+        }
+        LotteryDataManger.Table table = lotteryData.Tables[0]; RandomIndex(lotteryData.TableRate);
+        int index = RandomIndex(table.RewardRate);
+        int value = table.RewardValue[index];
+        if (table.RewardType[index] == LotteryResultType.Coins)
+        {
+            PlayerData.UpdateCoins(PlayerData.Coins + value);
+            TipsManager.AddTip(TipsManager.TipType.TipCoins, value);
+        }
+        else
+        {
+            int food = table.RewardType[index] - LotteryResultType.PetFood0;
+            PlayerData.UpdatePetsFood(food, PlayerData.PetsFood[food] + value);
+            TipsManager.AddTip(TipsManager.TipType.TipPetFoodMerlang + food, value);
+        }
+        return table.RewardType[index] + " x" + value;
+    }
+
+    /// <summary>
+    /// An index drawn with the weights given.
+    /// </summary>
+    private static int RandomIndex(int[] rates)
+    {
+        int total = 0;
+        for (int i = 0; i < rates.Length; i++)
+        {
+            total += rates[i];
+        }
+        int r = UnityEngine.Random.Range(0, total);
+        for (int i = 0; i < rates.Length - 1; i++)
+        {
+            if (r < rates[i])
+            {
+                return i;
+            }
+            r -= rates[i];
+        }
+        return rates.Length - 1;
+    }
+
+    private void ShowResult(string result)
+    {
+        transform.Find("Result").GetComponent<UILabel>().text = result;
+        UpdateOnceButton();
+        if (MainUIMediator.Instance != null && Facade.Instance.HasMediator(MainUIMediator.Instance.MediatorName))
+        {
+            MainUIMediator.UpdateTopBar();
+        }
+    }
+
+    private void UpdateOnceButton()
+    {
+        transform.Find("Once/Label").GetComponent<UILabel>().text = IsFreeLottery ? "FREE" : ONCE_COST.ToString();
     }
 }

@@ -11,6 +11,7 @@ public class UIPauseForm : BasePopupUI
             trans = transform;
             AddAnimatorControlerList(trans);
         }
+        UIGameForm.IsGamePause = true;
         PlayShowAnimation();
     }
 
@@ -22,6 +23,9 @@ public class UIPauseForm : BasePopupUI
         {
             case "Close":
                 PlayHideAnimation();
+                break;
+            case "Home":
+                Facade.Instance.SendNotification(NorvaDex.Constant.NotificationName.LOAD_GAME_UI_SCENE);
                 break;
         }
     }
@@ -37,5 +41,6 @@ public class UIPauseForm : BasePopupUI
         {
             GameUIMediator.ClosePopupUI(trans);
         }
+        UIGameForm.IsGamePause = false;
     }
 }

@@ -1,6 +1,10 @@
 using UnityEngine;
 using NorvaDex.Patterns;
 
+/// <summary>
+/// The popup before a level: the chosen level's three missions (Mission0..2: Describe, Done);
+/// Start spends the power of a run and goes to the race.
+/// </summary>
 public class UIReadyForm : BasePopupUI
 {
     public override void Show()
@@ -10,6 +14,13 @@ public class UIReadyForm : BasePopupUI
         {
             trans = transform;
             AddAnimatorControlerList(trans);
+        }
+        LevelMission[] missions = LevelMissionManager.GetInstace().GetLevelMission(Player.ChoseLevelId);
+        for (int i = 0; i < missions.Length; i++)
+        {
+            Transform mission = trans.Find("Mission" + i);
+            mission.Find("Describe").GetComponent<UILabel>().text = missions[i].Describe;
+            mission.Find("Done").gameObject.SetActive(PlayerData.IsMissionComplete(Player.ChoseLevelId, i));
         }
         PlayShowAnimation();
     }
@@ -23,7 +34,29 @@ public class UIReadyForm : BasePopupUI
             case "Close":
                 PlayHideAnimation();
                 break;
+            case "Start":
+                StartGame();
+                break;
         }
+    }
+
+    /// <summary>
+    /// A run costs what an endless run costs (the two share one power); infinite power costs
+    /// nothing.
+    /// </summary>
+    private void StartGame()
+    {
+        int cost = GameConfig.ENDLESS_USE_POWER - PlayerData.SALT;
+        if (!PlayerData.IsInfinitePower)
+        {
+            if (PlayerData.Power - PlayerData.SALT < cost)
+            {
+                TipsManager.AddTip("Not enough energy!");
+                return;
+            }
+            PlayerData.UpdatePower(PlayerData.Power - cost);
+        }
+        Facade.Instance.SendNotification((int)U3DNotice.U3DGame);
     }
 
     public override void HideAnimationeEnd()

@@ -75,6 +75,7 @@ public class UIReviveForm : BasePopupUI {
         case RecommendManager.RecommendType.Car3:
         case RecommendManager.RecommendType.Car5:
         case RecommendManager.RecommendType.Car6:
+        case RecommendManager.RecommendType.Car8:
                 CarsCam.gameObject.SetActive (true);
                 break;
         }
@@ -173,6 +174,10 @@ public class UIReviveForm : BasePopupUI {
                         break;
                     case RecommendManager.RecommendType.Car6:
                         GameUIMediator.ShowCar (6);
+                        TitleLabel.text = "RECOMMEND VEHICLE";
+                        break;
+                    case RecommendManager.RecommendType.Car8:
+                        GameUIMediator.ShowCar (8);
                         TitleLabel.text = "RECOMMEND VEHICLE";
                         break;
                 }
@@ -286,6 +291,12 @@ public class UIReviveForm : BasePopupUI {
                                 RiseSdk.Instance.Pay(9);
                             }
                             break;
+                        case RecommendManager.RecommendType.Car8:
+                            if (RiseSdk.Instance.IsPayEnabled())
+                            {
+                                RiseSdk.Instance.Pay(22);
+                            }
+                            break;
                     }
                     break;
             case "Close":
@@ -331,9 +342,10 @@ public class UIReviveForm : BasePopupUI {
             Facade.Instance.SendNotification (35);
         } else {
             switch (Game.gameMode) {
+            case Game.GameMode.Rand:
             case Game.GameMode.Level:
                     // In Level mode, the failure notification is sent only if no gift form was
-                    // shown. Modes other than these three send nothing.
+                    // shown.
                     if (!UIGameForm.Instance.ShowGiftForm (22)) {
                         Facade.Instance.SendNotification (22);
                     }
@@ -389,6 +401,10 @@ public class UIReviveForm : BasePopupUI {
                     break;
             case RecommendManager.RecommendType.Car6:
                     GameUIMediator.HideCar (6);
+                    CarsCam.gameObject.SetActive (false);
+                    break;
+            case RecommendManager.RecommendType.Car8:
+                    GameUIMediator.HideCar (8);
                     CarsCam.gameObject.SetActive (false);
                     break;
         }

@@ -11,6 +11,7 @@ public class UIShopForm : BasePopupUI
             trans = transform;
             AddAnimatorControlerList(trans);
         }
+        UpdateBillingButton();
         PlayShowAnimation();
     }
 
@@ -22,6 +23,18 @@ public class UIShopForm : BasePopupUI
         {
             case "Close":
                 PlayHideAnimation();
+                break;
+            case "RolesGift":
+                if (RiseSdk.Instance.IsPayEnabled())
+                {
+                    RiseSdk.Instance.Pay(GameConfig.BILLING_ROLESS_GIFT);
+                }
+                break;
+            case "Vip":
+                if (RiseSdk.Instance.IsPayEnabled())
+                {
+                    RiseSdk.Instance.Pay(GameConfig.BILLING_VIP);
+                }
                 break;
         }
     }
@@ -39,8 +52,12 @@ public class UIShopForm : BasePopupUI
         }
     }
 
+    /// <summary>
+    /// RolesGift stays while a driver of 1..3 is locked, Vip while the player is not VIP.
+    /// </summary>
     public void UpdateBillingButton()
     {
-        throw new System.NotImplementedException("[Popups]");
+        transform.Find("RolesGift").gameObject.SetActive(PlayerData.IsRoleLocked(1) || PlayerData.IsRoleLocked(2) || PlayerData.IsRoleLocked(3));
+        transform.Find("Vip").gameObject.SetActive(!PlayerData.IsVip);
     }
 }

@@ -1,22 +1,27 @@
 using UnityEngine;
 
 /// <summary>
-/// The coins and power bar of the garage and the map.
+/// The coins and power bar of the garage and the map: CoinBar/Label, PowerBar/Label and the time
+/// to the next power on TimeBar/Label.
 /// </summary>
 public class UITopBar : MonoBehaviour
 {
     public void UpdateTopBar()
     {
-        throw new System.NotImplementedException("[Garage]");
+        transform.Find("CoinBar/Label").GetComponent<UILabel>().text = (PlayerData.Coins - PlayerData.SALT).ToString();
+        transform.Find("PowerBar/Label").GetComponent<UILabel>().text = (PlayerData.Power - PlayerData.SALT).ToString();
     }
 
+    /// <summary>
+    /// Seconds left to the next power, shown as minutes and seconds.
+    /// </summary>
     public void UpdatTime(int time)
     {
-        throw new System.NotImplementedException("[Garage]");
+        transform.Find("TimeBar/Label").GetComponent<UILabel>().text = string.Format("{0:D2}:{1:D2}", time / 60, time % 60);
     }
 
     public void SetTimeBarActive(bool isShow)
     {
-        throw new System.NotImplementedException("[Garage]");
+        transform.Find("TimeBar").gameObject.SetActive(isShow);
     }
 }

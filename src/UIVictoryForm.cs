@@ -11,6 +11,7 @@ public class UIVictoryForm : BasePopupUI
             trans = transform;
             AddAnimatorControlerList(trans);
         }
+        SaveLevel();
         PlayShowAnimation();
     }
 
@@ -21,7 +22,7 @@ public class UIVictoryForm : BasePopupUI
         switch (obj.name)
         {
             case "Close":
-                PlayHideAnimation();
+                Facade.Instance.SendNotification(NorvaDex.Constant.NotificationName.LOAD_GAME_UI_SCENE);
                 break;
         }
     }
@@ -36,6 +37,38 @@ public class UIVictoryForm : BasePopupUI
         else
         {
             GameUIMediator.ClosePopupUI(trans);
+        }
+    }
+
+    /// <summary>
+    /// The stars of the level are the bits of its missions done, kept with those of earlier
+    /// runs; the best score is kept and the next level is unlocked.
+    /// </summary>
+    private void SaveLevel()
+    {
+        int level = Player.ChoseLevelId;
+        int bits = 0;
+        for (int i = 0; i < 3; i++)
+        {
+            if (LevelMissionManager.GetInstace().IsCurrentMissionComplete(i))
+            {
+                bits |= 1 << i;
+            }
+        }
+        int state = PlayerData.LevelData[level, PlayerData.LEVEL_DATA_STATE];
+        if (state > PlayerData.SALT)
+        {
+            bits |= state - PlayerData.SALT;
+        }
+        PlayerData.UpdateLevels(level, PlayerData.LEVEL_DATA_STATE, PlayerData.SALT + bits);
+        if (UIGameForm.Instance.GameScore > PlayerData.LevelData[level, PlayerData.LEVEL_DATA_SCORE])
+        {
+            PlayerData.UpdateLevels(level, PlayerData.LEVEL_DATA_SCORE, UIGameForm.Instance.GameScore);
+        }
+        if (level + 1 < (int)Level.Count && PlayerData.IsLevelLocked(level + 1))
+        {
+            PlayerData.UpdateLevels(level + 1, PlayerData.LEVEL_DATA_STATE, PlayerData.LEVEL_UNLOCK);
+            Player.CurrentLevel = level + 1;
         }
     }
 }

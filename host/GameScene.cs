@@ -1,0 +1,139 @@
+using UnityEngine;
+
+// The race scene Game_EN as the game's code looks it up (shared/gaps/own-code.md 8.3, 8.4, 8.7), with blank
+// placeholders for the art. /LoadingRoot comes kept from Loading_EN.
+public static class GameScene
+{
+    public static readonly string[] Popups = {
+        "UIPauseForm", "UIVictoryForm", "UIReviveForm", "UIFailedForm", "UIEndlessCompleteForm", "UIEndlessPauseForm",
+        "UIUpgradeCarForm", "UIRolesGiftForm", "UIAstronautAndUFOForm", "UIBuyCoinsForm", "UIVipForm", "UIRecommendForm",
+        "UIStarRewardForm", "UIGiftForm", "UIRankForm", "UIBuyTFPropsForm", "UIArenaReviveForm", "UIArenaSucceedForm",
+        "UIArenaFailedForm", "UIArenaPauseForm", "UITurnCardForm", "UIRatingForm" };
+
+    // The buttons and labels of the race's own forms.
+    private static readonly string[][] Contents = {
+        new string[] { "UIPauseForm", "Home" },
+        new string[] { "UIEndlessPauseForm", "Home" },
+        new string[] { "UIArenaPauseForm", "Home" },
+        new string[] { "UIFailedForm", "Retry" },
+        new string[] { "UIEndlessCompleteForm", "Rank", "Score:label", "Best:label" },
+        new string[] { "UIArenaReviveForm", "Revive" },
+        new string[] { "UIBuyTFPropsForm", "Buy" },
+        new string[] { "UIRolesGiftForm", "DoBilling" },
+        new string[] { "UIReviveForm", "AstronautAndUFO", "RolesGift", "Up/Up/Label:label", "Up/Up/Dot",
+            "Continue/Continue/Coins/Num:label", "ReadyBG/ReadyBG2/Label:label" },
+        new string[] { "UIGameForm", "Pause", "TestDrive", "Time:label", "Distance:label", "Gas:slider", "EnemyDis:label",
+            "Mission0:label", "Mission0/Done", "Mission1:label", "Mission1/Done", "Mission2:label", "Mission2/Done" } };
+
+    public static void Register()
+    {
+        EngineHost.RegisterScene(GameConfig.SCENE_GAME, Build);
+        EngineHost.RegisterPrefab("Car_EN/ManNpc_EN", Driver("ManNpc_EN"));
+        EngineHost.RegisterPrefab("Car_EN/Man4_EN", Driver("Man4_EN"));
+        Transform effect = new GameObject("NpcEffect").transform;
+        Scenes.Child(effect, "SpeedEffect");
+        Scenes.Child(effect, "ShieldEffect");
+        EngineHost.RegisterPrefab("Car_EN/NpcEffect", effect);
+        EngineHost.RegisterPrefab("Car_EN/Rocket", new GameObject("Rocket"));
+    }
+
+    private static Transform Driver(string name)
+    {
+        Transform man = new GameObject(name).transform;
+        Models.Animated(Scenes.Child(man, "Body"), Clip("Drive"), Clip("Rocket"));
+        return man;
+    }
+
+    private static AnimationClip Clip(string name)
+    {
+        return Models.Clip(name, 1f, WrapMode.Loop, null, 0f);
+    }
+
+    private static void Build()
+    {
+        Transform popups = Anchor("PopupUI");
+        Scenes.Add<UILabel>(Scenes.Add<TipsManager>(popups, "TipsManager").transform, "Label");
+        foreach (string name in Popups)
+        {
+            Transform form = Form(popups, name);
+            Scenes.Child(form, "Close");
+            PopupContents.Fill(form);
+        }
+        Transform gameUI = Anchor("GameUI");
+        Form(gameUI, "UIGameForm");
+        Scenes.Off(Scenes.Add<UISprite>(gameUI, "WhiteMask").transform);
+
+        // The revive form's platform of models, seen by its two cameras.
+        UIReviveForm revive = popups.Find("UIReviveForm").GetComponent<UIReviveForm>();
+        revive.CarsAndRoles = Models.CarsAndRoles(false);
+        revive.CarsCam = Cam(revive.CarsAndRoles, "CarsCam");
+        revive.RolesCam = Cam(revive.CarsAndRoles, "RolesCam");
+        UIRecommendForm recommend = popups.Find("UIRecommendForm").GetComponent<UIRecommendForm>();
+        if (recommend.CarsCamera == null) recommend.CarsCamera = revive.CarsCam;
+        if (recommend.RolesCamera == null) recommend.RolesCamera = revive.RolesCam;
+
+        // The road: three straight pieces of 100 m, each a spline and a collider on the "Road" layer. The NPC
+        // comes after the Game, so that it starts on the player's scene.
+        Transform player = Scenes.Root("PlayerCar");
+        Scenes.Add<Renderer>(player, "Body").sharedMaterial = new Material();
+        Cam(player, "EndCam");
+        player.gameObject.AddComponent<PlayerCar>();
+        Transform game = Scenes.Root("Game");
+        game.gameObject.AddComponent<Game>();
+        for (int i = 0; i < 3; i++)
+        {
+            Transform scene = Scenes.Child(game, "Scene" + i);
+            Spline spline = Scenes.Add<Spline>(scene, "Spline");
+            Scenes.Place(Scenes.Child(spline.transform, "P0"), 0f, 0f, i * 100f, 0f, 0f);
+            Scenes.Place(Scenes.Child(spline.transform, "P1"), 0f, 0f, i * 100f + 100f, 0f, 0f);
+            scene.gameObject.AddComponent<Scene>().spline = spline;
+            BoxCollider road = Scenes.Add<BoxCollider>(scene, "Road");
+            road.gameObject.layer = LayerMask.NameToLayer("Road");
+            road.center = new Vector3(0f, -0.5f, i * 100f + 50f);
+            road.size = new Vector3(20f, 1f, 100f);
+        }
+        Transform npc = Scenes.Root("NpcCar");
+        npc.gameObject.AddComponent<Rigidbody>();
+        npc.gameObject.AddComponent<BoxCollider>();
+        Transform body = Scenes.Child(npc, "Npc");
+        Models.Animated(body, Clip("Drive"), Clip("Rocket"));
+        foreach (string name in new string[] { "DetectRoad", "UFO", "AimArrow", "Missile" }) Scenes.Child(body, name);
+        NpcCar car = npc.gameObject.AddComponent<NpcCar>();
+        car.innerCarBody = Scenes.Child(body, "Body");
+        car.carTrans = body;
+        car.effectPrefab = Resources.Load<Transform>("Car_EN/NpcEffect");
+        car.rocketPrefab = Resources.Load<GameObject>("Car_EN/Rocket");
+    }
+
+    private static Transform Anchor(string name)
+    {
+        Transform root = Scenes.Root(name);
+        root.gameObject.AddComponent<UIPanel>();
+        return Scenes.Child(root, "Anchor");
+    }
+
+    // A form named as its class, with its contents when it is one of the race's own.
+    private static Transform Form(Transform parent, string name)
+    {
+        Transform form = Scenes.Child(parent, name);
+        Scenes.Add(form, name);
+        foreach (string[] list in Contents)
+        {
+            if (list[0] != name) continue;
+            for (int i = 1; i < list.Length; i++)
+            {
+                string[] part = list[i].Split(':');
+                Transform t = Scenes.Child(form, part[0]);
+                if (part.Length < 2) continue;
+                if (part[1] == "label") t.gameObject.AddComponent<UILabel>();
+                else t.gameObject.AddComponent<UISlider>();
+            }
+        }
+        return form;
+    }
+
+    private static Camera Cam(Transform parent, string name)
+    {
+        return Scenes.Off(Scenes.Child(parent, name)).gameObject.AddComponent<Camera>();
+    }
+}

@@ -1,0 +1,278 @@
+using System;
+using System.IO;
+using NorvaDex.Patterns;
+using UnityEngine;
+using Xunit;
+using static SceneFixture;
+
+// The start, the garage, the map and the ready popup, through the host's UI_EN scene and MainUIMediator.
+public class GarageTests : IDisposable
+{
+    const int SALT = PlayerData.SALT;
+    const string GARAGE = UI + "UISelectCarForm/";
+    readonly string prefs = Path.Combine(Path.GetTempPath(), "garage-" + Guid.NewGuid() + ".json");
+
+    public GarageTests()
+    {
+        EngineHost.Reset();
+    }
+
+    public void Dispose()
+    {
+        File.Delete(prefs);
+    }
+
+    static void Garage()
+    {
+        Start();
+        Tap(UI + "UIMainForm/Start", 60);
+    }
+
+    static void Swipe(float dx)
+    {
+        EngineHost.MousePosition = new Vector3(600f, 300f, 0f);
+        EngineHost.SetMouseButton(0, true);
+        EngineHost.RunFrames(1);
+        EngineHost.MousePosition = new Vector3(600f + dx, 300f, 0f);
+        EngineHost.RunFrames(1);
+        EngineHost.SetMouseButton(0, false);
+        EngineHost.RunFrames(40);
+    }
+
+    static bool Current(string path)
+    {
+        return MainUIMediator.isCurrentTransform(GameObject.Find(path).transform);
+    }
+
+    [Fact]
+    public void TheStartLoadsTheUISceneAndShowsTheMainForm()
+    {
+        Start();
+        Assert.True(Facade.Instance.HasMediator("MainUIMediator"));
+        Assert.True(Shown("/LoadingRoot/AudioPlayer"));
+        Assert.False(Shown("/LoadingRoot/LoadingCam/UILoadingForm"));
+        Assert.False(Shown(UI + "UISelectCarForm") || Shown(UI + "UIBigMapForm") || Shown(POP + "UIReadyForm"));
+        Assert.True(Current(UI + "UIMainForm"));
+    }
+
+    [Fact]
+    public void StartOpensTheGarageWithCarZeroAndDriverZero()
+    {
+        Garage();
+        Assert.False(Shown(UI + "UIMainForm"));
+        Assert.True(Shown("/CarsAndRoles/Platform/Cars/PlayerCar0") && Shown("/CarsAndRoles/Platform/Roles/Man0/Body"));
+        Assert.False(Shown("/CarsAndRoles/Platform/Cars/PlayerCar1") || Shown("/CarsAndRoles/Platform/Roles/Man1"));
+        Assert.Equal(GameConfig.ROLES_NAME[0], Text(GARAGE + "RolesInfo/Name"));
+        Assert.Contains("选择人物", EngineHost.AudioLog);
+        Assert.True(GameObject.Find("/CarsAndRoles/Platform/Roles/Man0/Body").GetComponent<Animation>().IsPlaying("DongZuo_11"));
+    }
+
+    [Fact]
+    public void ArrowsAndSwipesBrowseCarsAndDriversWithTheirData()
+    {
+        Garage();
+        Tap(GARAGE + "ChoseCars");
+        Tap(GARAGE + "RightArrow");
+        DTCarsData data = DTCarsData.Instance;
+        Assert.Equal(data.carsData[1].Name, Text(GARAGE + "CarsInfo/CarName"));
+        Assert.Equal(data.GetAbilityValue(1, DTCarsData.CarsAbility.Speed), GameObject.Find(GARAGE + "CarsInfo/Speed/Slider").GetComponent<UISlider>().value);
+        Assert.True(Shown("/CarsAndRoles/Platform/Cars/PlayerCar1"));
+        Assert.Contains("che2", EngineHost.AudioLog);
+        Swipe(100f);
+        Assert.Equal(0, Player.ChoseCarId);
+        Tap(GARAGE + "LeftArrow");
+        Assert.Equal(data.carsData[8].Name, Text(GARAGE + "CarsInfo/CarName"));
+        Swipe(-100f);
+        Assert.Equal(0, Player.ChoseCarId);
+        Tap(GARAGE + "ChoseRoles");
+        Tap(GARAGE + "LeftArrow");
+        Assert.Equal(GameConfig.ROLES_NAME[4], Text(GARAGE + "RolesInfo/Name"));
+        Assert.True(Shown("/CarsAndRoles/Platform/Roles/Man4"));
+        Swipe(-100f);
+        Assert.Equal(GameConfig.ROLES_NAME[0], Text(GARAGE + "RolesInfo/Name"));
+    }
+
+    [Fact]
+    public void UnlockSpendsCoinsOrOffersCoinsWhenTooFew()
+    {
+        Garage();
+        PlayerData.UpdateCoins(SALT + 50000);
+        Tap(GARAGE + "ChoseCars");
+        Tap(GARAGE + "RightArrow");
+        Assert.Equal("40000", Text(GARAGE + "Unlock/OthersLock/CoinsLabel"));
+        Tap(GARAGE + "Unlock");
+        Assert.False(PlayerData.IsCarLocked(1));
+        Assert.Equal("10000", Text(GARAGE + "TopBar/CoinBar/Label"));
+        Assert.False(Shown(GARAGE + "Unlock"));
+        SeeTip("You got " + DTCarsData.Instance.carsData[1].Name + "!");
+        Tap(GARAGE + "RightArrow");
+        Tap(GARAGE + "Unlock");
+        Assert.True(PlayerData.IsCarLocked(2));
+        Assert.Equal(SALT + 10000, PlayerData.Coins);
+        Assert.True(Shown(POP + "UIBuyCoinsForm"));
+    }
+
+    [Fact]
+    public void StartWithALockedCarRecommendsItAndCloseGoesOnWithTheLastUnlockedCar()
+    {
+        Garage();
+        Tap(GARAGE + "ChoseCars");
+        Tap(GARAGE + "RightArrow");
+        Tap(GARAGE + "Start", 2);
+        Assert.True(Shown(POP + "UIRecommendForm"));
+        Assert.Equal(DTCarsData.Instance.carsData[1].Name, Text(POP + "UIRecommendForm/Cars/CarName"));
+        Assert.True(Shown("/RecommendCarsCamera") && Shown("/CarsAndRoles/Platform/Cars/PlayerCar1"));
+        Tap(POP + "UIRecommendForm/Close", 2);
+        Assert.False(Shown(POP + "UIRecommendForm") || Shown("/RecommendCarsCamera") || Shown(UI + "UISelectCarForm"));
+        Assert.True(Current(UI + "UIBigMapForm"));
+        Assert.Equal(0, Player.ChoseCarId);
+    }
+
+    [Fact]
+    public void RolesGiftPaysUnpaidThenPaidUnlocksDriversOneToThree()
+    {
+        Garage();
+        Tap(GARAGE + "RolesGift", 2);
+        Tap(POP + "UIRolesGiftForm/DoBilling", 2);
+        Assert.True(PlayerData.IsRoleLocked(1) && PlayerData.IsRoleLocked(3));
+        Assert.True(Current(POP + "UIRolesGiftForm"));
+        Tap(POP + "UIRolesGiftForm/Close", 2);
+        Assert.False(Shown(POP + "UIRolesGiftForm"));
+        Assert.True(Current(UI + "UISelectCarForm"));
+        Tap(GARAGE + "RolesGift", 2);
+        EngineHost.PayNextPurchase();
+        Tap(POP + "UIRolesGiftForm/DoBilling", 2);
+        for (int i = 1; i <= 3; i++) Assert.False(PlayerData.IsRoleLocked(i));
+        Assert.True(PlayerData.IsRoleLocked(4));
+        Assert.Equal(SALT + GameConfig.COSTMONEY_29, PlayerData.CostMoney);
+        Assert.False(Shown(POP + "UIRolesGiftForm"));
+        Assert.True(Current(UI + "UISelectCarForm"));
+    }
+
+    [Fact]
+    public void APopupClosedOverAnotherHandsBackToTheOneBelow()
+    {
+        Start();
+        Tap(UI + "UIMainForm/Endless", 2);
+        Facade.Instance.SendNotification((int)U3DNotice.U3DTimeRewardForm);
+        EngineHost.RunFrames(2);
+        Assert.True(Current(POP + "UITimeRewardForm"));
+        Tap(UI + "UIMainForm/Start", 2);
+        Assert.True(Shown(UI + "UIMainForm"));
+        Tap(POP + "UITimeRewardForm/Close", 2);
+        Assert.True(Current(POP + "UIEndlessReadyForm"));
+        Tap(POP + "UIEndlessReadyForm/Close", 2);
+        Assert.False(Shown(POP + "UIEndlessReadyForm"));
+        Assert.True(Current(UI + "UIMainForm"));
+    }
+
+    [Fact]
+    public void ATapOnThePetsModelOpensTheLottery()
+    {
+        Start();
+        UISelectCarForm.CurrentSelectMode = UISelectCarForm.SelectMode.None;
+        Tap(UI + "UIMainForm/Start", 60);
+        // The Pets box straight ahead of the camera's Common pose, 4 to the right and 10 away.
+        EngineHost.MousePosition = new Vector3(889f, 360f, 0f);
+        EngineHost.SetMouseButton(0, true);
+        EngineHost.RunFrames(1);
+        EngineHost.SetMouseButton(0, false);
+        EngineHost.RunFrames(1);
+        Assert.True(Current(POP + "UILotteryForm"));
+    }
+
+    [Fact]
+    public void TheMapShowsLocksAndStarsAndALevelOpensItsReadyPopup()
+    {
+        Garage();
+        PlayerData.UpdateLevels(0, PlayerData.LEVEL_DATA_STATE, PlayerData.LEVEL_STAR_2_T2);
+        PlayerData.UpdateLevels(1, PlayerData.LEVEL_DATA_STATE, PlayerData.LEVEL_UNLOCK);
+        Player.CurrentLevel = 1;
+        Tap(GARAGE + "GoToMap", 2);
+        string map = UI + "UIBigMapForm/Levels/Level";
+        Assert.False(Shown(map + "0/Lock") || Shown(map + "1/Lock") || Shown(map + "1/Star"));
+        Assert.True(Shown(map + "2/Lock") && Shown(map + "0/LevelNum"));
+        Assert.Equal(Color.white.b, GameObject.Find(map + "0/Star/Star2").GetComponent<UISprite>().color.b);
+        Assert.Equal(0f, GameObject.Find(map + "0/Star/Star3").GetComponent<UISprite>().color.b);
+        Tap(map + "2", 2);
+        Assert.False(Shown(POP + "UIReadyForm"));
+        Tap(map + "1", 2);
+        Assert.Equal(1, Player.ChoseLevelId);
+        Assert.Equal(LevelMissionManager.GetInstace().GetLevelMission(1, 2).Describe, Text(POP + "UIReadyForm/Mission2/Describe"));
+        PlayerData.UpdatePower(SALT + 4);
+        Tap(POP + "UIReadyForm/Start", 2);
+        Assert.Equal(SALT + 4, PlayerData.Power);
+        Assert.True(Current(POP + "UIReadyForm"));
+        SeeTip("Not enough energy!");
+        PlayerData.UpdatePower(SALT + 30);
+        Tap(POP + "UIReadyForm/Start", 2);
+        Assert.Equal(SALT + 25, PlayerData.Power);
+        Assert.False(Facade.Instance.HasMediator("MainUIMediator"));
+        Assert.Equal(GameConfig.SCENE_GAME, UILoadingForm.LoadSceneName);
+    }
+
+    [Fact]
+    public void AFirstStartSeedsTheProgressAndASecondStartReadsItBack()
+    {
+        Start(prefs);
+        Assert.True(PlayerData.IsFirstStart);
+        Assert.False(PlayerData.IsLevelLocked(0));
+        Assert.True(PlayerData.IsLevelLocked(1));
+        Assert.Equal(SALT + 30, PlayerData.Power);
+        Assert.Equal(SALT + 5, PlayerData.PetsFood[0]);
+        Assert.True(Player.ChoseCarId == 0 && Player.ChoseRoleId == 0);
+        Assert.False(PlayerData.IsCarLocked(0) || PlayerData.IsRoleLocked(0));
+        PlayerData.UpdateCoins(SALT + 1234);
+        PlayerData.UnlockCar(1);
+        PlayerData.SaveData();
+        Start(prefs);
+        Assert.False(PlayerData.IsFirstStart);
+        Assert.Equal(SALT + 1234, PlayerData.Coins);
+        Assert.False(PlayerData.IsCarLocked(1));
+        Assert.True(PlayerData.IsCarLocked(2));
+    }
+
+    [Fact]
+    public void DailyProgressLastsTheDayAndResetsOnANewDay()
+    {
+        Start(prefs);
+        PlayerData.UpdateDailyMissionProgress(0, SALT + 3);
+        PlayerData.UpateteTimeRewardProgress(SALT + 2);
+        PlayerData.SaveData();
+        Start(prefs);
+        Assert.Equal(SALT + 3, PlayerData.DailyMissionProgressArr[0]);
+        Assert.Equal(SALT + 2, PlayerData.TimeRewardProgress);
+        double today = PlayerData.TimeRewardLastDay;
+        PlayerData.UpdateTimeRewardLastDay(today - 1);
+        PlayerData.UpdateBigMapGiftAmount(SALT);
+        PlayerData.SaveData();
+        Start(prefs);
+        Assert.Equal(SALT, PlayerData.DailyMissionProgressArr[0]);
+        Assert.Equal(SALT, PlayerData.TimeRewardProgress);
+        Assert.Equal(SALT + 3, PlayerData.BigMapGiftAmount);
+        Assert.Equal(today, PlayerData.TimeRewardLastDay);
+    }
+
+    [Fact]
+    public void TheTopBarShowsStaminaAndTheTimeToTheNextPower()
+    {
+        Start(prefs);
+        PlayerData.UpdatePower(SALT + 10);
+        PlayerData.UpdateLastUpdatePowerTime(DateTime.Now.Ticks - TimeSpan.TicksPerSecond * 605);
+        PlayerData.SaveData();
+        Start(prefs);
+        Tap(UI + "UIMainForm/Start", 60);
+        Assert.Equal("11", Text(GARAGE + "TopBar/PowerBar/Label"));
+        Func<string> left = delegate
+        {
+            int s = 600 - (PlayerData.PowerRemaindertSecends - SALT);
+            return string.Format("{0:D2}:{1:D2}", s / 60, s % 60);
+        };
+        string before = Text(GARAGE + "TopBar/TimeBar/Label");
+        Assert.Equal(left(), before);
+        Assert.StartsWith("09:", before);
+        EngineHost.RunSeconds(1f);
+        Assert.Equal(left(), Text(GARAGE + "TopBar/TimeBar/Label"));
+        Assert.NotEqual(before, left());
+    }
+}
