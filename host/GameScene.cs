@@ -53,24 +53,19 @@ public static class GameScene
     {
         Transform popups = Anchor("PopupUI");
         Scenes.Add<UILabel>(Scenes.Add<TipsManager>(popups, "TipsManager").transform, "Label");
-        foreach (string name in Popups)
-        {
-            Transform form = Form(popups, name);
-            Scenes.Child(form, "Close");
-            PopupContents.Fill(form);
-        }
+        foreach (string name in Popups) PopupContents.Fill(Form(popups, name));
         Transform gameUI = Anchor("GameUI");
         Form(gameUI, "UIGameForm");
         Scenes.Off(Scenes.Add<UISprite>(gameUI, "WhiteMask").transform);
 
-        // The revive form's platform of models, seen by its two cameras.
+        // The revive form's platform of models, seen by its two cameras (the recommend form's too).
         UIReviveForm revive = popups.Find("UIReviveForm").GetComponent<UIReviveForm>();
         revive.CarsAndRoles = Models.CarsAndRoles(false);
         revive.CarsCam = Cam(revive.CarsAndRoles, "CarsCam");
         revive.RolesCam = Cam(revive.CarsAndRoles, "RolesCam");
         UIRecommendForm recommend = popups.Find("UIRecommendForm").GetComponent<UIRecommendForm>();
-        if (recommend.CarsCamera == null) recommend.CarsCamera = revive.CarsCam;
-        if (recommend.RolesCamera == null) recommend.RolesCamera = revive.RolesCam;
+        recommend.CarsCamera = revive.CarsCam;
+        recommend.RolesCamera = revive.RolesCam;
 
         // The road: three straight pieces of 100 m, each a spline and a collider on the "Road" layer. The NPC
         // comes after the Game, so that it starts on the player's scene.

@@ -50,7 +50,6 @@ public class RotateAndZoom : MonoBehaviour
         {
             x -= Time.deltaTime * rSpeed;
             rotation = Quaternion.Euler(y, x, 0);
-            return;
         }
         else
         {

@@ -106,17 +106,15 @@ public class UIDailyRewardForm : BasePopupUI
     }
 
     /// <summary>
-    /// Day (1..7), today's Reward, and Sign/Label: "SIGN" or "SIGNED".
+    /// The next reward to take: its Day (1..7) and Reward; Sign/Label: "SIGN", or "SIGNED" for today.
     /// </summary>
     private void UpdateInfo()
     {
-        bool signed = Today() <= PlayerData.LastSignDay;
-        int day = signed ? DayIndex() + 6 : DayIndex();
+        int day = DayIndex();
         int[,] table = RewardTable();
-        day %= table.GetLength(0);
         transform.Find("Day").GetComponent<UILabel>().text = "Day " + (day + 1);
         transform.Find("Reward").GetComponent<UILabel>().text = GameConfig.DAILY_REWARD_TYPE_DESCRIBE[table[day, 0]] + " x" + (table[day, 1] - PlayerData.SALT);
-        transform.Find("Sign/Label").GetComponent<UILabel>().text = signed ? "SIGNED" : "SIGN";
+        transform.Find("Sign/Label").GetComponent<UILabel>().text = Today() <= PlayerData.LastSignDay ? "SIGNED" : "SIGN";
     }
 
     /// <summary>

@@ -46,7 +46,9 @@ public class UIGameForm : BaseUI
         GasSlider = trans.Find("Gas").GetComponent<UISlider>();
         EnemyDisLabel = trans.Find("EnemyDis").GetComponent<UILabel>();
         EnemyDisLabel.gameObject.SetActive(false);
+        // The button of a car on trial.
         TestDriveButt = trans.Find("TestDrive");
+        TestDriveButt.gameObject.SetActive(PlayerCar.carTrialedIdx > 0);
         for (int i = 0; i < MissionDone.Length; i++)
         {
             MissionDone[i] = trans.Find("Mission" + i + "/Done");
@@ -87,6 +89,7 @@ public class UIGameForm : BaseUI
         }
         secondTime -= 1f;
         GameTime++;
+        // The score of this race is the distance driven, in metres.
         GameScore = 9527 + distance;
         TimeLabel.text = (GameTime - 9527).ToString();
         if (Game.gameMode == Game.GameMode.Level || Game.gameMode == Game.GameMode.Rand)

@@ -125,7 +125,7 @@ public class UILotteryForm : BasePopupUI
             lotteryData = GetComponent<LotteryDataManger>();
             lotteryData.ReadLotteryData();
         }
-        LotteryDataManger.Table table = lotteryData.Tables[0]; RandomIndex(lotteryData.TableRate);
+        LotteryDataManger.Table table = lotteryData.Tables[RandomIndex(lotteryData.TableRate)];
         int index = RandomIndex(table.RewardRate);
         int value = table.RewardValue[index];
         if (table.RewardType[index] == LotteryResultType.Coins)

@@ -134,7 +134,8 @@ public class EngineTests
         // the camera goes to the minimum distance, 2, on z only
         Assert.Equal(new Vector3(1, 2, -2), cam.transform.position);
 
-        // the idle orbit (30 degrees a second, to the left) shows once a key ends it
+        // the idle orbit turns 30 degrees a second, to the left, until a key ends it
+        Assert.Equal(330f, rz.transform.eulerAngles.y, 1);
         EngineHost.PressKey(KeyCode.Space);
         EngineHost.RunFrames(1);
         Assert.Equal(330f, rz.transform.eulerAngles.y, 1);

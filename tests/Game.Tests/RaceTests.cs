@@ -45,13 +45,31 @@ public class RaceTests
         Assert.InRange(UIGameForm.Instance.GameTime - SALT, 11, 12);
     }
 
-    [Theory]
-    [InlineData(Game.GameMode.Level, "UIPauseForm")]
-    [InlineData(Game.GameMode.Endless, "UIEndlessPauseForm")]
-    [InlineData(Game.GameMode.Arena, "UIArenaPauseForm")]
-    public void PauseShowsTheFormOfTheModeAndStopsTheRace(Game.GameMode mode, string form)
+    [Fact]
+    public void ALevelIsPlayedInTheModeOfItsMissions()
     {
-        Race(mode, 0);
+        Game.gameMode = Game.GameMode.Rand;
+        Player.ChoseLevelId = 3;                // a prop race
+        Game.readData();
+        Assert.Equal(Game.GameMode.Level, Game.gameMode);
+        Assert.True(Game.propRacing);
+        Player.ChoseLevelId = 6;                // catch the enemy
+        Game.readData();
+        Assert.Equal(Game.GameMode.Rand, Game.gameMode);
+        Assert.False(Game.propRacing);
+        Game.gameMode = Game.GameMode.Endless;
+        Game.readData();
+        Assert.Equal(Game.GameMode.Endless, Game.gameMode);
+    }
+
+    [Theory]
+    [InlineData(Game.GameMode.Level, 0, "UIPauseForm")]
+    [InlineData(Game.GameMode.Level, 6, "UIPauseForm")]    // a catch level, played in Rand mode
+    [InlineData(Game.GameMode.Endless, 0, "UIEndlessPauseForm")]
+    [InlineData(Game.GameMode.Arena, 0, "UIArenaPauseForm")]
+    public void PauseShowsTheFormOfTheModeAndStopsTheRace(Game.GameMode mode, int level, string form)
+    {
+        Race(mode, level);
         EngineHost.RunSeconds(1f);
         SceneFixture.Tap(HUD + "Pause");
         Assert.True(SceneFixture.Shown(POP + form));
@@ -105,12 +123,13 @@ public class RaceTests
     }
 
     [Theory]
-    [InlineData(Game.GameMode.Level, "UIReviveForm", "UIFailedForm")]
-    [InlineData(Game.GameMode.Endless, "UIReviveForm", "UIEndlessCompleteForm")]
-    [InlineData(Game.GameMode.Arena, "UIArenaReviveForm", "UIArenaFailedForm")]
-    public void OutOfGasADeclinedReviveEndsTheRace(Game.GameMode mode, string revive, string end)
+    [InlineData(Game.GameMode.Level, 0, "UIReviveForm", "UIFailedForm")]
+    [InlineData(Game.GameMode.Level, 6, "UIReviveForm", "UIFailedForm")]
+    [InlineData(Game.GameMode.Endless, 0, "UIReviveForm", "UIEndlessCompleteForm")]
+    [InlineData(Game.GameMode.Arena, 0, "UIArenaReviveForm", "UIArenaFailedForm")]
+    public void OutOfGasADeclinedReviveEndsTheRace(Game.GameMode mode, int level, string revive, string end)
     {
-        Race(mode, 0);
+        Race(mode, level);
         EngineHost.RunSeconds(3f);
         PlayerCar.instance.gas = 0.01f;
         EngineHost.RunFrames(5);
@@ -134,5 +153,65 @@ public class RaceTests
         Assert.False(SceneFixture.Shown(POP + "UIReviveForm/Up"));
         Assert.Equal(owned + 1, PlayerData.UnlockedCars() + PlayerData.UnlockedRoles());
         Assert.True(SceneFixture.Shown(POP + "UIReviveForm"));
+    }
+
+    [Fact]
+    public void TheUpgradePopupOpensOverTheReviveFormAndGoesBackToIt()
+    {
+        PlayerData.UpdateCoins(SALT + 6000);    // an upgrade is in reach: the revive form offers it
+        Race(Game.GameMode.Level, 0);
+        PlayerCar.instance.gas = 0.01f;
+        EngineHost.RunFrames(5);
+        SceneFixture.Tap(POP + "UIReviveForm/Up/Up", 5);
+        Assert.False(SceneFixture.Shown(POP + "UIReviveForm"));
+        Assert.True(SceneFixture.Shown(POP + "UIUpgradeCarForm"));
+        Assert.True(SceneFixture.Shown("/CarsAndRoles/Platform/Cars/PlayerCar0"));
+        SceneFixture.Tap(POP + "UIUpgradeCarForm/Close", 5);
+        Assert.False(SceneFixture.Shown(POP + "UIUpgradeCarForm"));
+        Assert.True(SceneFixture.Shown(POP + "UIReviveForm"));
+    }
+
+    [Fact]
+    public void ATestDriveShowsTheRecommendPopupAndCallsBackOnClose()
+    {
+        PlayerData.UpdateLevels(3, PlayerData.LEVEL_DATA_STATE, PlayerData.LEVEL_UNLOCK);
+        Race(Game.GameMode.Level, 0);
+        bool back = false;
+        RecommendManager.TestDrive(2, delegate { back = true; });
+        EngineHost.RunFrames(5);
+        Assert.Equal(DTCarsData.Instance.carsData[2].Name, SceneFixture.Text(POP + "UIRecommendForm/Cars/CarName"));
+        Assert.True(SceneFixture.Shown("/CarsAndRoles/Platform/Cars/PlayerCar2"));
+        EngineHost.RunSeconds(2f);              // taps wait two seconds after it shows
+        SceneFixture.Tap(POP + "UIRecommendForm/Close", 5);
+        Assert.True(back);
+        Assert.False(SceneFixture.Shown(POP + "UIRecommendForm"));
+    }
+
+    [Fact]
+    public void APaidArenaReviveGoesOnWithAFullTank()
+    {
+        Race(Game.GameMode.Arena, 0);
+        PlayerCar.instance.gas = 0.01f;
+        EngineHost.RunFrames(5);
+        EngineHost.PayNextPurchase();
+        SceneFixture.Tap(POP + "UIArenaReviveForm/Revive", 5);
+        Assert.False(SceneFixture.Shown(POP + "UIArenaReviveForm"));
+        Assert.False(PlayerCar.failed);
+        Assert.True(PlayerCar.instance.gas > PlayerCar.instance.maxGas - 1f);
+    }
+
+    [Fact]
+    public void ATowerDefencePropIsAddedOnlyWhenItsBillingIsPaid()
+    {
+        Race(Game.GameMode.Level, 0);
+        int missiles = PlayerData.TowerDefanceMissile, shields = PlayerData.TowerDefanceSheild;
+        Facade.Instance.SendNotification(NorvaDex.Constant.NotificationName.POPUP_BUY_SHIELD);
+        SceneFixture.Tap(POP + "UIBuyTFPropsForm/Buy", 5);
+        Assert.Equal(shields, PlayerData.TowerDefanceSheild);
+        EngineHost.PayNextPurchase();
+        SceneFixture.Tap(POP + "UIBuyTFPropsForm/Buy", 5);
+        Assert.Equal(shields + 1, PlayerData.TowerDefanceSheild);
+        Assert.Equal(missiles, PlayerData.TowerDefanceMissile);
+        Assert.False(SceneFixture.Shown(POP + "UIBuyTFPropsForm"));
     }
 }
