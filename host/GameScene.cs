@@ -35,6 +35,13 @@ public static class GameScene
         Scenes.Child(effect, "ShieldEffect");
         EngineHost.RegisterPrefab("Car_EN/NpcEffect", effect);
         EngineHost.RegisterPrefab("Car_EN/Rocket", new GameObject("Rocket"));
+        // The racers' props and effects, a plane's bullet, and the pets that fly with the player's car.
+        foreach (string name in new string[] { "Banana", "Missile" }) EngineHost.RegisterPrefab("Props/" + name, new GameObject(name).AddComponent<Item>());
+        foreach (string name in new string[] { "AimArrow", "UFO", "BombEffect" }) EngineHost.RegisterPrefab("Props/" + name, new GameObject(name).transform);
+        PlaneBullet bullet = new GameObject("PlaneBullet").AddComponent<PlaneBullet>();
+        bullet.moveSpeed = 30f;
+        EngineHost.RegisterPrefab("Props/PlaneBullet", bullet);
+        for (int i = 0; i < 6; i++) EngineHost.RegisterPrefab("Pet_EN/Pet" + i, Models.Pet(new GameObject("Pets").transform, "Pet" + i));
     }
 
     private static Transform Driver(string name)
@@ -74,7 +81,7 @@ public static class GameScene
         Cam(player, "EndCam");
         player.gameObject.AddComponent<PlayerCar>();
         Transform game = Scenes.Root("Game");
-        game.gameObject.AddComponent<Game>();
+        Game race = game.gameObject.AddComponent<Game>();
         for (int i = 0; i < 3; i++)
         {
             Transform scene = Scenes.Child(game, "Scene" + i);
@@ -98,6 +105,7 @@ public static class GameScene
         car.carTrans = body;
         car.effectPrefab = Resources.Load<Transform>("Car_EN/NpcEffect");
         car.rocketPrefab = Resources.Load<GameObject>("Car_EN/Rocket");
+        race.npcCars = new NpcCar[] { car };
     }
 
     private static Transform Anchor(string name)

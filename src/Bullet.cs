@@ -11,16 +11,26 @@ public class Bullet : MonoBehaviour
 
     public void reset(Transform posObj)
     {
-        throw new System.NotImplementedException("[Rivals]");
+        trans.position = posObj.position;
+        gameObject.SetActive(true);
     }
 
+    /// <summary>
+    /// Back to its pool: inactive, without a target, until the next reset.
+    /// </summary>
     public void recycleSelf(bool hit)
     {
-        throw new System.NotImplementedException("[Rivals]");
+        target = null;
+        gameObject.SetActive(false);
     }
 
+    /// <summary>
+    /// Keeps the bullet level: no roll.
+    /// </summary>
     public void checkRotate()
     {
-        throw new System.NotImplementedException("[Rivals]");
+        Vector3 rot = trans.eulerAngles;
+        rot.z = 0f;
+        trans.eulerAngles = rot;
     }
 }

@@ -1,5 +1,6 @@
 using UnityEngine;
 using System.Collections;
+using System.Collections.Generic;
 
 /// <summary>
 /// The race: its mode, the settings the NPC reads, and the props shared by the racers.
@@ -36,8 +37,14 @@ public class Game : MonoBehaviour
     public static float npcKeepDis;
 
     public float roadWidth = 5.5f;
+    // The NpcCars of the race.
+    public NpcCar[] npcCars;
 
     private Scene[] scenes;
+    // The racers in rank order, first to last; null stands for the player's car.
+    private List<NpcCar> racers = new List<NpcCar>();
+    // The props put back, to be used again.
+    private List<Item> pool = new List<Item>();
 
     /// <summary>
     /// Prepares the race of the chosen mode before Game_EN loads. A level from the map is played
@@ -139,53 +146,165 @@ public class Game : MonoBehaviour
         }
     }
 
+    /// <summary>
+    /// A prop of any kind but None.
+    /// </summary>
     public PropType getRandPropType(int rankIdx, bool isPlayer, int npcCarId)
     {
-        throw new System.NotImplementedException("[Rivals]");
+        return (PropType)Random.Range((int)PropType.Banana, (int)PropType.Speed + 1);
     }
 
+    /// <summary>
+    /// A prop of that name (a Props/ prefab), from the pool or new; inactive until its reset.
+    /// </summary>
     public Item getItem(string name)
     {
-        throw new System.NotImplementedException("[Rivals]");
+        for (int i = 0; i < pool.Count; i++)
+        {
+            if (pool[i].name == name)
+            {
+                Item pooled = pool[i];
+                pool.RemoveAt(i);
+                return pooled;
+            }
+        }
+        Item item = Instantiate(Resources.Load<Item>("Props/" + name));
+        item.name = name;
+        item.gameObject.SetActive(false);
+        return item;
     }
 
     public void recycleItem(Item item)
     {
-        throw new System.NotImplementedException("[Rivals]");
+        item.updateScene(null);
+        item.updateAimTarget(null);
+        item.gameObject.SetActive(false);
+        pool.Add(item);
     }
 
     public Transform getTrans(string name, string folder)
     {
-        throw new System.NotImplementedException("[Rivals]");
+        return Instantiate(Resources.Load<Transform>(folder + name));
     }
 
+    /// <summary>
+    /// An explosion there, gone after that many seconds.
+    /// </summary>
     public void showBombEf(Vector3 pos, float time)
     {
-        throw new System.NotImplementedException("[Rivals]");
+        Transform ef = getTrans("BombEffect", "Props/");
+        ef.position = pos;
+        DelayInvoke.delayDo(() => {
+            Destroy(ef.gameObject);
+        }, time);
     }
 
+    /// <summary>
+    /// The racer first in rank is attacked, when it is ahead of the attacker and an NpcCar.
+    /// </summary>
     public void usePropToFirstEnemy(int rankIdx, PropType type, Item item)
     {
-        throw new System.NotImplementedException("[Rivals]");
+        attack(1, rankIdx, type, item);
     }
 
+    /// <summary>
+    /// The racer just ahead of the attacker is attacked, when it is an NpcCar.
+    /// </summary>
     public void usePropToFrontEnemy(int rankIdx, PropType type, Item item)
     {
-        throw new System.NotImplementedException("[Rivals]");
+        attack(rankIdx - 1, rankIdx, type, item);
+    }
+
+    private void attack(int rank, int rankIdx, PropType type, Item item)
+    {
+        if (rank > 0 && rank < rankIdx && rank <= racers.Count && racers[rank - 1] != null)
+        {
+            racers[rank - 1].enemyUseProp(type, item);
+        }
     }
 
     public Transform getFrontCarBody(int rankIdx)
     {
-        throw new System.NotImplementedException("[Rivals]");
+        if (rankIdx < 2 || rankIdx > racers.Count + 1)
+        {
+            return null;
+        }
+        NpcCar car = racers[rankIdx - 2];
+        return car == null ? PlayerCar.instance.trans : car.carBody;
     }
 
     public int getFrontCarRoadIdx(int roadIdx, int rankIdx)
     {
-        throw new System.NotImplementedException("[Rivals]");
+        return getRoadIdx(rankIdx - 1, roadIdx);
     }
 
     public int getBehindCarRoadIdx(int roadIdx, int rankIdx)
     {
-        throw new System.NotImplementedException("[Rivals]");
+        return getRoadIdx(rankIdx + 1, roadIdx);
+    }
+
+    /// <summary>
+    /// The lane of the racer of that rank (the player's car keeps the middle one, 0); with no
+    /// racer there, the lane given.
+    /// </summary>
+    private int getRoadIdx(int rank, int roadIdx)
+    {
+        if (rank < 1 || rank > racers.Count)
+        {
+            return roadIdx;
+        }
+        return racers[rank - 1] == null ? 0 : racers[rank - 1].getCurRoadIdx();
+    }
+
+    /// <summary>
+    /// The racers are ranked by how far along the road they are; each NpcCar hears of a new rank,
+    /// and the player's rank is the prop race's.
+    /// </summary>
+    void FixedUpdate()
+    {
+        if (!PlayerCar.isReady)
+        {
+            return;
+        }
+        racers.Clear();
+        racers.Add(null);
+        racers.AddRange(npcCars);
+        racers.Sort((a, b) => {
+            return getLead(b).CompareTo(getLead(a));
+        });
+        for (int i = 0; i < racers.Count; i++)
+        {
+            if (racers[i] == null)
+            {
+                UIGameForm.Instance.PropRaceRank = i + 1;
+            }
+            else if (racers[i].getRankIdx() != i + 1)
+            {
+                racers[i].updateRankIdx(i + 1);
+            }
+        }
+    }
+
+    /// <summary>
+    /// How far the racer is ahead of the player's car; an NpcCar is on the player's scene or on
+    /// one next to it.
+    /// </summary>
+    private float getLead(NpcCar car)
+    {
+        if (car == null)
+        {
+            return 0f;
+        }
+        Scene scene = PlayerCar.instance.getCurScene();
+        float dis = car.getPassedTime() * car.getCurSplineLen() - PlayerCar.curSplineDis;
+        if (car.getCurScene() == scene)
+        {
+            return dis;
+        }
+        if (car.getCurScene() == scene.nextScene)
+        {
+            return dis + scene.spline.Length;
+        }
+        return dis - car.getCurSplineLen();
     }
 }

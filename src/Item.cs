@@ -12,28 +12,59 @@ public class Item : MonoBehaviour
         Missile
     }
 
+    // Set on an obstacle that moves across the lanes.
     public Transform movedObj;
     public int roadIdx;
     public bool canBeJump;
+    // Put on the road during the race (a racer's prop), so it goes back to the pool.
     public bool isDynamic;
+
+    private Scene curScene;
+    private Transform aimTarget;
+
+    void FixedUpdate()
+    {
+        if (null != aimTarget)
+        {
+            transform.LookAt(aimTarget);
+        }
+    }
 
     public Scene getCurScene()
     {
-        throw new System.NotImplementedException("[Rivals]");
+        return curScene;
     }
 
+    /// <summary>
+    /// Moves the item to that scene's items (null: off the road).
+    /// </summary>
     public void updateScene(Scene scene)
     {
-        throw new System.NotImplementedException("[Rivals]");
+        if (null != curScene)
+        {
+            curScene.items.Remove(this);
+        }
+        curScene = scene;
+        if (null != scene)
+        {
+            scene.items.Add(this);
+        }
     }
 
+    /// <summary>
+    /// On the road of its scene: active, a part of that scene, where it is.
+    /// </summary>
     public void reset()
     {
-        throw new System.NotImplementedException("[Rivals]");
+        transform.parent = curScene.transform;
+        gameObject.SetActive(true);
     }
 
+    /// <summary>
+    /// A missile turns toward that target (null: none).
+    /// </summary>
     public void updateAimTarget(Transform target)
     {
-        throw new System.NotImplementedException("[Rivals]");
+        aimTarget = target;
     }
 }

@@ -24,6 +24,8 @@ public class PlayerCar : MonoBehaviour
     public static int defenseHurtCount;
 
     public Transform trans;
+    // The chosen pet, flying with the car.
+    public Pet pet;
     // The gas left and a full tank; one unit burns for each second of driving.
     public float gas;
     public float maxGas;
@@ -45,6 +47,12 @@ public class PlayerCar : MonoBehaviour
         {
             carMaterials[i] = bodies[i].sharedMaterial;
         }
+    }
+
+    void Start()
+    {
+        pet = Instantiate(Resources.Load<Pet>("Pet_EN/Pet" + Player.ChosePetId));
+        pet.reset(trans);
     }
 
     /// <summary>
