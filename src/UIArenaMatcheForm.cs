@@ -2,33 +2,21 @@ using UnityEngine;
 using NorvaDex.Patterns;
 using NorvaDex.Interfaces;
 
-public class UIArenaMatcheForm : BasePopupUI
+public class UIArenaMatcheForm : UIPopupForm
 {
-    public override void Show()
+    protected override void OnShow()
     {
-        base.Show();
-        if (trans == null)
-        {
-            trans = transform;
-            AddAnimatorControlerList(trans);
-        }
         if (string.IsNullOrEmpty(PlayerData.ArenaPlayers[0].Name))
         {
             PlayerData.UpdateArenaPlayers(ArenaManager.Instance.RandomArenaPlayer());
         }
         UpdatePlayers();
-        PlayShowAnimation();
     }
 
-    public override void OnClick(GameObject obj)
+    protected override void OnButton(GameObject obj)
     {
-        if (IsDelay)
-            return;
         switch (obj.name)
         {
-            case "Close":
-                PlayHideAnimation();
-                break;
             case "Refresh":
                 if (!PlayerData.IsCoinsEnough(GameConfig.REFRESH_ARENA_PLAYER_COST - PlayerData.SALT))
                 {
@@ -44,19 +32,6 @@ public class UIArenaMatcheForm : BasePopupUI
                 Game.gameMode = Game.GameMode.Arena;
                 ((INotifier)Facade.Instance).SendNotification((int)U3DNotice.U3DGame);
                 break;
-        }
-    }
-
-    public override void HideAnimationeEnd()
-    {
-        Hide();
-        if (MainUIMediator.Instance != null && Facade.Instance.HasMediator(MainUIMediator.Instance.MediatorName))
-        {
-            MainUIMediator.ClosePopupUI(trans);
-        }
-        else
-        {
-            GameUIMediator.ClosePopupUI(trans);
         }
     }
 

@@ -1,51 +1,28 @@
 using UnityEngine;
 using NorvaDex.Patterns;
 
-public class UIArenaReviveForm : BasePopupUI
+public class UIArenaReviveForm : UIPopupForm
 {
     private bool IsRevive;
 
-    public override void Show()
+    protected override void OnShow()
     {
-        base.Show();
-        if (trans == null)
-        {
-            trans = transform;
-            AddAnimatorControlerList(trans);
-        }
         IsRevive = false;
-        PlayShowAnimation();
     }
 
-    public override void OnClick(GameObject obj)
+    protected override void OnButton(GameObject obj)
     {
-        if (IsDelay)
-            return;
         switch (obj.name)
         {
-            case "Close":
-                PlayHideAnimation();
-                break;
             case "Revive":
-                if (RiseSdk.Instance.IsPayEnabled())
-                {
-                    RiseSdk.Instance.Pay(NorvaDex.Constant.Billing.BILLING_ARENA_REVIVE);
-                }
+                Pay(NorvaDex.Constant.Billing.BILLING_ARENA_REVIVE);
                 break;
         }
     }
 
     public override void HideAnimationeEnd()
     {
-        Hide();
-        if (MainUIMediator.Instance != null && Facade.Instance.HasMediator(MainUIMediator.Instance.MediatorName))
-        {
-            MainUIMediator.ClosePopupUI(trans);
-        }
-        else
-        {
-            GameUIMediator.ClosePopupUI(trans);
-        }
+        base.HideAnimationeEnd();
         // Declined, the arena race is lost.
         if (IsRevive)
         {

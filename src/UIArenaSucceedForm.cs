@@ -1,24 +1,20 @@
 using UnityEngine;
 using NorvaDex.Patterns;
 
-public class UIArenaSucceedForm : BasePopupUI
+public class UIArenaSucceedForm : UIPopupForm
 {
-    public override void Show()
+    protected override void OnShow()
     {
-        base.Show();
-        if (trans == null)
-        {
-            trans = transform;
-            AddAnimatorControlerList(trans);
-        }
         // The arena score is the best race score, kept plus 9527.
         if (UIGameForm.Instance.GameScore > PlayerData.ArenaScore)
         {
             PlayerData.UpdateArenaScore(UIGameForm.Instance.GameScore);
         }
-        PlayShowAnimation();
     }
 
+    /// <summary>
+    /// Close does not hide the popup: it leaves the race for the UI scene.
+    /// </summary>
     public override void OnClick(GameObject obj)
     {
         if (IsDelay)
@@ -28,19 +24,6 @@ public class UIArenaSucceedForm : BasePopupUI
             case "Close":
                 Facade.Instance.SendNotification(NorvaDex.Constant.NotificationName.LOAD_MAIN_UI_SCENE);
                 break;
-        }
-    }
-
-    public override void HideAnimationeEnd()
-    {
-        Hide();
-        if (MainUIMediator.Instance != null && Facade.Instance.HasMediator(MainUIMediator.Instance.MediatorName))
-        {
-            MainUIMediator.ClosePopupUI(trans);
-        }
-        else
-        {
-            GameUIMediator.ClosePopupUI(trans);
         }
     }
 }

@@ -5,7 +5,7 @@ using NorvaDex.Patterns;
 /// The level map: its LevelButtons open the ready popup of their level, Back returns to the
 /// garage; the top bar is the garage's.
 /// </summary>
-public class UIBigMapForm : BasePopupUI
+public class UIBigMapForm : UIPopupForm
 {
     public static UIBigMapForm Instance = null;
     public static bool HasActive = false;
@@ -18,15 +18,12 @@ public class UIBigMapForm : BasePopupUI
         Instance = this;
     }
 
-    public override void Show()
+    protected override void OnShow()
     {
-        base.Show();
-        if (trans == null)
+        if (LevelButtons == null)
         {
-            trans = transform;
             TopBar = trans.Find("TopBar").GetComponent<UITopBar>();
             LevelButtons = trans.GetComponentsInChildren<LevelButton>(true);
-            AddAnimatorControlerList(trans);
         }
         // Start finds the button's parts once, then draws its lock and stars.
         for (int i = 0; i < LevelButtons.Length; i++)
@@ -38,7 +35,6 @@ public class UIBigMapForm : BasePopupUI
         UpdateTimeBar((!PlayerData.IsVip ? GameConfig.POWER_INTERVAL_TIME : GameConfig.POWER_INTERVAL_TIME_VIP) - PlayerData.PowerRemaindertSecends);
         trans.Find("Activity/Dot").gameObject.SetActive(HasActive);
         UpdateGiftCenterButtDot();
-        PlayShowAnimation();
     }
 
     public override void OnClick(GameObject obj)

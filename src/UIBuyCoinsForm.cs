@@ -1,59 +1,20 @@
 using UnityEngine;
-using NorvaDex.Patterns;
 
-public class UIBuyCoinsForm : BasePopupUI
+public class UIBuyCoinsForm : UIPopupForm
 {
-    public override void Show()
+    protected override void OnButton(GameObject obj)
     {
-        base.Show();
-        if (trans == null)
-        {
-            trans = transform;
-            AddAnimatorControlerList(trans);
-        }
-        PlayShowAnimation();
-    }
-
-    public override void OnClick(GameObject obj)
-    {
-        if (IsDelay)
-            return;
         switch (obj.name)
         {
-            case "Close":
-                PlayHideAnimation();
-                break;
             case "Coins":
-                if (RiseSdk.Instance.IsPayEnabled())
-                {
-                    RiseSdk.Instance.Pay(GameConfig.BILLING_150K_COINS);
-                }
+                Pay(GameConfig.BILLING_150K_COINS);
                 break;
             case "Coin20000":
-                if (RiseSdk.Instance.IsPayEnabled())
-                {
-                    RiseSdk.Instance.Pay(GameConfig.BILLING_20K_COINS);
-                }
+                Pay(GameConfig.BILLING_20K_COINS);
                 break;
             case "Coin80000":
-                if (RiseSdk.Instance.IsPayEnabled())
-                {
-                    RiseSdk.Instance.Pay(GameConfig.BILLING_80K_COINS);
-                }
+                Pay(GameConfig.BILLING_80K_COINS);
                 break;
-        }
-    }
-
-    public override void HideAnimationeEnd()
-    {
-        Hide();
-        if (MainUIMediator.Instance != null && Facade.Instance.HasMediator(MainUIMediator.Instance.MediatorName))
-        {
-            MainUIMediator.ClosePopupUI(trans);
-        }
-        else
-        {
-            GameUIMediator.ClosePopupUI(trans);
         }
     }
 
@@ -62,13 +23,10 @@ public class UIBuyCoinsForm : BasePopupUI
     /// </summary>
     public void BuyCoinsSuccess()
     {
-        if (MainUIMediator.Instance != null && Facade.Instance.HasMediator(MainUIMediator.Instance.MediatorName))
+        if (InMainUI())
         {
             MainUIMediator.UpdateTopBar();
         }
-        if (gameObject.activeInHierarchy)
-        {
-            PlayHideAnimation();
-        }
+        HideIfActive();
     }
 }

@@ -1,47 +1,14 @@
 using UnityEngine;
-using NorvaDex.Patterns;
 
-public class UIBuyPetFoodForm : BasePopupUI
+public class UIBuyPetFoodForm : UIPopupForm
 {
-    public override void Show()
+    protected override void OnButton(GameObject obj)
     {
-        base.Show();
-        if (trans == null)
-        {
-            trans = transform;
-            AddAnimatorControlerList(trans);
-        }
-        PlayShowAnimation();
-    }
-
-    public override void OnClick(GameObject obj)
-    {
-        if (IsDelay)
-            return;
         switch (obj.name)
         {
-            case "Close":
-                PlayHideAnimation();
-                break;
             case "DoBilling":
-                if (RiseSdk.Instance.IsPayEnabled())
-                {
-                    RiseSdk.Instance.Pay(GameConfig.BILLING_PETS_FOOD);
-                }
+                Pay(GameConfig.BILLING_PETS_FOOD);
                 break;
-        }
-    }
-
-    public override void HideAnimationeEnd()
-    {
-        Hide();
-        if (MainUIMediator.Instance != null && Facade.Instance.HasMediator(MainUIMediator.Instance.MediatorName))
-        {
-            MainUIMediator.ClosePopupUI(trans);
-        }
-        else
-        {
-            GameUIMediator.ClosePopupUI(trans);
         }
     }
 
@@ -50,9 +17,6 @@ public class UIBuyPetFoodForm : BasePopupUI
     /// </summary>
     public void BuyCoinsSuccess()
     {
-        if (gameObject.activeInHierarchy)
-        {
-            PlayHideAnimation();
-        }
+        HideIfActive();
     }
 }

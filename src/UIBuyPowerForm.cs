@@ -1,28 +1,11 @@
 using UnityEngine;
-using NorvaDex.Patterns;
 
-public class UIBuyPowerForm : BasePopupUI
+public class UIBuyPowerForm : UIPopupForm
 {
-    public override void Show()
+    protected override void OnButton(GameObject obj)
     {
-        base.Show();
-        if (trans == null)
-        {
-            trans = transform;
-            AddAnimatorControlerList(trans);
-        }
-        PlayShowAnimation();
-    }
-
-    public override void OnClick(GameObject obj)
-    {
-        if (IsDelay)
-            return;
         switch (obj.name)
         {
-            case "Close":
-                PlayHideAnimation();
-                break;
             case "Buy":
                 if (!PlayerData.IsCoinsEnough(GameConfig.MAX_POWER_COST_COINS - PlayerData.SALT))
                 {
@@ -33,19 +16,6 @@ public class UIBuyPowerForm : BasePopupUI
                 MainUIMediator.getPower();
                 PlayHideAnimation();
                 break;
-        }
-    }
-
-    public override void HideAnimationeEnd()
-    {
-        Hide();
-        if (MainUIMediator.Instance != null && Facade.Instance.HasMediator(MainUIMediator.Instance.MediatorName))
-        {
-            MainUIMediator.ClosePopupUI(trans);
-        }
-        else
-        {
-            GameUIMediator.ClosePopupUI(trans);
         }
     }
 }

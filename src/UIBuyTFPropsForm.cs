@@ -1,7 +1,6 @@
 using UnityEngine;
-using NorvaDex.Patterns;
 
-public class UIBuyTFPropsForm : BasePopupUI
+public class UIBuyTFPropsForm : UIPopupForm
 {
     public enum TFPropsType
     {
@@ -11,45 +10,13 @@ public class UIBuyTFPropsForm : BasePopupUI
 
     public TFPropsType PropsType;
 
-    public override void Show()
+    protected override void OnButton(GameObject obj)
     {
-        base.Show();
-        if (trans == null)
-        {
-            trans = transform;
-            AddAnimatorControlerList(trans);
-        }
-        PlayShowAnimation();
-    }
-
-    public override void OnClick(GameObject obj)
-    {
-        if (IsDelay)
-            return;
         switch (obj.name)
         {
-            case "Close":
-                PlayHideAnimation();
-                break;
             case "Buy":
-                if (RiseSdk.Instance.IsPayEnabled())
-                {
-                    RiseSdk.Instance.Pay(PropsType == TFPropsType.Missile ? NorvaDex.Constant.Billing.BILLING_TFPROPS_SIXTY : NorvaDex.Constant.Billing.BILLING_TFPROPS_THIRTY);
-                }
+                Pay(PropsType == TFPropsType.Missile ? NorvaDex.Constant.Billing.BILLING_TFPROPS_SIXTY : NorvaDex.Constant.Billing.BILLING_TFPROPS_THIRTY);
                 break;
-        }
-    }
-
-    public override void HideAnimationeEnd()
-    {
-        Hide();
-        if (MainUIMediator.Instance != null && Facade.Instance.HasMediator(MainUIMediator.Instance.MediatorName))
-        {
-            MainUIMediator.ClosePopupUI(trans);
-        }
-        else
-        {
-            GameUIMediator.ClosePopupUI(trans);
         }
     }
 

@@ -1,48 +1,22 @@
 using UnityEngine;
-using NorvaDex.Patterns;
 
-public class UIDailyMissionForm : BasePopupUI
+public class UIDailyMissionForm : UIPopupForm
 {
-    public override void Show()
+    protected override void OnShow()
     {
-        base.Show();
-        if (trans == null)
-        {
-            trans = transform;
-            AddAnimatorControlerList(trans);
-        }
         UpdateInfo();
-        PlayShowAnimation();
     }
 
-    public override void OnClick(GameObject obj)
+    protected override void OnButton(GameObject obj)
     {
-        if (IsDelay)
-            return;
         switch (obj.name)
         {
-            case "Close":
-                PlayHideAnimation();
-                break;
             case "Reward0":
             case "Reward1":
             case "Reward2":
             case "Reward3":
                 TakeReward(obj.name[6] - '0');
                 break;
-        }
-    }
-
-    public override void HideAnimationeEnd()
-    {
-        Hide();
-        if (MainUIMediator.Instance != null && Facade.Instance.HasMediator(MainUIMediator.Instance.MediatorName))
-        {
-            MainUIMediator.ClosePopupUI(trans);
-        }
-        else
-        {
-            GameUIMediator.ClosePopupUI(trans);
         }
     }
 

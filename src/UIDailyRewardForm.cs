@@ -1,46 +1,20 @@
 using System;
 using UnityEngine;
-using NorvaDex.Patterns;
 
-public class UIDailyRewardForm : BasePopupUI
+public class UIDailyRewardForm : UIPopupForm
 {
-    public override void Show()
+    protected override void OnShow()
     {
-        base.Show();
-        if (trans == null)
-        {
-            trans = transform;
-            AddAnimatorControlerList(trans);
-        }
         UpdateInfo();
-        PlayShowAnimation();
     }
 
-    public override void OnClick(GameObject obj)
+    protected override void OnButton(GameObject obj)
     {
-        if (IsDelay)
-            return;
         switch (obj.name)
         {
-            case "Close":
-                PlayHideAnimation();
-                break;
             case "Sign":
                 Sign();
                 break;
-        }
-    }
-
-    public override void HideAnimationeEnd()
-    {
-        Hide();
-        if (MainUIMediator.Instance != null && Facade.Instance.HasMediator(MainUIMediator.Instance.MediatorName))
-        {
-            MainUIMediator.ClosePopupUI(trans);
-        }
-        else
-        {
-            GameUIMediator.ClosePopupUI(trans);
         }
     }
 

@@ -1,16 +1,10 @@
 using UnityEngine;
 using NorvaDex.Patterns;
 
-public class UIEndlessCompleteForm : BasePopupUI
+public class UIEndlessCompleteForm : UIPopupForm
 {
-    public override void Show()
+    protected override void OnShow()
     {
-        base.Show();
-        if (trans == null)
-        {
-            trans = transform;
-            AddAnimatorControlerList(trans);
-        }
         // The best score is kept plus 9527, as the other counters.
         if (UIGameForm.Instance.GameScore > PlayerData.EndlessBestScore)
         {
@@ -18,9 +12,11 @@ public class UIEndlessCompleteForm : BasePopupUI
         }
         trans.Find("Score").GetComponent<UILabel>().text = (UIGameForm.Instance.GameScore - PlayerData.SALT).ToString();
         trans.Find("Best").GetComponent<UILabel>().text = (PlayerData.EndlessBestScore - PlayerData.SALT).ToString();
-        PlayShowAnimation();
     }
 
+    /// <summary>
+    /// Close does not hide the popup: it leaves the race for the UI scene.
+    /// </summary>
     public override void OnClick(GameObject obj)
     {
         if (IsDelay)
@@ -33,19 +29,6 @@ public class UIEndlessCompleteForm : BasePopupUI
             case "Rank":
                 Facade.Instance.SendNotification(NorvaDex.Constant.NotificationName.UPLOAD_ENDLESS_SCORE);
                 break;
-        }
-    }
-
-    public override void HideAnimationeEnd()
-    {
-        Hide();
-        if (MainUIMediator.Instance != null && Facade.Instance.HasMediator(MainUIMediator.Instance.MediatorName))
-        {
-            MainUIMediator.ClosePopupUI(trans);
-        }
-        else
-        {
-            GameUIMediator.ClosePopupUI(trans);
         }
     }
 }

@@ -1,19 +1,11 @@
 using UnityEngine;
 using NorvaDex.Patterns;
 
-public class UIFailedForm : BasePopupUI
+public class UIFailedForm : UIPopupForm
 {
-    public override void Show()
-    {
-        base.Show();
-        if (trans == null)
-        {
-            trans = transform;
-            AddAnimatorControlerList(trans);
-        }
-        PlayShowAnimation();
-    }
-
+    /// <summary>
+    /// Close does not hide the popup: it leaves the race for the UI scene.
+    /// </summary>
     public override void OnClick(GameObject obj)
     {
         if (IsDelay)
@@ -26,19 +18,6 @@ public class UIFailedForm : BasePopupUI
             case "Close":
                 Facade.Instance.SendNotification(NorvaDex.Constant.NotificationName.LOAD_GAME_UI_SCENE);
                 break;
-        }
-    }
-
-    public override void HideAnimationeEnd()
-    {
-        Hide();
-        if (MainUIMediator.Instance != null && Facade.Instance.HasMediator(MainUIMediator.Instance.MediatorName))
-        {
-            MainUIMediator.ClosePopupUI(trans);
-        }
-        else
-        {
-            GameUIMediator.ClosePopupUI(trans);
         }
     }
 }

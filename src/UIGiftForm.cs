@@ -1,47 +1,14 @@
 using UnityEngine;
-using NorvaDex.Patterns;
 
-public class UIGiftForm : BasePopupUI
+public class UIGiftForm : UIPopupForm
 {
-    public override void Show()
+    protected override void OnButton(GameObject obj)
     {
-        base.Show();
-        if (trans == null)
-        {
-            trans = transform;
-            AddAnimatorControlerList(trans);
-        }
-        PlayShowAnimation();
-    }
-
-    public override void OnClick(GameObject obj)
-    {
-        if (IsDelay)
-            return;
         switch (obj.name)
         {
-            case "Close":
-                PlayHideAnimation();
-                break;
             case "DoBilling":
-                if (RiseSdk.Instance.IsPayEnabled())
-                {
-                    RiseSdk.Instance.Pay(GameConfig.BILLING_NEW_GUY_GIFT);
-                }
+                Pay(GameConfig.BILLING_NEW_GUY_GIFT);
                 break;
-        }
-    }
-
-    public override void HideAnimationeEnd()
-    {
-        Hide();
-        if (MainUIMediator.Instance != null && Facade.Instance.HasMediator(MainUIMediator.Instance.MediatorName))
-        {
-            MainUIMediator.ClosePopupUI(trans);
-        }
-        else
-        {
-            GameUIMediator.ClosePopupUI(trans);
         }
     }
 
@@ -50,10 +17,7 @@ public class UIGiftForm : BasePopupUI
     /// </summary>
     public void DoBillingSuccess()
     {
-        if (gameObject.activeInHierarchy)
-        {
-            PlayHideAnimation();
-        }
+        HideIfActive();
     }
 
     /// <summary>
@@ -61,9 +25,6 @@ public class UIGiftForm : BasePopupUI
     /// </summary>
     public void DoBillingFailed()
     {
-        if (gameObject.activeInHierarchy)
-        {
-            PlayHideAnimation();
-        }
+        HideIfActive();
     }
 }

@@ -1,8 +1,7 @@
 using System;
 using UnityEngine;
-using NorvaDex.Patterns;
 
-public class UILotteryForm : BasePopupUI
+public class UILotteryForm : UIPopupForm
 {
     // The reward kinds of Data/LotteryData ("RewardType" holds these names).
     public enum LotteryResultType
@@ -25,27 +24,15 @@ public class UILotteryForm : BasePopupUI
 
     private LotteryDataManger lotteryData;
 
-    public override void Show()
+    protected override void OnShow()
     {
-        base.Show();
-        if (trans == null)
-        {
-            trans = transform;
-            AddAnimatorControlerList(trans);
-        }
         UpdateOnceButton();
-        PlayShowAnimation();
     }
 
-    public override void OnClick(GameObject obj)
+    protected override void OnButton(GameObject obj)
     {
-        if (IsDelay)
-            return;
         switch (obj.name)
         {
-            case "Close":
-                PlayHideAnimation();
-                break;
             case "Once":
                 if (IsFreeLottery)
                 {
@@ -69,24 +56,11 @@ public class UILotteryForm : BasePopupUI
                     PlayerData.UpdateCoins(PlayerData.Coins - GameConfig.LOTTERY_COST + PlayerData.SALT);
                     DoLotteryTen();
                 }
-                else if (RiseSdk.Instance.IsPayEnabled())
+                else
                 {
-                    RiseSdk.Instance.Pay(GameConfig.BILLING_LOTTERY_TEN);
+                    Pay(GameConfig.BILLING_LOTTERY_TEN);
                 }
                 break;
-        }
-    }
-
-    public override void HideAnimationeEnd()
-    {
-        Hide();
-        if (MainUIMediator.Instance != null && Facade.Instance.HasMediator(MainUIMediator.Instance.MediatorName))
-        {
-            MainUIMediator.ClosePopupUI(trans);
-        }
-        else
-        {
-            GameUIMediator.ClosePopupUI(trans);
         }
     }
 
@@ -168,7 +142,7 @@ public class UILotteryForm : BasePopupUI
     {
         transform.Find("Result").GetComponent<UILabel>().text = result;
         UpdateOnceButton();
-        if (MainUIMediator.Instance != null && Facade.Instance.HasMediator(MainUIMediator.Instance.MediatorName))
+        if (InMainUI())
         {
             MainUIMediator.UpdateTopBar();
         }

@@ -5,20 +5,9 @@ using NorvaDex.Patterns;
 /// The first screen of the UI scene: Start leaves it for the garage, Rank, Arena and Endless open
 /// their popups over it.
 /// </summary>
-public class UIMainForm : BasePopupUI
+public class UIMainForm : UIPopupForm
 {
     private int FormId;
-
-    public override void Show()
-    {
-        base.Show();
-        if (trans == null)
-        {
-            trans = transform;
-            AddAnimatorControlerList(trans);
-        }
-        PlayShowAnimation();
-    }
 
     public override void OnClick(GameObject obj)
     {

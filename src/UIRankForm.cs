@@ -1,44 +1,5 @@
-using UnityEngine;
-using NorvaDex.Patterns;
-
-public class UIRankForm : BasePopupUI
+public class UIRankForm : UIPopupForm
 {
-    public override void Show()
-    {
-        base.Show();
-        if (trans == null)
-        {
-            trans = transform;
-            AddAnimatorControlerList(trans);
-        }
-        PlayShowAnimation();
-    }
-
-    public override void OnClick(GameObject obj)
-    {
-        if (IsDelay)
-            return;
-        switch (obj.name)
-        {
-            case "Close":
-                PlayHideAnimation();
-                break;
-        }
-    }
-
-    public override void HideAnimationeEnd()
-    {
-        Hide();
-        if (MainUIMediator.Instance != null && Facade.Instance.HasMediator(MainUIMediator.Instance.MediatorName))
-        {
-            MainUIMediator.ClosePopupUI(trans);
-        }
-        else
-        {
-            GameUIMediator.ClosePopupUI(trans);
-        }
-    }
-
     /// <summary>
     /// The cloud's leaderboard, a JSON array of {"n": name, "s": score}, one line an entry on List.
     /// </summary>

@@ -5,16 +5,10 @@ using NorvaDex.Patterns;
 /// The popup before a level: the chosen level's three missions (Mission0..2: Describe, Done);
 /// Start spends the power of a run and goes to the race.
 /// </summary>
-public class UIReadyForm : BasePopupUI
+public class UIReadyForm : UIPopupForm
 {
-    public override void Show()
+    protected override void OnShow()
     {
-        base.Show();
-        if (trans == null)
-        {
-            trans = transform;
-            AddAnimatorControlerList(trans);
-        }
         LevelMission[] missions = LevelMissionManager.GetInstace().GetLevelMission(Player.ChoseLevelId);
         for (int i = 0; i < missions.Length; i++)
         {
@@ -22,18 +16,12 @@ public class UIReadyForm : BasePopupUI
             mission.Find("Describe").GetComponent<UILabel>().text = missions[i].Describe;
             mission.Find("Done").gameObject.SetActive(PlayerData.IsMissionComplete(Player.ChoseLevelId, i));
         }
-        PlayShowAnimation();
     }
 
-    public override void OnClick(GameObject obj)
+    protected override void OnButton(GameObject obj)
     {
-        if (IsDelay)
-            return;
         switch (obj.name)
         {
-            case "Close":
-                PlayHideAnimation();
-                break;
             case "Start":
                 StartGame();
                 break;
@@ -57,18 +45,5 @@ public class UIReadyForm : BasePopupUI
             PlayerData.UpdatePower(PlayerData.Power - cost);
         }
         Facade.Instance.SendNotification((int)U3DNotice.U3DGame);
-    }
-
-    public override void HideAnimationeEnd()
-    {
-        Hide();
-        if (MainUIMediator.Instance != null && Facade.Instance.HasMediator(MainUIMediator.Instance.MediatorName))
-        {
-            MainUIMediator.ClosePopupUI(trans);
-        }
-        else
-        {
-            GameUIMediator.ClosePopupUI(trans);
-        }
     }
 }

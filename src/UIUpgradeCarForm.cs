@@ -1,51 +1,22 @@
 using UnityEngine;
-using NorvaDex.Patterns;
 
-public class UIUpgradeCarForm : BasePopupUI
+public class UIUpgradeCarForm : UIPopupForm
 {
-    public override void Show()
+    protected override void OnShow()
     {
-        base.Show();
-        if (trans == null)
-        {
-            trans = transform;
-            AddAnimatorControlerList(trans);
-        }
         UpdateInfo();
-        PlayShowAnimation();
     }
 
-    public override void OnClick(GameObject obj)
+    protected override void OnButton(GameObject obj)
     {
-        if (IsDelay)
-            return;
         switch (obj.name)
         {
-            case "Close":
-                PlayHideAnimation();
-                break;
             case "Upgrade":
                 Upgrade((DTCarsData.CarsAbility)System.Enum.Parse(typeof(DTCarsData.CarsAbility), obj.transform.parent.name));
                 break;
             case "UpgradeMax":
-                if (RiseSdk.Instance.IsPayEnabled())
-                {
-                    RiseSdk.Instance.Pay(GameConfig.BILLING_UPGRADE_MAX);
-                }
+                Pay(GameConfig.BILLING_UPGRADE_MAX);
                 break;
-        }
-    }
-
-    public override void HideAnimationeEnd()
-    {
-        Hide();
-        if (MainUIMediator.Instance != null && Facade.Instance.HasMediator(MainUIMediator.Instance.MediatorName))
-        {
-            MainUIMediator.ClosePopupUI(trans);
-        }
-        else
-        {
-            GameUIMediator.ClosePopupUI(trans);
         }
     }
 
@@ -106,7 +77,7 @@ public class UIUpgradeCarForm : BasePopupUI
     private void Upgraded()
     {
         UpdateInfo();
-        if (MainUIMediator.Instance != null && Facade.Instance.HasMediator(MainUIMediator.Instance.MediatorName))
+        if (InMainUI())
         {
             MainUIMediator.UpdateTopBar();
             if (UISelectCarForm.Instance != null && UISelectCarForm.Instance.gameObject.activeInHierarchy)

@@ -1,20 +1,16 @@
 using UnityEngine;
 using NorvaDex.Patterns;
 
-public class UIVictoryForm : BasePopupUI
+public class UIVictoryForm : UIPopupForm
 {
-    public override void Show()
+    protected override void OnShow()
     {
-        base.Show();
-        if (trans == null)
-        {
-            trans = transform;
-            AddAnimatorControlerList(trans);
-        }
         SaveLevel();
-        PlayShowAnimation();
     }
 
+    /// <summary>
+    /// Close does not hide the popup: it leaves the race for the UI scene.
+    /// </summary>
     public override void OnClick(GameObject obj)
     {
         if (IsDelay)
@@ -24,19 +20,6 @@ public class UIVictoryForm : BasePopupUI
             case "Close":
                 Facade.Instance.SendNotification(NorvaDex.Constant.NotificationName.LOAD_GAME_UI_SCENE);
                 break;
-        }
-    }
-
-    public override void HideAnimationeEnd()
-    {
-        Hide();
-        if (MainUIMediator.Instance != null && Facade.Instance.HasMediator(MainUIMediator.Instance.MediatorName))
-        {
-            MainUIMediator.ClosePopupUI(trans);
-        }
-        else
-        {
-            GameUIMediator.ClosePopupUI(trans);
         }
     }
 

@@ -1,0 +1,93 @@
+using UnityEngine;
+using NorvaDex.Patterns;
+
+/// <summary>
+/// A popup that plays its show animation on Show, its hide animation on Close, and when that ends
+/// leaves the popup stack of the mediator that runs: the garage's when it is registered, else the
+/// race's.
+/// </summary>
+public abstract class UIPopupForm : BasePopupUI
+{
+    public override void Show()
+    {
+        base.Show();
+        if (trans == null)
+        {
+            trans = transform;
+            AddAnimatorControlerList(trans);
+        }
+        OnShow();
+        PlayShowAnimation();
+    }
+
+    /// <summary>
+    /// A form's own part of each Show, before its show animation.
+    /// </summary>
+    protected virtual void OnShow()
+    {
+    }
+
+    public override void OnClick(GameObject obj)
+    {
+        if (IsDelay)
+            return;
+        if (obj.name == "Close")
+        {
+            PlayHideAnimation();
+        }
+        else
+        {
+            OnButton(obj);
+        }
+    }
+
+    /// <summary>
+    /// A form's other buttons, under the same IsDelay guard as Close.
+    /// </summary>
+    protected virtual void OnButton(GameObject obj)
+    {
+    }
+
+    public override void HideAnimationeEnd()
+    {
+        Hide();
+        if (InMainUI())
+        {
+            MainUIMediator.ClosePopupUI(trans);
+        }
+        else
+        {
+            GameUIMediator.ClosePopupUI(trans);
+        }
+    }
+
+    /// <summary>
+    /// True when MainUIMediator is registered (the UI scene), false in the race.
+    /// </summary>
+    protected static bool InMainUI()
+    {
+        return MainUIMediator.Instance != null && Facade.Instance.HasMediator(MainUIMediator.Instance.MediatorName);
+    }
+
+    /// <summary>
+    /// Asks for the payment when paying is enabled; the answer comes to the mediator.
+    /// </summary>
+    protected static void Pay(int billingId)
+    {
+        if (RiseSdk.Instance.IsPayEnabled())
+        {
+            RiseSdk.Instance.Pay(billingId);
+        }
+    }
+
+    /// <summary>
+    /// Plays the hide animation when the popup is shown (a payment's answer may come when it is not).
+    /// </summary>
+    protected void HideIfActive()
+    {
+        if (gameObject.activeInHierarchy)
+        {
+            PlayHideAnimation();
+        }
+    }
+}
