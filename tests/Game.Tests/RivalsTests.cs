@@ -112,6 +112,7 @@ public class RivalsTests
         NpcCar a = Race(Game.GameMode.Level, 0), b = Leader(a);
         SceneFixture.RunUntil(delegate
         {
+            b.curPropType = Game.PropType.None;     // no earlier prop used on the way
             b.eatProp(Item.ItemType.RandProp);
             return b.curPropType == Game.PropType.UFO || b.curPropType == Game.PropType.Missile;
         }, 600);
