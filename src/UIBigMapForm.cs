@@ -137,40 +137,13 @@ public class UIBigMapForm : UIPopupForm
             return;
         for (int i = 0; i < GameConfig.TIME_REWARD_LIST.GetLength(1); i++)
         {
-            AddReward((GameConfig.DailyRewardType)GameConfig.TIME_REWARD_LIST[progress, i, 0], GameConfig.TIME_REWARD_LIST[progress, i, 1] - PlayerData.SALT);
+            UIDailyRewardForm.GetReward((GameConfig.DailyRewardType)GameConfig.TIME_REWARD_LIST[progress, i, 0], GameConfig.TIME_REWARD_LIST[progress, i, 1] - PlayerData.SALT);
         }
         PlayerData.UpateteTimeRewardProgress(PlayerData.TimeRewardProgress + 1);
         PlayerData.UpdateTimeRewardInterval(PlayerData.SALT);
         PlayerData.UpdateTimeRewardGetTimePoint(now + PlayerData.SALT);
         UpdateTopBar();
         PlayerData.SaveData();
-    }
-
-    private void AddReward(GameConfig.DailyRewardType type, int amount)
-    {
-        switch (type)
-        {
-            case GameConfig.DailyRewardType.Coins:
-                PlayerData.UpdateCoins(PlayerData.Coins + amount);
-                TipsManager.AddTip(TipsManager.TipType.TipCoins, amount);
-                break;
-            case GameConfig.DailyRewardType.EndlessStartSprints:
-                PlayerData.UpdateEndlessStartSprints(PlayerData.EndlessStartSprints + amount);
-                TipsManager.AddTip(TipsManager.TipType.TipEndlessStartSprint, amount);
-                break;
-            case GameConfig.DailyRewardType.EndlessRadars:
-                PlayerData.UpdateEndlessRadars(PlayerData.EndlessRadars + amount);
-                TipsManager.AddTip(TipsManager.TipType.TipEndlessRadar, amount);
-                break;
-            case GameConfig.DailyRewardType.EndlessComboLastTimes:
-                PlayerData.UpdateEndlessComboLastTimes(PlayerData.EndlessComboLastTimes + amount);
-                TipsManager.AddTip(TipsManager.TipType.TipEndlessComboLastTime, amount);
-                break;
-            case GameConfig.DailyRewardType.EndlessScoreAddition:
-                PlayerData.UpdateEndlessScoreAddition(PlayerData.EndlessScoreAddition + amount);
-                TipsManager.AddTip(TipsManager.TipType.TipEndlessScoreAddition, amount);
-                break;
-        }
     }
 
     /// <summary>
