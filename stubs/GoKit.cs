@@ -5,10 +5,6 @@ using System.Collections.Generic;
 using System.Reflection;
 using UnityEngine;
 
-public class AbstractGoTween
-{
-}
-
 public class GoTweenConfig
 {
     internal readonly List<string> names = new List<string>();
@@ -27,7 +23,7 @@ public class GoTweenConfig
     }
 }
 
-public class GoTween : AbstractGoTween
+public class GoTween
 {
     internal object target;
     internal float duration;
@@ -35,9 +31,9 @@ public class GoTween : AbstractGoTween
     private float elapsed;
     private PropertyInfo[] props;
     private Vector3[] starts;
-    private Action<AbstractGoTween> onComplete;
+    private Action<GoTween> onComplete;
 
-    public void setOnCompleteHandler(Action<AbstractGoTween> onComplete) { this.onComplete = onComplete; }
+    public void setOnCompleteHandler(Action<GoTween> onComplete) { this.onComplete = onComplete; }
 
     // True when the tween is over (finished, or its target destroyed).
     internal bool Tick(float dt)

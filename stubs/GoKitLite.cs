@@ -7,14 +7,8 @@ using UnityEngine;
 
 namespace Prime31.GoKitLite
 {
-    public interface IGoKitLiteTweenProperty
-    {
-        void prepareForUse();
-        void tick(float easedTime);
-    }
-
     // Tweens a public float property, read and written by reflection.
-    public class FloatTweenPropertyLite : IGoKitLiteTweenProperty
+    public class FloatTweenPropertyLite
     {
         private readonly object target;
         private readonly PropertyInfo property;
@@ -31,13 +25,13 @@ namespace Prime31.GoKitLite
             this.isRelative = isRelative;
         }
 
-        public void prepareForUse()
+        internal void prepareForUse()
         {
             from = (float)property.GetValue(target, null);
             to = isRelative ? from + endValue : endValue;
         }
 
-        public void tick(float easedTime) { property.SetValue(target, from + (to - from) * easedTime, null); }
+        internal void tick(float easedTime) { property.SetValue(target, from + (to - from) * easedTime, null); }
     }
 
     // Each ease maps the time t (0 to d) to the share of the change done.
@@ -75,7 +69,7 @@ namespace Prime31.GoKitLite
         public class Tween
         {
             internal Transform transform;
-            internal IGoKitLiteTweenProperty property;
+            internal FloatTweenPropertyLite property;
             internal bool rotation;
             internal bool isRelative;
             internal Vector3 target;
@@ -153,7 +147,7 @@ namespace Prime31.GoKitLite
             }
         }
 
-        private Tween Add(Transform trans, IGoKitLiteTweenProperty property, float duration, float delay, Func<float, float, float> easeFunction)
+        private Tween Add(Transform trans, FloatTweenPropertyLite property, float duration, float delay, Func<float, float, float> easeFunction)
         {
             Tween t = new Tween();
             t.transform = trans;
@@ -165,7 +159,7 @@ namespace Prime31.GoKitLite
             return t;
         }
 
-        public Tween propertyTween(IGoKitLiteTweenProperty propertyTween, float duration, float delay = 0, Func<float, float, float> easeFunction = null)
+        public Tween propertyTween(FloatTweenPropertyLite propertyTween, float duration, float delay = 0, Func<float, float, float> easeFunction = null)
         {
             return Add(null, propertyTween, duration, delay, easeFunction);
         }

@@ -1,4 +1,4 @@
-// Stand-in for NGUI (the UI widget library): labels, sprites, sliders and panels that keep the values set on them.
+// Stand-in for NGUI (the UI widget library): labels, sprites and sliders that keep the values set on them; panels.
 using UnityEngine;
 
 public class UIWidget : MonoBehaviour
@@ -27,9 +27,6 @@ public class UILabel : UIWidget
 
 public class UIPanel : MonoBehaviour
 {
-    [SerializeField] private float mAlpha = 1f;
-
-    public float alpha { get { return mAlpha; } set { mAlpha = Mathf.Clamp01(value); } }
 }
 
 public class UISlider : MonoBehaviour

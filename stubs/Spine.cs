@@ -13,8 +13,6 @@ namespace Spine
     public class TrackEntry
     {
         public Animation Animation { get; internal set; }
-        public bool Loop { get; internal set; }
-        public float Delay { get; internal set; }
         public TrackEntry Next { get; internal set; }
     }
 
@@ -25,7 +23,7 @@ namespace Spine
         // Replaces what the track plays, queue included.
         public TrackEntry SetAnimation(int trackIndex, string animationName, bool loop)
         {
-            TrackEntry e = Entry(trackIndex, animationName, loop, 0f);
+            TrackEntry e = Entry(animationName);
             tracks[trackIndex] = e;
             return e;
         }
@@ -33,7 +31,7 @@ namespace Spine
         // Queues the animation after the track's last one, or starts it on an empty track.
         public TrackEntry AddAnimation(int trackIndex, string animationName, bool loop, float delay)
         {
-            TrackEntry e = Entry(trackIndex, animationName, loop, delay);
+            TrackEntry e = Entry(animationName);
             TrackEntry last = GetCurrent(trackIndex);
             if (last == null)
             {
@@ -51,13 +49,11 @@ namespace Spine
             return tracks.TryGetValue(trackIndex, out e) ? e : null;
         }
 
-        private static TrackEntry Entry(int trackIndex, string animationName, bool loop, float delay)
+        private static TrackEntry Entry(string animationName)
         {
             TrackEntry e = new TrackEntry();
             e.Animation = new Animation();
             e.Animation.Name = animationName;
-            e.Loop = loop;
-            e.Delay = delay;
             return e;
         }
     }

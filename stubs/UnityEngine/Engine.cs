@@ -1,6 +1,6 @@
 // Stand-in for the Unity engine (UnityEngine): the frame loop behind the objects. It sends Unity's messages
-// (Awake, OnEnable, Start, FixedUpdate, Update, LateUpdate, OnDisable, OnDestroy) to enabled behaviours of active
-// objects, runs coroutines and invokes, destroys at the end of the frame, clones hierarchies and loads scenes.
+// (Awake, OnEnable, Start, FixedUpdate, Update, LateUpdate, OnDisable) to enabled behaviours of active objects,
+// runs coroutines and invokes, destroys at the end of the frame, clones hierarchies and loads scenes.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -27,7 +27,6 @@ namespace UnityEngine
             public string method;
             public double due;
             public float rate;
-            public bool cancelled;
         }
 
         private class Later
@@ -198,7 +197,7 @@ namespace UnityEngine
             }
             Behaviour b = c as Behaviour;
             if (b != null) UpdateEnabled(b);
-            if (!active && c is MonoBehaviour) StopCoroutines((MonoBehaviour)c, null, null);
+            if (!active && c is MonoBehaviour) StopCoroutines((MonoBehaviour)c);
         }
 
         internal static void UpdateEnabled(Behaviour b)
@@ -289,13 +288,7 @@ namespace UnityEngine
                 b.live = false;
                 Message(b, "OnDisable");
             }
-            if (c.awoken) Message(c, "OnDestroy");
-            MonoBehaviour mb = c as MonoBehaviour;
-            if (mb != null)
-            {
-                StopCoroutines(mb, null, null);
-                CancelInvoke(mb, null);
-            }
+            if (c is MonoBehaviour) StopCoroutines((MonoBehaviour)c);
             c.destroyed = true;
         }
 
@@ -305,8 +298,7 @@ namespace UnityEngine
         internal static Object Clone(Object original)
         {
             GameObject src = original as GameObject;
-            if (src == null && original is Component) src = ((Component)original).gameObject;
-            if (src == null) return original is Material ? new Material((Material)original) : original.Copy();
+            if (src == null) src = ((Component)original).gameObject;
             Dictionary<Object, Object> map = new Dictionary<Object, Object>();
             wakeSuspended++;
             GameObject clone;
@@ -431,7 +423,7 @@ namespace UnityEngine
                 {
                     Behaviour b = c as Behaviour;
                     if (b != null) b.live = false;
-                    if (c is MonoBehaviour) StopCoroutines((MonoBehaviour)c, null, null);
+                    if (c is MonoBehaviour) StopCoroutines((MonoBehaviour)c);
                 }
             }
         }
@@ -526,7 +518,6 @@ namespace UnityEngine
             c.waitFrame = Time.frameCount;
             c.waitingFor = y;
             if (y is WaitForSeconds) c.resumeAt = Time.timeAsDouble + ((WaitForSeconds)y).seconds;
-            else if (y is IEnumerator) c.waitingFor = StartCoroutine(c.owner, (IEnumerator)y);
         }
 
         private static bool Ready(Coroutine c)
@@ -539,11 +530,11 @@ namespace UnityEngine
             return true;
         }
 
-        internal static void StopCoroutines(MonoBehaviour owner, Coroutine co, IEnumerator routine)
+        internal static void StopCoroutines(MonoBehaviour owner)
         {
             foreach (Coroutine c in coroutines)
             {
-                if (c.owner == (object)owner && (co == null || c == co) && (routine == null || c.routine == routine)) c.done = true;
+                if (c.owner == (object)owner) c.done = true;
             }
         }
 
@@ -556,7 +547,7 @@ namespace UnityEngine
             coroutines.RemoveAll(delegate (Coroutine c) { return c.done; });
         }
 
-        // ---- invokes (scaled time; they go on while the object is inactive, until it is destroyed) ----
+        // ---- repeating invokes (they go on while the object is inactive, until it is destroyed) ----
 
         internal static void AddInvoke(MonoBehaviour owner, string method, float time, float rate)
         {
@@ -568,35 +559,17 @@ namespace UnityEngine
             invokes.Add(i);
         }
 
-        internal static void CancelInvoke(MonoBehaviour owner, string method)
-        {
-            foreach (Invocation i in invokes)
-            {
-                if (i.owner == (object)owner && (method == null || i.method == method)) i.cancelled = true;
-            }
-        }
-
-        internal static bool IsInvoking(MonoBehaviour owner, string method)
-        {
-            foreach (Invocation i in invokes)
-            {
-                if (i.owner == (object)owner && i.method == method && !i.cancelled) return true;
-            }
-            return false;
-        }
-
         private static void RunInvokes()
         {
             foreach (Invocation i in invokes.ToArray())
             {
-                if (i.cancelled || i.owner.destroyed || Time.timeAsDouble < i.due - 1e-6) continue;
-                if (i.rate < 0f) i.cancelled = true;
-                else i.due += Math.Max(i.rate, 1e-4f);
+                if (i.owner.destroyed || Time.timeAsDouble < i.due - 1e-6) continue;
+                i.due += Math.Max(i.rate, 1e-4f);
                 MethodInfo m = FindMethod(i.owner.GetType(), i.method, false);
                 if (m != null) Call(i.owner, m, null);
                 else Debug.LogError("Trying to Invoke method: " + i.owner.GetType().Name + "." + i.method + " couldn't be called.");
             }
-            invokes.RemoveAll(delegate (Invocation i) { return i.cancelled || i.owner.destroyed; });
+            invokes.RemoveAll(delegate (Invocation i) { return i.owner.destroyed; });
         }
 
         // ---- the frame ----

@@ -8,7 +8,6 @@ namespace UnityEngine
 {
     public static class EngineHost
     {
-        private static string s_PrefsFile;
         internal static bool payNext;
 
         // A fresh start: every object gone; registrations, time, input, prefs, audio log, SDK listeners and pending
@@ -17,7 +16,6 @@ namespace UnityEngine
         {
             Engine.Reset();
             PlayerPrefs.store.Clear();
-            s_PrefsFile = null;
             PlayerPrefs.file = null;
             AudioSource.log.Clear();
             payNext = false;
@@ -46,27 +44,21 @@ namespace UnityEngine
 
         public static void RunSeconds(float seconds)
         {
-            if (Time.timeScale <= 0f)
-            {
-                RunFrames((int)Math.Ceiling(seconds * 60f - 1e-4f));
-                return;
-            }
             double end = Time.timeAsDouble + seconds - 1e-6;
             while (Time.timeAsDouble < end) Engine.Frame();
         }
 
+        // PlayerPrefs.Save writes to this file; an existing one is read at once.
         public static string PrefsFile
         {
-            get { return s_PrefsFile; }
             set
             {
-                s_PrefsFile = value;
                 PlayerPrefs.file = value;
                 if (!string.IsNullOrEmpty(value) && File.Exists(value)) PlayerPrefs.Load();
             }
         }
 
-        public static Vector3 MousePosition { get { return Input.mouse; } set { Input.mouse = value; } }
+        public static Vector3 MousePosition { set { Input.mouse = value; } }
         public static void SetMouseButton(int button, bool down) { Input.SetMouseButton(button, down); }
         public static void PressKey(KeyCode key) { Input.PressKey(key); }
         public static void SetAxis(string axisName, float value) { Input.SetAxis(axisName, value); }

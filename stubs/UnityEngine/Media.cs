@@ -7,32 +7,16 @@ namespace UnityEngine
 {
     public enum WrapMode
     {
-        Default = 0,
         Once = 1,
         Clamp = 1,
         Loop = 2,
-        PingPong = 4,
-        ClampForever = 8
+        PingPong = 4
     }
 
     public sealed class AnimationEvent
     {
         public float time;
         public string functionName;
-        public string stringParameter;
-        public float floatParameter;
-        public int intParameter;
-        public Object objectReferenceParameter;
-
-        // The argument for a receiver taking one parameter of that type.
-        internal object[] ArgFor(Type p)
-        {
-            if (p == typeof(string)) return new object[] { stringParameter };
-            if (p == typeof(float)) return new object[] { floatParameter };
-            if (p == typeof(int)) return new object[] { intParameter };
-            if (p == typeof(AnimationEvent)) return new object[] { this };
-            return p.IsInstanceOfType(objectReferenceParameter) ? new object[] { objectReferenceParameter } : null;
-        }
     }
 
     public sealed class AnimationClip : Object
@@ -41,7 +25,7 @@ namespace UnityEngine
 
         public float length { get; set; }
         public WrapMode wrapMode { get; set; }
-        public AnimationEvent[] events { get { return m_Events.ToArray(); } }
+        internal AnimationEvent[] events { get { return m_Events.ToArray(); } }
 
         public void AddEvent(AnimationEvent evt)
         {
@@ -55,13 +39,7 @@ namespace UnityEngine
         internal bool playing;
         internal int generation;
         internal double m_Time;
-
-        internal string name;
         internal AnimationClip clip;
-        public float speed = 1f;
-        public WrapMode wrapMode;
-        public float length { get { return clip.length; } }
-        public float time { get { return (float)m_Time; } set { m_Time = value; } }
     }
 
     public class Animation : Behaviour
@@ -92,7 +70,6 @@ namespace UnityEngine
         private void AddState(ClipSlot s)
         {
             AnimationState st = new AnimationState();
-            st.name = s.name;
             st.clip = s.clip;
             m_States[s.name] = st;
         }
@@ -127,8 +104,7 @@ namespace UnityEngine
         }
 
         // No blending here: the clip takes over at once, or goes on if it is already playing.
-        public bool CrossFade(string animation) { return CrossFade(animation, 0.3f); }
-        public bool CrossFade(string animation, float fadeLength)
+        public bool CrossFade(string animation)
         {
             AnimationState st = this[animation];
             return st != null && (st.playing || Play(animation));
@@ -152,29 +128,16 @@ namespace UnityEngine
             return s != null && s.playing;
         }
 
-        public bool isPlaying
-        {
-            get
-            {
-                foreach (AnimationState s in States.Values)
-                {
-                    if (s.playing) return true;
-                }
-                return false;
-            }
-        }
-
         // Moves each playing clip on; events between the old and new time are sent, and a clip that
-        // doesn't loop stops at its end (ClampForever holds its last frame).
+        // doesn't loop stops at its end.
         internal void Advance(float dt)
         {
             foreach (AnimationState s in new List<AnimationState>(States.Values))
             {
                 if (!s.playing) continue;
                 int gen = s.generation;
-                double from = s.m_Time, to = from + dt * s.speed, len = s.length;
-                WrapMode wrap = s.wrapMode != WrapMode.Default ? s.wrapMode : s.clip.wrapMode;
-                bool loop = wrap == WrapMode.Loop || wrap == WrapMode.PingPong;
+                double from = s.m_Time, to = from + dt, len = s.clip.length;
+                bool loop = s.clip.wrapMode == WrapMode.Loop || s.clip.wrapMode == WrapMode.PingPong;
                 if (loop && len > 0)
                 {
                     while (to >= len)
@@ -190,8 +153,7 @@ namespace UnityEngine
                 else if (to >= len)
                 {
                     s.m_Time = len;
-                    if (!Fire(s, from, len, from < len || len == 0, gen)) continue;
-                    if (wrap != WrapMode.ClampForever) Halt(s);
+                    if (Fire(s, from, len, from < len || len == 0, gen)) Halt(s);
                 }
                 else
                 {
@@ -207,7 +169,7 @@ namespace UnityEngine
             foreach (AnimationEvent e in s.clip.events)
             {
                 if (e.time < from || e.time > to || (e.time == to && !includeEnd)) continue;
-                Engine.Send(gameObject, e.functionName, e.ArgFor);
+                Engine.Send(gameObject, e.functionName, null);
                 if (s.generation != gen || !s.playing) return false;
             }
             return true;
@@ -216,18 +178,13 @@ namespace UnityEngine
 
     public sealed class AudioClip : Object
     {
-        public int samples { get; private set; }
-        public int channels { get; private set; }
-        public int frequency { get; private set; }
-        public float length { get { return frequency > 0 ? (float)samples / frequency : 0f; } }
+        internal float length;
 
         public static AudioClip Create(string name, int lengthSamples, int channels, int frequency, bool stream)
         {
             AudioClip c = new AudioClip();
             c.name = name;
-            c.samples = lengthSamples;
-            c.channels = channels;
-            c.frequency = frequency;
+            c.length = frequency > 0 ? (float)lengthSamples / frequency : 0f;
             return c;
         }
     }
@@ -237,14 +194,12 @@ namespace UnityEngine
         internal static readonly List<string> log = new List<string>();
 
         [SerializeField] private AudioClip m_Clip;
-        [SerializeField] private float m_Volume = 1f;
         [SerializeField] private bool m_Mute;
         [SerializeField] private bool m_Loop;
         private bool playing;
         private float started;
 
         public AudioClip clip { get { return m_Clip; } set { m_Clip = value; } }
-        public float volume { get { return m_Volume; } set { m_Volume = Mathf.Clamp01(value); } }
         public bool mute { get { return m_Mute; } set { m_Mute = value; } }
         public bool loop { get { return m_Loop; } set { m_Loop = value; } }
 
@@ -254,26 +209,20 @@ namespace UnityEngine
             get { return playing && m_Clip != null && (m_Loop || Time.realtimeSinceStartup - started < m_Clip.length); }
         }
 
+        // Each clip played goes into EngineHost.AudioLog, marked when muted.
         public void Play()
         {
-            if (!Record(m_Clip)) return;
+            if (m_Clip == null) return;
+            if (!enabled || !gameObject.activeInHierarchy)
+            {
+                Debug.LogWarning("Can not play a disabled audio source");
+                return;
+            }
+            log.Add(m_Mute ? m_Clip.name + " (muted)" : m_Clip.name);
             playing = true;
             started = Time.realtimeSinceStartup;
         }
 
         public void Stop() { playing = false; }
-        public void PlayOneShot(AudioClip clip) { Record(clip); }
-
-        private bool Record(AudioClip c)
-        {
-            if (c == null) return false;
-            if (!enabled || !gameObject.activeInHierarchy)
-            {
-                Debug.LogWarning("Can not play a disabled audio source");
-                return false;
-            }
-            log.Add(m_Mute ? c.name + " (muted)" : c.name);
-            return true;
-        }
     }
 }

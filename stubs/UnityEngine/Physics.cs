@@ -7,9 +7,6 @@ namespace UnityEngine
 {
     public class Collider : Component
     {
-        [SerializeField] private bool m_Enabled = true;
-
-        public bool enabled { get { return m_Enabled; } set { m_Enabled = value; } }
         internal Rigidbody attachedRigidbody { get { return gameObject.GetComponentInParent<Rigidbody>(); } }
 
         // The world-space box around the collider's local box.
@@ -51,16 +48,12 @@ namespace UnityEngine
 
     public enum ForceMode
     {
-        Force = 0,
-        Impulse = 1,
-        VelocityChange = 2,
-        Acceleration = 5
+        VelocityChange = 2
     }
 
     [Flags]
     public enum RigidbodyConstraints
     {
-        None = 0,
         FreezePositionY = 4,
         FreezeAll = 126
     }
@@ -69,7 +62,6 @@ namespace UnityEngine
     {
         public Vector3 velocity { get; set; }
         public Vector3 angularVelocity { get; set; }
-        [SerializeField] private float m_Mass = 1f;
         [SerializeField] private bool m_IsKinematic;
         [SerializeField] private bool m_UseGravity = true;
         [SerializeField] private bool m_FreezeRotation;
@@ -80,17 +72,10 @@ namespace UnityEngine
         public bool freezeRotation { get { return m_FreezeRotation; } set { m_FreezeRotation = value; } }
         public RigidbodyConstraints constraints { get { return m_Constraints; } set { m_Constraints = value; } }
 
-        // The velocity changes as the mode says; nothing moves the body.
+        // A velocity change (the only mode the game uses); nothing moves the body.
         public void AddForce(Vector3 force, ForceMode mode)
         {
-            if (m_IsKinematic) return;
-            switch (mode)
-            {
-                case ForceMode.Force: velocity += force * Time.fixedDeltaTime / m_Mass; break;
-                case ForceMode.Acceleration: velocity += force * Time.fixedDeltaTime; break;
-                case ForceMode.Impulse: velocity += force / m_Mass; break;
-                default: velocity += force; break;
-            }
+            if (!m_IsKinematic) velocity += force;
         }
     }
 
@@ -102,15 +87,13 @@ namespace UnityEngine
         public Rigidbody rigidbody { get { return m_Collider == null ? null : m_Collider.attachedRigidbody; } }
     }
 
-    // Layer 0 "Default", Unity's built-ins, "Road" at 8; any other name gets the next free user layer.
+    // The project's layers: Unity's built-ins and the game's "Road" at 8. An unknown name is layer -1.
     public struct LayerMask
     {
         private static readonly List<string> names = new List<string>(new string[] {
             "Default", "TransparentFX", "Ignore Raycast", "", "Water", "UI", "", "", "Road" });
 
         private int m_Mask;
-
-        public int value { get { return m_Mask; } set { m_Mask = value; } }
 
         public static implicit operator int(LayerMask mask) { return mask.m_Mask; }
         public static implicit operator LayerMask(int intVal)
@@ -122,12 +105,7 @@ namespace UnityEngine
 
         public static int NameToLayer(string layerName)
         {
-            if (string.IsNullOrEmpty(layerName)) return -1;
-            int i = names.IndexOf(layerName);
-            if (i >= 0) return i;
-            if (names.Count >= 32) return -1;
-            names.Add(layerName);
-            return names.Count - 1;
+            return string.IsNullOrEmpty(layerName) ? -1 : names.IndexOf(layerName);
         }
 
         public static int GetMask(params string[] layerNames)
@@ -144,7 +122,7 @@ namespace UnityEngine
 
     public static class Physics
     {
-        public const int DefaultRaycastLayers = -5;
+        private const int DefaultRaycastLayers = -5;
 
         public static bool Raycast(Ray ray, float maxDistance, int layerMask)
         {
@@ -155,8 +133,8 @@ namespace UnityEngine
         public static bool Raycast(Ray ray, out RaycastHit hitInfo) { return Raycast(ray, out hitInfo, Mathf.Infinity, DefaultRaycastLayers); }
         public static bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance) { return Raycast(ray, out hitInfo, maxDistance, DefaultRaycastLayers); }
 
-        // The nearest enabled collider of an active object in the mask whose world bounds the ray enters.
-        public static bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance, int layerMask)
+        // The nearest collider of an active object in the mask whose world bounds the ray enters.
+        private static bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance, int layerMask)
         {
             hitInfo = new RaycastHit();
             float best = maxDistance;
@@ -169,7 +147,7 @@ namespace UnityEngine
                 foreach (Collider c in go.GetComponents<Collider>())
                 {
                     float d;
-                    if (!c.enabled || !c.bounds.IntersectRay(ray, out d) || d > best || (found && d == best)) continue;
+                    if (!c.bounds.IntersectRay(ray, out d) || d > best || (found && d == best)) continue;
                     best = d;
                     found = true;
                     hitInfo.m_Collider = c;
@@ -182,10 +160,9 @@ namespace UnityEngine
     // A pinhole camera looking along its transform's forward axis.
     public class Camera : Behaviour
     {
-        [SerializeField] private float m_FieldOfView = 60f;
+        private const float FieldOfView = 60f;
         private const float NearClipPlane = 0.3f;
 
-        public float fieldOfView { get { return m_FieldOfView; } set { m_FieldOfView = value; } }
         private float aspect { get { return (float)Screen.width / Screen.height; } }
 
         // The enabled camera of an active object tagged "MainCamera", or else the first such camera.
@@ -200,7 +177,7 @@ namespace UnityEngine
                 {
                     Camera c = go.GetComponent<Camera>();
                     if (c == null || !c.enabled || !go.activeInHierarchy) continue;
-                    if (go.CompareTag("MainCamera")) return c;
+                    if (go.tag == "MainCamera") return c;
                     if (first == null) first = c;
                 }
                 return first;
@@ -210,7 +187,7 @@ namespace UnityEngine
         // Vertical field of view; the ray starts on the near plane.
         public Ray ScreenPointToRay(Vector3 position)
         {
-            float t = (float)Math.Tan(m_FieldOfView * 0.5f * Mathf.Deg2Rad);
+            float t = (float)Math.Tan(FieldOfView * 0.5f * Mathf.Deg2Rad);
             float x = (2f * position.x / Screen.width - 1f) * t * aspect;
             float y = (2f * position.y / Screen.height - 1f) * t;
             Vector3 local = new Vector3(x, y, 1f);

@@ -6,11 +6,11 @@ using System.IO;
 
 namespace UnityEngine
 {
-    // Time advances 1/60 s a frame (scaled by timeScale); FixedUpdate steps are 0.02 s of scaled time.
+    // Time advances 1/60 s a frame; FixedUpdate steps are 0.02 s.
     public static class Time
     {
-        private static double s_Time, s_Unscaled, s_Fixed;
-        private static float s_Delta, s_Scale = 1f;
+        private static double s_Time, s_Fixed;
+        private static float s_Delta;
         private static int s_Frame;
         private static bool s_InFixed;
         internal static double levelLoadTime;
@@ -18,25 +18,18 @@ namespace UnityEngine
 
         public static float time { get { return (float)timeAsDouble; } }
         public static float deltaTime { get { return s_InFixed ? fixedDeltaTime : s_Delta; } }
-        public static float unscaledDeltaTime { get { return FrameTime; } }
-        public static float realtimeSinceStartup { get { return (float)s_Unscaled; } }
+        public static float realtimeSinceStartup { get { return (float)s_Time; } }
         public static float timeSinceLevelLoad { get { return (float)(timeAsDouble - levelLoadTime); } }
         public static float fixedDeltaTime = 0.02f;
         public static int frameCount { get { return s_Frame; } }
-        public static float timeScale
-        {
-            get { return s_Scale; }
-            set { s_Scale = Math.Max(0f, value); }
-        }
 
         internal static double timeAsDouble { get { return s_InFixed ? s_Fixed : s_Time; } }
 
         internal static void BeginFrame()
         {
             s_Frame++;
-            s_Delta = FrameTime * s_Scale;
+            s_Delta = FrameTime;
             s_Time += s_Delta;
-            s_Unscaled += FrameTime;
         }
 
         internal static bool NextFixedStep()
@@ -50,19 +43,15 @@ namespace UnityEngine
 
         internal static void Reset()
         {
-            s_Time = s_Unscaled = s_Fixed = levelLoadTime = 0;
+            s_Time = s_Fixed = levelLoadTime = 0;
             s_Delta = 0f;
-            s_Scale = 1f;
             s_Frame = 0;
             s_InFixed = false;
-            fixedDeltaTime = 0.02f;
         }
     }
 
     public enum KeyCode
     {
-        None = 0,
-        Return = 13,
         Escape = 27,
         Space = 32
     }
@@ -136,15 +125,12 @@ namespace UnityEngine
 
         public static int GetInt(string key) { return GetInt(key, 0); }
         public static int GetInt(string key, int defaultValue) { return Get<int>(key, defaultValue); }
-        public static float GetFloat(string key) { return GetFloat(key, 0f); }
         public static float GetFloat(string key, float defaultValue) { return Get<float>(key, defaultValue); }
         public static string GetString(string key) { return GetString(key, ""); }
         public static string GetString(string key, string defaultValue) { return Get<string>(key, defaultValue); }
         public static void SetInt(string key, int value) { store[key] = value; }
         public static void SetFloat(string key, float value) { store[key] = value; }
         public static void SetString(string key, string value) { store[key] = value; }
-        public static bool HasKey(string key) { return store.ContainsKey(key); }
-        public static void DeleteKey(string key) { store.Remove(key); }
         public static void DeleteAll() { store.Clear(); }
 
         private static T Get<T>(string key, T defaultValue)
@@ -192,7 +178,6 @@ namespace UnityEngine
             m_Text = text;
         }
         public string text { get { return m_Text; } }
-        public override string ToString() { return m_Text; }
     }
 
     // Text assets are the files Resources/<path>.json (or .txt) beside the running program; any other asset is
@@ -224,7 +209,6 @@ namespace UnityEngine
     public enum NetworkReachability
     {
         NotReachable = 0,
-        ReachableViaCarrierDataNetwork = 1,
         ReachableViaLocalAreaNetwork = 2
     }
 
@@ -242,9 +226,9 @@ namespace UnityEngine
     public static class Debug
     {
         public static void Log(object message) { Console.Error.WriteLine(message); }
-        public static void LogWarning(object message) { Console.Error.WriteLine("Warning: " + message); }
         public static void LogError(object message) { Console.Error.WriteLine("Error: " + message); }
-        public static void LogException(Exception exception) { Console.Error.WriteLine("Exception: " + exception); }
+        internal static void LogWarning(object message) { Console.Error.WriteLine("Warning: " + message); }
+        internal static void LogException(Exception exception) { Console.Error.WriteLine("Exception: " + exception); }
     }
 
     [AttributeUsage(AttributeTargets.Class)]
@@ -287,34 +271,27 @@ namespace UnityEngine
         public Color color = Color.white;
 
         public Material() { }
-        public Material(Material source)
+        internal Material(Material source)
         {
             name = source.name;
             color = source.color;
             offsets = new Dictionary<string, Vector2>(source.offsets);
         }
 
-        public Vector2 mainTextureOffset
-        {
-            get { return GetTextureOffset("_MainTex"); }
-            set { SetTextureOffset("_MainTex", value); }
-        }
-
         public void SetTextureOffset(string name, Vector2 value) { offsets[name] = value; }
         public Vector2 GetTextureOffset(string name)
         {
             Vector2 v;
-            return offsets.TryGetValue(name, out v) ? v : Vector2.zero;
+            offsets.TryGetValue(name, out v);
+            return v;
         }
     }
 
     public class Renderer : Component
     {
         [SerializeField] private Material m_Material;
-        [SerializeField] private bool m_Enabled = true;
         private bool instanced;
 
-        public bool enabled { get { return m_Enabled; } set { m_Enabled = value; } }
         public Material sharedMaterial { get { return m_Material; } set { m_Material = value; instanced = false; } }
 
         // The renderer's own copy of its material, made on first use.
@@ -330,7 +307,6 @@ namespace UnityEngine
                 instanced = true;
                 return m_Material;
             }
-            set { sharedMaterial = value; }
         }
     }
 
@@ -342,7 +318,6 @@ namespace UnityEngine
 
     public enum LightmapsMode
     {
-        NonDirectional = 0,
         CombinedDirectional = 1
     }
 

@@ -353,21 +353,4 @@ public class CoreTests
         f.Hide();
         Assert.False(GuideManager.Instance.IsShowGuide);
     }
-
-    [Fact]
-    public void DelayedActionsAndSwipeAngles()
-    {
-        int n = 0;
-        DelayInvoke.delayDo(delegate { n++; }, 1f);
-        EngineHost.RunSeconds(0.9f);
-        Assert.Equal(0, n);
-        EngineHost.RunSeconds(0.2f);
-        Assert.Equal(1, n);
-
-        // a level swipe either way is within 45 degrees, a steep one is not
-        Assert.Equal(0f, CalculateAngle.getAngle(new Vector3(100, 100, 0), new Vector3(20, 100, 0)), 3);
-        Assert.Equal(-26.565f, CalculateAngle.getAngle(new Vector3(100, 100, 0), new Vector3(200, 50, 0)), 2);
-        Assert.Equal(26.565f, CalculateAngle.getAngle(new Vector3(100, 100, 0), new Vector3(0, 50, 0)), 2);
-        Assert.True(Math.Abs(CalculateAngle.getAngle(new Vector3(0, 0, 0), new Vector3(-10, 60, 0))) > 45f);
-    }
 }

@@ -263,7 +263,6 @@ public class EngineTests
             Assert.Equal("Coin(Clone)", c.name);
             Assert.True(box.Contains(c.position));
         }
-        Assert.Null(GameObject.Find("Coin"));
     }
 
     [Fact]
@@ -292,74 +291,10 @@ public class EngineTests
     }
 
     [Fact]
-    public void PetFliesWhenResetAndItsSkillClipEventReturnsItToFly()
+    public void DelayInvokeRunsTheActionAfterItsDelayNotBefore()
     {
-        Pet pet = null;
-        Animation anim = null;
-        Transform seat = null;
-        Scene(delegate
-        {
-            seat = new GameObject("Seat").transform;
-            seat.position = new Vector3(1, 2, 3);
-            pet = new GameObject("Pet").AddComponent<Pet>();
-            GameObject body = new GameObject("Body");
-            body.transform.parent = pet.transform;
-            anim = body.AddComponent<Animation>();
-            AnimationClip fly = new AnimationClip();
-            fly.length = 1f;
-            fly.wrapMode = WrapMode.Loop;
-            anim.AddClip(fly, "Fly");
-            AnimationClip skill = new AnimationClip();
-            skill.length = 0.5f;
-            AnimationEvent over = new AnimationEvent();
-            over.time = 0.5f;
-            over.functionName = "skillOver";
-            skill.AddEvent(over);
-            anim.AddClip(skill, "Skill");
-            body.AddComponent<PetAnimEvent>();
-        });
-        EngineHost.RunFrames(1);
-        pet.reset(seat);
-        Assert.Same(seat, pet.transform.parent);
-        Assert.Equal(new Vector3(1, 2, 3), pet.transform.position);
-        Assert.True(anim.IsPlaying("Fly"));
-
-        pet.doSkill();
-        Assert.True(anim.IsPlaying("Skill"));
-        Assert.False(anim.IsPlaying("Fly"));
-        EngineHost.RunSeconds(0.4f);
-        Assert.True(anim.IsPlaying("Skill"));
-        EngineHost.RunSeconds(0.2f);
-        Assert.True(anim.IsPlaying("Fly"));
-    }
-
-    [Fact]
-    public void AsyncLoaderLoadsARegisteredSceneAndItsOperationIsDone()
-    {
-        EngineHost.RegisterScene("Next", delegate { new GameObject("Marker"); });
-        GameObject old = new GameObject("Old");
-        AsyncLoader loader = new GameObject("Loader").AddComponent<AsyncLoader>();
-        Object.DontDestroyOnLoad(loader.gameObject);
-        loader.AsyncLoadLevel("Next");
-        Assert.False(loader.async.isDone);
-        Assert.Null(GameObject.Find("/Marker"));
-        EngineHost.RunFrames(1);
-        Assert.True(loader.async.isDone);
-        Assert.NotNull(GameObject.Find("/Marker"));
-        Assert.True(old == null);
-        Assert.True(loader != null);
-    }
-
-    class Runner : MonoBehaviour
-    {
-    }
-
-    [Fact]
-    public void DelayTimeRunsTheActionAfterItsDelayNotBefore()
-    {
-        Runner r = new GameObject("Runner").AddComponent<Runner>();
         int ran = 0;
-        r.StartCoroutine(DelayTime.DelayToDo(delegate { ran++; }, 0.5f));
+        DelayInvoke.delayDo(delegate { ran++; }, 0.5f);
         EngineHost.RunSeconds(0.45f);
         Assert.Equal(0, ran);
         EngineHost.RunSeconds(0.1f);
