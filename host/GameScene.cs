@@ -4,26 +4,11 @@ using UnityEngine;
 // placeholders for the art. /LoadingRoot comes kept from Loading_EN.
 public static class GameScene
 {
-    public static readonly string[] Popups = {
+    private static readonly string[] Popups = {
         "UIPauseForm", "UIVictoryForm", "UIReviveForm", "UIFailedForm", "UIEndlessCompleteForm", "UIEndlessPauseForm",
         "UIUpgradeCarForm", "UIRolesGiftForm", "UIAstronautAndUFOForm", "UIBuyCoinsForm", "UIVipForm", "UIRecommendForm",
         "UIStarRewardForm", "UIGiftForm", "UIRankForm", "UIBuyTFPropsForm", "UIArenaReviveForm", "UIArenaSucceedForm",
         "UIArenaFailedForm", "UIArenaPauseForm", "UITurnCardForm", "UIRatingForm" };
-
-    // The buttons and labels of the race's own forms.
-    private static readonly string[][] Contents = {
-        new string[] { "UIPauseForm", "Home" },
-        new string[] { "UIEndlessPauseForm", "Home" },
-        new string[] { "UIArenaPauseForm", "Home" },
-        new string[] { "UIFailedForm", "Retry" },
-        new string[] { "UIEndlessCompleteForm", "Rank", "Score:label", "Best:label" },
-        new string[] { "UIArenaReviveForm", "Revive" },
-        new string[] { "UIBuyTFPropsForm", "Buy" },
-        new string[] { "UIRolesGiftForm", "DoBilling" },
-        new string[] { "UIReviveForm", "AstronautAndUFO", "RolesGift", "Up/Up/Label:label", "Up/Up/Dot",
-            "Continue/Continue/Coins/Num:label", "ReadyBG/ReadyBG2/Label:label" },
-        new string[] { "UIGameForm", "Pause", "TestDrive", "Time:label", "Distance:label", "Gas:slider", "EnemyDis:label",
-            "Mission0:label", "Mission0/Done", "Mission1:label", "Mission1/Done", "Mission2:label", "Mission2/Done" } };
 
     public static void Register()
     {
@@ -62,7 +47,9 @@ public static class GameScene
         Scenes.Add<UILabel>(Scenes.Add<TipsManager>(popups, "TipsManager").transform, "Label");
         foreach (string name in Popups) PopupContents.Fill(Form(popups, name));
         Transform gameUI = Anchor("GameUI");
-        Form(gameUI, "UIGameForm");
+        Scenes.Make(Form(gameUI, "UIGameForm"), "Pause", "TestDrive", "Time:label", "Distance:label", "Gas:slider",
+            "EnemyDis:label", "Mission0:label", "Mission0/Done", "Mission1:label", "Mission1/Done", "Mission2:label",
+            "Mission2/Done");
         Scenes.Off(Scenes.Add<UISprite>(gameUI, "WhiteMask").transform);
 
         // The revive form's platform of models, seen by its two cameras (the recommend form's too).
@@ -115,23 +102,11 @@ public static class GameScene
         return Scenes.Child(root, "Anchor");
     }
 
-    // A form named as its class, with its contents when it is one of the race's own.
+    // A form named as its class.
     private static Transform Form(Transform parent, string name)
     {
         Transform form = Scenes.Child(parent, name);
         Scenes.Add(form, name);
-        foreach (string[] list in Contents)
-        {
-            if (list[0] != name) continue;
-            for (int i = 1; i < list.Length; i++)
-            {
-                string[] part = list[i].Split(':');
-                Transform t = Scenes.Child(form, part[0]);
-                if (part.Length < 2) continue;
-                if (part[1] == "label") t.gameObject.AddComponent<UILabel>();
-                else t.gameObject.AddComponent<UISlider>();
-            }
-        }
         return form;
     }
 

@@ -29,7 +29,7 @@ public static class Program
                 Console.Error.WriteLine("Exception: " + e);
             }
         }
-        PlayerData.SaveData();
+        PlayerPrefs.Save();
         return 0;
     }
 }

@@ -38,6 +38,20 @@ public static class Scenes
         return t;
     }
 
+    // The objects at each path under parent; a path ending in ":label", ":sprite" or ":slider" gets that widget.
+    public static void Make(Transform parent, params string[] paths)
+    {
+        foreach (string entry in paths)
+        {
+            string[] parts = entry.Split(':');
+            GameObject go = Child(parent, parts[0]).gameObject;
+            if (parts.Length == 1) continue;
+            if (parts[1] == "label") go.AddComponent<UILabel>();
+            else if (parts[1] == "sprite") go.AddComponent<UISprite>();
+            else go.AddComponent<UISlider>();
+        }
+    }
+
     public static T Add<T>(Transform parent, string path) where T : Component
     {
         return Child(parent, path).gameObject.AddComponent<T>();

@@ -4,7 +4,7 @@ using UnityEngine;
 // camera and models. Objects, components and references only; art is left blank.
 public static class UIScene
 {
-    public static readonly string[] Popups = {
+    private static readonly string[] Popups = {
         "UIReadyForm", "UIShopForm", "UIDailyRewardForm", "UIUpgradeCarForm", "UIEndlessReadyForm", "UIRankForm",
         "UIVipForm", "UIGiftForm", "UIRolesGiftForm", "UIAstronautAndUFOForm", "UILotteryForm", "UIBuyCoinsForm",
         "UIBuyPowerForm", "UIRecommendForm", "UIEndlessMatchForm", "UITimeRewardForm", "UIDailyMissionForm",
@@ -20,7 +20,7 @@ public static class UIScene
         BigMap(Scenes.Add<UIBigMapForm>(anchor, "UIBigMapForm").transform);
         Garage(Scenes.Add<UISelectCarForm>(anchor, "UISelectCarForm"));
         Transform main = Scenes.Add<UIMainForm>(anchor, "UIMainForm").transform;
-        Buttons(main, "Start", "Rank", "Arena", "Endless");
+        Scenes.Make(main, "Start", "Rank", "Arena", "Endless");
         Scenes.Off(Scenes.Label(main, "Notice", "").transform);
 
         Transform popupUI = Scenes.Root("PopupUI");
@@ -31,39 +31,29 @@ public static class UIScene
         tips.gameObject.AddComponent<TipsManager>();
         tips.gameObject.AddComponent<TimeTriger>();
         Scenes.Off(Scenes.Label(tips, "Label", "").transform);
-        foreach (string name in Popups) Scenes.Add(Scenes.Child(popups, name), name);
-        Ready(popups.Find("UIReadyForm"));
+        foreach (string name in Popups) PopupContents.Fill(Scenes.Add(Scenes.Child(popups, name), name).transform);
         Recommend(popups.Find("UIRecommendForm").GetComponent<UIRecommendForm>());
-        foreach (string name in Popups) PopupContents.Fill(popups.Find(name));
-    }
-
-    public static void Buttons(Transform parent, params string[] paths)
-    {
-        foreach (string path in paths) Scenes.Child(parent, path);
     }
 
     // Coins (with BuyCoin), power (with AddLife) and the time to the next power.
-    public static void TopBar(Transform form)
+    private static void TopBar(Transform form)
     {
         Transform bar = Scenes.Child(form, "TopBar");
         bar.gameObject.AddComponent<UITopBar>();
-        Scenes.Add<UISprite>(bar, "CoinBar/Coin");
-        Scenes.Label(bar, "CoinBar/Label", "");
-        Scenes.Label(bar, "PowerBar/Label", "");
-        Scenes.Label(bar, "TimeBar/Label", "");
-        Buttons(bar, "CoinBar/BuyCoin", "PowerBar/AddLife");
+        Scenes.Make(bar, "CoinBar/Coin:sprite", "CoinBar/Label:label", "PowerBar/Label:label", "TimeBar/Label:label",
+            "CoinBar/BuyCoin", "PowerBar/AddLife");
     }
 
     private static void BigMap(Transform map)
     {
         TopBar(map);
-        Buttons(map, "Back", "TimeReward", "GiftCenter/Dot", "Activity/Dot");
+        Scenes.Make(map, "Back", "TimeReward", "GiftCenter/Dot", "Activity/Dot");
         for (int i = 0; i < (int)Level.Count; i++)
         {
             LevelButton button = Scenes.Add<LevelButton>(map, "Levels/Level" + i);
             button.LevelId = i;
             Transform t = button.transform;
-            Buttons(t, "Lock");
+            Scenes.Make(t, "Lock");
             for (int s = 1; s <= 3; s++) Scenes.Add<UISprite>(t, "Star/Star" + s);
             Scenes.Label(t, "LevelNum", (i + 1).ToString());
         }
@@ -84,35 +74,19 @@ public static class UIScene
         form.CarsAndRoles = Models.CarsAndRoles(true);
         form.House = Scenes.Root("House");
         TopBar(t);
-        foreach (string path in new string[] { "Unlock/Label", "Unlock/OthersLock/LockedInfo", "Unlock/OthersLock/CoinsLabel",
-            "Unlock/OthersLock/ChristmasTreeLabel", "UpgradeCar/Label", "CarsInfo/CarName", "CarsInfo/CarSkill",
-            "RolesInfo/Name", "RolesInfo/Describe", "RolesInfo/Ability" })
-        {
-            Scenes.Label(t, path, "");
-        }
-        Scenes.Add<UISprite>(t, "CarsInfo/CarQuality");
-        foreach (string ability in new string[] { "SprintTime", "Speed", "Gas", "Attack" })
-        {
-            Scenes.Add<UISlider>(t, "CarsInfo/" + ability + "/Slider");
-        }
+        Scenes.Make(t, "Unlock/Label:label", "Unlock/OthersLock/LockedInfo:label", "Unlock/OthersLock/CoinsLabel:label",
+            "Unlock/OthersLock/ChristmasTreeLabel:label", "UpgradeCar/Label:label", "CarsInfo/CarName:label",
+            "CarsInfo/CarSkill:label", "RolesInfo/Name:label", "RolesInfo/Describe:label", "RolesInfo/Ability:label",
+            "CarsInfo/CarQuality:sprite", "CarsInfo/SprintTime/Slider:slider", "CarsInfo/Speed/Slider:slider",
+            "CarsInfo/Gas/Slider:slider", "CarsInfo/Attack/Slider:slider");
         for (int i = 1; i <= 5; i++) Scenes.Child(t, "CarsInfo/Life/Life" + i);
-        Buttons(t, "Common/PetsInfo", "Common/StartChose", "LeftArrow", "RightArrow", "UpgradeCar/Dot", "ChoseRole",
+        Scenes.Make(t, "Common/PetsInfo", "Common/StartChose", "LeftArrow", "RightArrow", "UpgradeCar/Dot", "ChoseRole",
             "ChoseCars", "ChoseRoles", "Start", "Lottery/Dot", "Activity/Dot", "Sign", "Gift", "DailyActiveness/Dot",
             "Back", "Shop", "Vip", "GoToMap", "RolesGift", "GiftCenter", "Facebook_Login");
     }
 
-    private static void Ready(Transform form)
-    {
-        for (int i = 0; i < 3; i++)
-        {
-            Scenes.Label(form, "Mission" + i + "/Describe", "");
-            Scenes.Child(form, "Mission" + i + "/Done");
-        }
-        Scenes.Child(form, "Start");
-    }
-
     // The cameras the recommend popup turns on with its model (its children come from PopupContents).
-    public static void Recommend(UIRecommendForm form)
+    private static void Recommend(UIRecommendForm form)
     {
         form.CarsCamera = Scenes.Off(Scenes.Root("RecommendCarsCamera")).gameObject.AddComponent<Camera>();
         form.RolesCamera = Scenes.Off(Scenes.Root("RecommendRolesCamera")).gameObject.AddComponent<Camera>();

@@ -12,11 +12,6 @@ public class GarageTests : IDisposable
     const string GARAGE = UI + "UISelectCarForm/";
     readonly string prefs = Path.Combine(Path.GetTempPath(), "garage-" + Guid.NewGuid() + ".json");
 
-    public GarageTests()
-    {
-        EngineHost.Reset();
-    }
-
     public void Dispose()
     {
         File.Delete(prefs);

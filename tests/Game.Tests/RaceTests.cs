@@ -15,7 +15,7 @@ public class RaceTests
     }
 
     // The race of that mode and level, loaded as U3DGame loads it.
-    private static void Race(Game.GameMode mode, int level)
+    internal static void Race(Game.GameMode mode, int level)
     {
         Game.gameMode = mode;
         Player.ChoseLevelId = level;

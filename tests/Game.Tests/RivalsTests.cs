@@ -1,4 +1,3 @@
-using NorvaDex.Patterns;
 using UnityEngine;
 using Xunit;
 
@@ -14,10 +13,7 @@ public class RivalsTests
 
     private static NpcCar Race(Game.GameMode mode, int level)
     {
-        Game.gameMode = mode;
-        Player.ChoseLevelId = level;
-        Facade.Instance.SendNotification((int)U3DNotice.U3DGame);
-        SceneFixture.RunUntil(delegate { return Facade.Instance.HasMediator("GameUIMediator") && PlayerCar.isReady; }, 60);
+        RaceTests.Race(mode, level);
         return NpcCar.instance;
     }
 
