@@ -16,6 +16,9 @@ public static class PopupContents
                     Scenes.Make(form, "Mission" + i + "/Describe:label", "Mission" + i + "/Done");
                 }
                 break;
+            case "UIEndlessReadyForm":
+                Scenes.Make(form, "Start");
+                break;
             case "UIPauseForm":
             case "UIEndlessPauseForm":
             case "UIArenaPauseForm":

@@ -345,6 +345,7 @@ public class GameUIMediator : Mediator
                 PopupUIList.Add(failedForm.trans);
                 break;
             case NorvaDex.Constant.NotificationName.POPUP_EN_COMPLETE:
+                UpdateEndlessMissions((int)(Game.distance + PlayerCar.curSplineDis), UIGameForm.Instance.GameScore);
                 endlessCompleteForm.Show();
                 PopupUIList.Add(endlessCompleteForm.trans);
                 break;
@@ -405,6 +406,21 @@ public class GameUIMediator : Mediator
                 PopupUIList.Add(turnCardForm.trans);
                 break;
         }
+    }
+
+    /// <summary>
+    /// The end of an endless run moves its three daily missions: the best metres of one run, the
+    /// metres of all runs and the best score of one run (progress and score are kept plus 9527).
+    /// </summary>
+    private static void UpdateEndlessMissions(int metres, int score)
+    {
+        int onceDis = (int)DailyMissionManager.DailyMissionType.DMT_EndlessOnceDis;
+        int totalDis = (int)DailyMissionManager.DailyMissionType.DMT_EndlessTotalDis;
+        int onceScore = (int)DailyMissionManager.DailyMissionType.DMT_EndlessOnceScore;
+        int[] progress = PlayerData.DailyMissionProgressArr;
+        DailyMissionManager.Instance.UpdateMission(onceDis, Mathf.Max(progress[onceDis], PlayerData.SALT + metres));
+        DailyMissionManager.Instance.UpdateMission(totalDis, progress[totalDis] + metres);
+        DailyMissionManager.Instance.UpdateMission(onceScore, Mathf.Max(progress[onceScore], score));
     }
 
     public static void ShowCar(int carId)

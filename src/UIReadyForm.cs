@@ -30,9 +30,9 @@ public class UIReadyForm : UIPopupForm
 
     /// <summary>
     /// A run costs what an endless run costs (the two share one power); infinite power costs
-    /// nothing.
+    /// nothing. The endless ready popup starts its run here too.
     /// </summary>
-    private void StartGame()
+    public static void StartGame()
     {
         int cost = GameConfig.ENDLESS_USE_POWER - PlayerData.SALT;
         if (!PlayerData.IsInfinitePower)

@@ -1,3 +1,4 @@
+using System;
 using NorvaDex.Patterns;
 using UnityEngine;
 using Xunit;
@@ -136,6 +137,37 @@ public class RaceTests
         Assert.True(SceneFixture.Shown(POP + revive));
         SceneFixture.Tap(POP + revive + "/Close");
         Assert.True(SceneFixture.Shown(POP + end));
+    }
+
+    [Fact]
+    public void AnEndlessRunFromTheMainFormGoesUntilTheGasIsOutAndMovesTheEndlessMissions()
+    {
+        int onceDis = (int)DailyMissionManager.DailyMissionType.DMT_EndlessOnceDis;
+        int totalDis = (int)DailyMissionManager.DailyMissionType.DMT_EndlessTotalDis;
+        int onceScore = (int)DailyMissionManager.DailyMissionType.DMT_EndlessOnceScore;
+        PlayerData.UpdateDailyMissionProgress(onceDis, SALT + 5);
+        PlayerData.UpdateDailyMissionProgress(totalDis, SALT + 10);
+        int power = PlayerData.Power;
+        SceneFixture.Tap(UI + "UIMainForm/Endless", 5);
+        SceneFixture.Tap(POP + "UIEndlessReadyForm/Start", 1);
+        Raced();
+        Assert.Equal(power - GameConfig.ENDLESS_USE_POWER + SALT, PlayerData.Power);
+        float road = 0f;
+        foreach (Scene scene in GameObject.Find("/Game").transform.GetComponentsInChildren<Scene>()) road += scene.spline.Length;
+        SceneFixture.RunUntil(delegate { return Driven() > road + 5f; }, 60 * 60);      // the endless road has no end
+        PlayerCar.instance.gas = 0.01f;
+        EngineHost.RunSeconds(1f);
+        Assert.True(SceneFixture.Shown(POP + "UIReviveForm"));
+        int metres = (int)Driven(), score = UIGameForm.Instance.GameScore;
+        SceneFixture.Tap(POP + "UIReviveForm/Close");
+        Assert.Equal((score - SALT).ToString(), SceneFixture.Text(POP + "UIEndlessCompleteForm/Score"));
+        Assert.Equal((score - SALT).ToString(), SceneFixture.Text(POP + "UIEndlessCompleteForm/Best"));
+        Assert.Equal(score, PlayerData.EndlessBestScore);
+        // Progress stops at a mission's target (plus SALT).
+        DailyMissionManager.DailyMission[] missions = DailyMissionManager.Instance.MissionArr.ToArray();
+        Assert.Equal(Math.Min(SALT + metres, missions[onceDis].TargetNum + SALT), PlayerData.DailyMissionProgressArr[onceDis]);
+        Assert.Equal(Math.Min(SALT + 10 + metres, missions[totalDis].TargetNum + SALT), PlayerData.DailyMissionProgressArr[totalDis]);
+        Assert.Equal(Math.Min(score, missions[onceScore].TargetNum + SALT), PlayerData.DailyMissionProgressArr[onceScore]);
     }
 
     [Fact]
