@@ -50,12 +50,6 @@ public static class Commands
                 EngineHost.MousePosition = new Vector3(Number(w[1]), Number(w[2]), 0f);
                 if (w[3] != "drag") EngineHost.SetMouseButton(0, w[3] == "down");
                 break;
-            case "send":
-                GameObject go = GameObject.Find(w[1]);
-                if (go == null) output.WriteLine("no active object at " + w[1]);
-                else if (w.Length > 3) go.SendMessage(w[2], Arg(string.Join(" ", w, 3, w.Length - 3)));
-                else go.SendMessage(w[2]);
-                break;
             case "show":
                 Show(w.Length > 1 ? w[1] : null, output);
                 break;
@@ -71,13 +65,6 @@ public static class Commands
     private static float Number(string s)
     {
         return float.Parse(s, CultureInfo.InvariantCulture);
-    }
-
-    private static object Arg(string s)
-    {
-        int i;
-        if (int.TryParse(s, NumberStyles.Integer, CultureInfo.InvariantCulture, out i)) return i;
-        return s;
     }
 
     // The active objects under path (or under every root), one a line, with what their components show.

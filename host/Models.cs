@@ -14,14 +14,19 @@ public static class Models
         clip.name = name;
         clip.length = length;
         clip.wrapMode = wrap;
-        if (evt != null)
-        {
-            AnimationEvent e = new AnimationEvent();
-            e.time = evtTime;
-            e.functionName = evt;
-            clip.AddEvent(e);
-        }
+        if (evt != null) Event(clip, evt, evtTime, "");
         if (!ClipNames.Contains(name)) ClipNames.Add(name);
+        return clip;
+    }
+
+    // An event calling evt at time, with arg as its stringParameter.
+    private static AnimationClip Event(AnimationClip clip, string evt, float time, string arg)
+    {
+        AnimationEvent e = new AnimationEvent();
+        e.time = time;
+        e.functionName = evt;
+        e.stringParameter = arg;
+        clip.AddEvent(e);
         return clip;
     }
 
@@ -43,11 +48,10 @@ public static class Models
         {
             Transform body = Scenes.Child(roles, "Man" + i + "/Body");
             string n = (i + 1).ToString();
-            // The stand loop asks for a pose near its end; a pose hands back to the stand at its end.
-            Animated(body, Clip("ZhanLi_" + n, 2f, WrapMode.Loop, "StandAniOver", 1.9f),
-                Clip("DongZuo_" + n + "1", 2.5f, WrapMode.Once, "DoPoseOver", 2.5f),
-                Clip("DongZuo_" + n + "2", 2.5f, WrapMode.Once, "DoPoseOver", 2.5f),
-                Clip("DongZuo_" + n + "3", 2.5f, WrapMode.Once, "DoPoseOver", 2.5f));
+            // The stand loop asks for a pose near its end; a pose plays one of AudioPlayer's sounds and hands back
+            // to the stand at its end.
+            Animated(body, Clip("ZhanLi_" + n, 2f, WrapMode.Loop, "StandAniOver", 1.9f), Pose("DongZuo_" + n + "1"),
+                Pose("DongZuo_" + n + "2"), Pose("DongZuo_" + n + "3"));
             Scenes.Add(body, "RolesAnimationEvent");
         }
         Transform cars = Picked(platform, "Cars", -4f, new Vector3(3f, 2f, 3f));
@@ -76,6 +80,11 @@ public static class Models
         Animated(body, Clip("Fly", 1f, WrapMode.Loop, null, 0f), Clip("Skill", 1.5f, WrapMode.Once, "skillOver", 1.5f));
         body.gameObject.AddComponent<PetAnimEvent>();
         return pet;
+    }
+
+    private static AnimationClip Pose(string name)
+    {
+        return Event(Clip(name, 2.5f, WrapMode.Once, "DoPoseOver", 2.5f), "播放音效", 0.5f, "che1");
     }
 
     private static Transform Picked(Transform platform, string name, float x, Vector3 size)

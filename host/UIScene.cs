@@ -83,6 +83,13 @@ public static class UIScene
         Scenes.Make(t, "Common/PetsInfo", "Common/StartChose", "LeftArrow", "RightArrow", "UpgradeCar/Dot", "ChoseRole",
             "ChoseCars", "ChoseRoles", "Start", "Lottery/Dot", "Activity/Dot", "Sign", "Gift", "DailyActiveness/Dot",
             "Back", "Shop", "Vip", "GoToMap", "RolesGift", "GiftCenter", "Facebook_Login");
+        // NGUI button messages in the drivers' and the cars' view call the form's HideRolesInfo / HideCarsInfo.
+        foreach (string info in new string[] { "RolesInfo", "CarsInfo" })
+        {
+            UIButtonMessage button = Scenes.Add<UIButtonMessage>(t, info + "/Hide" + info);
+            button.target = form.gameObject;
+            button.functionName = "Hide" + info;
+        }
     }
 
     // The cameras the recommend popup turns on with its model (its children come from PopupContents).

@@ -1,4 +1,5 @@
-// Stand-in for NGUI (the UI widget library): labels, sprites and sliders that keep the values set on them; panels.
+// Stand-in for NGUI (the UI widget library): labels, sprites and sliders that keep the values set on them; panels;
+// the button message that a tap sends on by name.
 using UnityEngine;
 
 public class UIWidget : MonoBehaviour
@@ -34,4 +35,16 @@ public class UISlider : MonoBehaviour
     [SerializeField] private float mValue;
 
     public float value { get { return mValue; } set { mValue = Mathf.Clamp01(value); } }
+}
+
+// On a tap, sends functionName (with the button) to target, or to the button's own object when target is null.
+public class UIButtonMessage : MonoBehaviour
+{
+    public GameObject target;
+    public string functionName;
+
+    private void OnClick()
+    {
+        (target != null ? target : gameObject).SendMessage(functionName, gameObject);
+    }
 }

@@ -1,5 +1,6 @@
 // Stand-in for the Unity engine (UnityEngine): legacy Animation with named clips whose events reach the
-// object's scripts at their times, and a plain audio stand-in that records each clip played in EngineHost.AudioLog.
+// object's scripts at their times (with their stringParameter), and a plain audio stand-in that records each clip
+// played in EngineHost.AudioLog.
 using System;
 using System.Collections.Generic;
 
@@ -17,6 +18,7 @@ namespace UnityEngine
     {
         public float time;
         public string functionName;
+        public string stringParameter = "";
     }
 
     public sealed class AnimationClip : Object
@@ -169,7 +171,11 @@ namespace UnityEngine
             foreach (AnimationEvent e in s.clip.events)
             {
                 if (e.time < from || e.time > to || (e.time == to && !includeEnd)) continue;
-                Engine.Send(gameObject, e.functionName, null);
+                // A method with a string parameter gets the event's stringParameter, as in Unity.
+                Engine.Send(gameObject, e.functionName, delegate (Type p)
+                {
+                    return p == typeof(string) ? new object[] { e.stringParameter } : null;
+                });
                 if (s.generation != gen || !s.playing) return false;
             }
             return true;

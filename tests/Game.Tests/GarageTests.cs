@@ -162,11 +162,18 @@ public class GarageTests : IDisposable
     }
 
     [Fact]
-    public void ATapOnThePetsModelOpensTheLottery()
+    public void TheOverviewButtonsTurnTheGarageToItsOverviewWhereATapOnThePetsOpensTheLottery()
     {
-        Start();
-        UISelectCarForm.CurrentSelectMode = UISelectCarForm.SelectMode.None;
-        Tap(UI + "UIMainForm/Start", 60);
+        Garage();
+        Tap(GARAGE + "RolesInfo/HideRolesInfo", 60);
+        Assert.Equal(UISelectCarForm.SelectMode.None, UISelectCarForm.CurrentSelectMode);
+        Assert.True(Shown(GARAGE + "Common/PetsInfo"));
+        Assert.False(Shown(GARAGE + "RolesInfo") || Shown(GARAGE + "ChoseCars"));
+        Tap(GARAGE + "Common/StartChose");
+        Tap(GARAGE + "ChoseCars");
+        Tap(GARAGE + "CarsInfo/HideCarsInfo", 60);
+        Assert.True(Shown(GARAGE + "Common/PetsInfo"));
+        Assert.False(Shown(GARAGE + "CarsInfo"));
         // The Pets box straight ahead of the camera's Common pose, 4 to the right and 10 away.
         EngineHost.MousePosition = new Vector3(889f, 360f, 0f);
         EngineHost.SetMouseButton(0, true);
