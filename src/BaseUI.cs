@@ -91,6 +91,7 @@ public abstract class BaseUI : MonoBehaviour
         if (CommonUtil.GetActive(gameObject))
         {
             CommonUtil.SetActiveRecursively(gameObject, false);
+            GuideManager.Instance.HideGuide(this);
             // HideComplete runs only when the panel was active, so a second Hide does not repeat
             // it.
             HideComplete();

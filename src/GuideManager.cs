@@ -41,4 +41,15 @@ public class GuideManager
         guideForm = form;
         PlayerData.UpdateGuideId(guideId, false);
     }
+
+    /// <summary>
+    /// The step over that form is over once the form has been hidden.
+    /// </summary>
+    public void HideGuide(BaseUI form)
+    {
+        if (guideForm == form)
+        {
+            guideForm = null;
+        }
+    }
 }

@@ -1258,6 +1258,11 @@ public class PlayerData
 
     public static void UpdatePower(int power)
     {
+        // The refill clock starts when power drops below the cap.
+        if (Power >= GameConfig.MAX_POWER && power < GameConfig.MAX_POWER)
+        {
+            UpdateLastUpdatePowerTime(DateTime.Now.Ticks);
+        }
         Power = power;
         PlayerPrefs.SetInt(POWER, Power);
     }

@@ -63,7 +63,7 @@ public class UIBigMapForm : UIPopupForm
 
     private void Update()
     {
-        if (!IsDelay && MainUIMediator.isCurrentTransform(trans) && Input.GetKeyDown(KeyCode.Escape) && !GuideManager.Instance.IsShowGuide)
+        if (IsEscape())
         {
             Back();
         }

@@ -132,13 +132,14 @@ public class UIGameForm : BaseUI
 
     /// <summary>
     /// The race goes on with a full tank, and the clock starts again. The revive form marks a
-    /// revive paid with coins (IsRevived); it costs the 5000 coins that form asks.
+    /// revive paid with coins (IsRevived); it costs the 5000 coins that form asks, once.
     /// </summary>
     public void Revive()
     {
         if (IsRevived)
         {
             PlayerData.UpdateCoins(PlayerData.Coins - 5000);
+            IsRevived = false;
         }
         PlayerCar.instance.gas = PlayerCar.instance.maxGas;
         GameTime = 9527;

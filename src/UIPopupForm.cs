@@ -8,6 +8,11 @@ using NorvaDex.Patterns;
 /// </summary>
 public abstract class UIPopupForm : BasePopupUI
 {
+    /// <summary>
+    /// The frame whose Escape press a form has taken: one press, one form.
+    /// </summary>
+    private static int escapeFrame = -1;
+
     public override void Show()
     {
         base.Show();
@@ -46,6 +51,32 @@ public abstract class UIPopupForm : BasePopupUI
     /// </summary>
     protected virtual void OnButton(GameObject obj)
     {
+    }
+
+    /// <summary>
+    /// Escape does what the popup's Close does (a form without one, as UIMainForm, stays).
+    /// </summary>
+    private void Update()
+    {
+        Transform close = transform.Find("Close");
+        if (close != null && IsEscape())
+        {
+            OnClick(close.gameObject);
+        }
+    }
+
+    /// <summary>
+    /// True for the form on top, once per Escape press, unless it is delayed or a guide is up.
+    /// </summary>
+    protected bool IsEscape()
+    {
+        if (!Input.GetKeyDown(KeyCode.Escape) || escapeFrame == Time.frameCount || IsDelay || GuideManager.Instance.IsShowGuide
+            || !(InMainUI() ? MainUIMediator.isCurrentTransform(trans) : GameUIMediator.isCurrentTransform(trans)))
+        {
+            return false;
+        }
+        escapeFrame = Time.frameCount;
+        return true;
     }
 
     public override void HideAnimationeEnd()

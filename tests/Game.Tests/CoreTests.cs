@@ -336,7 +336,7 @@ public class CoreTests
     }
 
     [Fact]
-    public void GuideStepIsPendingUntilShownAndShowsWhileItsFormIsUp()
+    public void GuideStepIsPendingUntilShownAndShowsUntilItsFormIsHidden()
     {
         GameObject go = new GameObject("ProbeForm");
         ProbeForm f = go.AddComponent<ProbeForm>();
@@ -351,6 +351,8 @@ public class CoreTests
         Assert.Equal(PlayerData.VARIATE_FAlSE, PlayerPrefs.GetInt("guide_id52"));
         Assert.True(GuideManager.Instance.IsShowGuide);
         f.Hide();
+        Assert.False(GuideManager.Instance.IsShowGuide);
+        f.Open();                               // the step is over once its form was hidden
         Assert.False(GuideManager.Instance.IsShowGuide);
     }
 }

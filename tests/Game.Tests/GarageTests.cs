@@ -162,6 +162,23 @@ public class GarageTests : IDisposable
     }
 
     [Fact]
+    public void EscapeDoesWhatCloseDoesOnThePopupOnTopOnly()
+    {
+        Garage();
+        Tap(GARAGE + "GoToMap", 30);
+        Tap(UI + "UIBigMapForm/TopBar/PowerBar/AddLife", 2);
+        Tap(POP + "UIBuyPowerForm/Buy", 2);     // no coins: the coins offer opens over it
+        Assert.True(Current(POP + "UIBuyCoinsForm"));
+        EngineHost.PressKey(KeyCode.Escape);
+        EngineHost.RunFrames(2);
+        Assert.True(Current(POP + "UIBuyPowerForm"));
+        EngineHost.PressKey(KeyCode.Escape);
+        EngineHost.RunFrames(2);
+        Assert.False(Shown(POP + "UIBuyPowerForm"));
+        Assert.True(Current(UI + "UIBigMapForm"));
+    }
+
+    [Fact]
     public void ATapOnThePetsModelOpensTheLottery()
     {
         Start();
@@ -269,5 +286,19 @@ public class GarageTests : IDisposable
         EngineHost.RunSeconds(1f);
         Assert.Equal(left(), Text(GARAGE + "TopBar/TimeBar/Label"));
         Assert.NotEqual(before, left());
+    }
+
+    [Fact]
+    public void TimeAtFullPowerIsNotCountedOnceAPowerIsSpent()
+    {
+        Garage();
+        PlayerData.UpdateLastUpdatePowerTime(DateTime.Now.Ticks - TimeSpan.TicksPerHour);
+        Tap(GARAGE + "GoToMap", 30);
+        Tap(UI + "UIBigMapForm/Levels/Level0", 5);
+        Tap(POP + "UIReadyForm/Start", 1);
+        RunUntil(delegate { return Facade.Instance.HasMediator("GameUIMediator") && PlayerCar.isReady; }, 60);
+        Tap(UI + "UIGameForm/Pause");
+        Tap(POP + "UIPauseForm/Home", 120);
+        Assert.Equal("25", Text(UI + "UIBigMapForm/TopBar/PowerBar/Label"));
     }
 }

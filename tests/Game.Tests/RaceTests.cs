@@ -105,9 +105,10 @@ public class RaceTests
     }
 
     [Fact]
-    public void ATimeOutOffersARevivePaidWithCoins()
+    public void ATimeOutOffersARevivePaidWithCoinsAndALaterGuidedOneIsFree()
     {
         PlayerData.UpdateCoins(SALT + 6000);
+        PlayerData.UpdateIsGuiding(true);       // a new player: guide 50 on the first revive, 52 (free) on the next
         Race(Game.GameMode.Level, 0);
         UIGameForm.Instance.GameTime = SALT + 150;
         EngineHost.RunSeconds(1.5f);
@@ -120,6 +121,11 @@ public class RaceTests
         EngineHost.RunSeconds(2f);
         Assert.True(Driven() > driven + 15f);
         Assert.False(SceneFixture.Shown(POP + "UIReviveForm"));
+        UIGameForm.Instance.GameTime = SALT + 150;
+        EngineHost.RunSeconds(1.5f);
+        SceneFixture.Tap(POP + "UIReviveForm/Continue");
+        Assert.False(PlayerCar.failed);
+        Assert.Equal(SALT + 1000, PlayerData.Coins);
     }
 
     [Theory]
