@@ -21,7 +21,13 @@ public static class GameScene
         EngineHost.RegisterPrefab("Car_EN/NpcEffect", effect);
         EngineHost.RegisterPrefab("Car_EN/Rocket", new GameObject("Rocket"));
         // The racers' props and effects, a plane's bullet, and the pets that fly with the player's car.
-        foreach (string name in new string[] { "Banana", "Missile" }) EngineHost.RegisterPrefab("Props/" + name, new GameObject(name).AddComponent<Item>());
+        foreach (Item.ItemType type in new Item.ItemType[] { Item.ItemType.Banana, Item.ItemType.Missile })
+        {
+            Item prop = new GameObject(type.ToString()).AddComponent<Item>();
+            prop.type = type;
+            prop.moveSpeed = 30f;   // a released missile's flight
+            EngineHost.RegisterPrefab("Props/" + type, prop);
+        }
         foreach (string name in new string[] { "AimArrow", "UFO", "BombEffect" }) EngineHost.RegisterPrefab("Props/" + name, new GameObject(name).transform);
         PlaneBullet bullet = new GameObject("PlaneBullet").AddComponent<PlaneBullet>();
         bullet.moveSpeed = 30f;
@@ -75,7 +81,17 @@ public static class GameScene
             Spline spline = Scenes.Add<Spline>(scene, "Spline");
             Scenes.Place(Scenes.Child(spline.transform, "P0"), 0f, 0f, i * 100f, 0f, 0f);
             Scenes.Place(Scenes.Child(spline.transform, "P1"), 0f, 0f, i * 100f + 100f, 0f, 0f);
-            scene.gameObject.AddComponent<Scene>().spline = spline;
+            Scene piece = scene.gameObject.AddComponent<Scene>();
+            piece.spline = spline;
+            // In a prop race, a row of prop boxes across the three lanes, halfway along each piece.
+            for (int lane = -1; Game.propRacing && lane <= 1; lane++)
+            {
+                Item box = new GameObject("Box" + (lane + 1)).AddComponent<Item>();
+                box.type = Item.ItemType.RandProp;
+                box.updateScene(piece);
+                box.reset();
+                box.transform.position = new Vector3(lane * race.roadWidth, 0f, i * 100f + 50f);
+            }
             BoxCollider road = Scenes.Add<BoxCollider>(scene, "Road");
             road.gameObject.layer = LayerMask.NameToLayer("Road");
             road.center = new Vector3(0f, -0.5f, i * 100f + 50f);

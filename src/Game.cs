@@ -258,7 +258,8 @@ public class Game : MonoBehaviour
 
     /// <summary>
     /// The racers are ranked by how far along the road they are; each NpcCar hears of a new rank,
-    /// and the player's rank is the prop race's.
+    /// and the player's rank is the prop race's. In a prop race each NpcCar meets the items on its
+    /// piece of road.
     /// </summary>
     void FixedUpdate()
     {
@@ -282,6 +283,10 @@ public class Game : MonoBehaviour
             {
                 racers[i].updateRankIdx(i + 1);
             }
+        }
+        for (int i = 0; propRacing && i < npcCars.Length; i++)
+        {
+            npcCars[i].getCurScene().checkNpcCarItems(npcCars[i]);
         }
     }
 

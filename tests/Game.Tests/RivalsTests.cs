@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using UnityEngine;
 using Xunit;
 
@@ -15,6 +16,20 @@ public class RivalsTests
     {
         RaceTests.Race(mode, level);
         return NpcCar.instance;
+    }
+
+    // The first level with a prop-race mission, as the data has it.
+    private static int PropRaceLevel()
+    {
+        LevelMissionManager m = LevelMissionManager.GetInstace();
+        for (int i = 0; i < m.LevelAmount; i++)
+        {
+            foreach (LevelMission mission in m.GetLevelMission(i))
+            {
+                if (mission.Type == LevelMission.MissionType.PropRace) return i;
+            }
+        }
+        return -1;
     }
 
     private static Scene Road(int i)
@@ -151,34 +166,62 @@ public class RivalsTests
     }
 
     [Fact]
-    public void AMissileHitStopsItForASecondUnlessAShieldTakesIt()
+    public void InAPropRaceItGoesRoundABoxToTakeOneOnItsLaneAndDropsItsBananaBehindWithoutMeetingIt()
     {
-        NpcCar npc = Race(Game.GameMode.Level, 3);  // a prop race
-        EngineHost.RunSeconds(0.5f);
-        Item tracking = Prop("Missile", npc.getCurScene(), Vector3.zero);
-        npc.enemyUseProp(Game.PropType.Missile, tracking);
-        npc.eatProp(Item.ItemType.Missile);
-        Assert.Null(tracking.getCurScene());
-        Assert.False(tracking.gameObject.activeSelf);
+        NpcCar npc = Race(Game.GameMode.Level, PropRaceLevel());
+        Random.InitState(1);                    // the box holds a banana
+        List<Item> boxes = new List<Item>(Road(0).items);
+        int lane = npc.getCurRoadIdx();
+        SceneFixture.RunUntil(delegate { return npc.curPropType != Game.PropType.None; }, 600);
+        Item box = boxes.Find(delegate (Item b) { return null == b.getCurScene(); });
+        Assert.False(box.gameObject.activeSelf);
+        Assert.Equal(npc.getCurRoadIdx() * Game.instance.roadWidth, box.transform.position.x);
+        Assert.NotNull(boxes[lane + 1].getCurScene());  // the box of the lane it started on, gone round
+        Assert.Equal(Game.PropType.Banana, npc.curPropType);
+        EngineHost.RunSeconds(1.5f);
+        Assert.Equal(Game.PropType.None, npc.curPropType);
+        Item banana = Road(0).items[Road(0).items.Count - 1];
+        Assert.Equal("Banana", banana.name);
+        Assert.True(banana.gameObject.activeSelf);
+        Assert.True(banana.transform.position.z < npc.carBody.position.z - 5f);
+    }
+
+    [Fact]
+    public void AMissileFliesToTheCarAheadAndItsHitStopsItForASecondUnlessAShieldTakesIt()
+    {
+        NpcCar a = Race(Game.GameMode.Level, PropRaceLevel()), b = Object.Instantiate(a);
+        EngineHost.RunFrames(1);                // b stands at the start of the road: last, a just ahead of it
+        Game.instance.npcCars = new NpcCar[] { a, b };
+        EngineHost.RunSeconds(1f);
+        Assert.Equal(3, b.getRankIdx());
+        b.curPropType = Game.PropType.Missile;
+        b.useProp();
+        EngineHost.RunSeconds(0.35f);
+        Item missile = GameObject.Find("/Missile").GetComponent<Item>();
+        float dis = Vector3.Distance(missile.transform.position, a.carBody.position);
+        EngineHost.RunFrames(5);
+        Assert.True(Vector3.Distance(missile.transform.position, a.carBody.position) < dis - 1.5f);
+        SceneFixture.RunUntil(delegate { return null == missile.getCurScene(); }, 120);
+        Assert.False(missile.gameObject.activeSelf);
         Assert.True(SceneFixture.Shown("/BombEffect(Clone)"));
-        float t = npc.getPassedTime();
+        float t = a.getPassedTime();
         EngineHost.RunSeconds(0.9f);
-        Assert.Equal(t, npc.getPassedTime());
+        Assert.Equal(t, a.getPassedTime());
         EngineHost.RunSeconds(0.3f);
-        Assert.True(npc.getPassedTime() > t);
-        npc.resetNpcIQ(3, 0.02f);               // a hard one raises a shield it holds
-        npc.curPropType = Game.PropType.Shield;
-        npc.eatProp(Item.ItemType.Missile);
-        Assert.False(On(npc, "NpcEffect(Clone)/ShieldEffect"));
-        t = npc.getPassedTime();
+        Assert.True(a.getPassedTime() > t);
+        a.resetNpcIQ(3, 0.02f);                 // a hard one raises a shield it holds
+        a.curPropType = Game.PropType.Shield;
+        a.eatProp(Item.ItemType.Missile);
+        Assert.False(On(a, "NpcEffect(Clone)/ShieldEffect"));
+        t = a.getPassedTime();
         EngineHost.RunSeconds(0.2f);
-        Assert.True(npc.getPassedTime() > t);
+        Assert.True(a.getPassedTime() > t);
     }
 
     [Fact]
     public void ItsSpeedIsSetByResetNpcIQAndASpeedPropBoostsItUntilItEnds()
     {
-        NpcCar npc = Race(Game.GameMode.Level, 3);
+        NpcCar npc = Race(Game.GameMode.Level, PropRaceLevel());
         npc.eatSpeed(false);
         npc.resetNpcIQ(2, 0.02f);               // 0.02 * 250 = 5 m/s
         EngineHost.RunSeconds(2f);
