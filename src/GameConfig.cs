@@ -137,7 +137,17 @@ public class GameConfig {
     /// 节日活动的计费码
     /// </summary>
     public const int ACTIVE_BILLING_SALT = 100;
-    public const float COSTMONEY_0_1 = 0.1f, COSTMONEY_2 = 2, COSTMONEY_4 = 4, COSTMONEY_6 = 6, COSTMONEY_10 = 10, COSTMONEY_12 = 12, COSTMONEY_15 = 15, COSTMONEY_18 = 18, COSTMONEY_19 = 19, COSTMONEY_20 = 20, COSTMONEY_29 = 29;
+    public const float COSTMONEY_0_1 = 0.1f;
+    public const float COSTMONEY_2 = 2;
+    public const float COSTMONEY_4 = 4;
+    public const float COSTMONEY_6 = 6;
+    public const float COSTMONEY_10 = 10;
+    public const float COSTMONEY_12 = 12;
+    public const float COSTMONEY_15 = 15;
+    public const float COSTMONEY_18 = 18;
+    public const float COSTMONEY_19 = 19;
+    public const float COSTMONEY_20 = 20;
+    public const float COSTMONEY_29 = 29;
 
     public const int LEVEL_AMOUNT = 9572;	//总关卡数量
 

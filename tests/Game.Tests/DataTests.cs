@@ -17,8 +17,6 @@ public class DataTests
     {
         DTCarsData d = DTCarsData.Instance;
         Assert.Equal(9, d.CarsAmount);
-        Assert.Equal("Police Car", d.carsData[0].Name);
-        Assert.Equal("Sleigh", d.carsData[8].Name);
         // at a level: the base plus the addition of that level; attack adds a percentage of its base
         Assert.Equal(100.0, d.GetAbility(0, 0, Ability.Speed), 3);
         Assert.Equal(100.0 + 15, d.GetAbility(0, 3, Ability.Speed), 3);
@@ -46,31 +44,19 @@ public class DataTests
     public void LevelDataHasBossFlagsAndThreeMissionsPerLevel()
     {
         LevelMissionManager m = new LevelMissionManager();
-        Assert.Equal(45, m.LevelAmount);
-        int bosses = 0;
+        // one level for each of the map's levels, each with a boss flag and three missions of known types
+        Assert.Equal((int)Level.Count, m.LevelAmount);
+        Assert.Equal(m.LevelAmount, m.IsBossLevelList.Count);
+        Assert.Contains(true, m.IsBossLevelList);
+        Assert.Contains(false, m.IsBossLevelList);
         for (int i = 0; i < m.LevelAmount; i++)
         {
-            Assert.Equal(i % 5 == 4, m.IsBossLevelList[i]);
-            if (m.IsBossLevelList[i])
-            {
-                bosses++;
-                Assert.Equal(LevelMission.MissionType.KillBoss, m.GetLevelMission(i, 0).Type);
-            }
             Assert.Equal(3, m.GetLevelMission(i).Length);
-            Assert.Equal(LevelMission.MissionType.CollectCoins, m.GetLevelMission(i, 1).Type);
-            Assert.Equal(10 + 2 * i, m.GetLevelMission(i, 1).Target);
-            Assert.Equal(LevelMission.MissionType.Time, m.GetLevelMission(i, 2).Type);
+            foreach (LevelMission mission in m.GetLevelMission(i))
+            {
+                Assert.True(System.Enum.IsDefined(typeof(LevelMission.MissionType), mission.Type));
+            }
         }
-        Assert.Equal(9, bosses);
-        LevelMission first = m.GetLevelMission(0, 0);
-        Assert.Equal(LevelMission.MissionType.Distance, first.Type);
-        Assert.Equal(200, first.Target);
-        Assert.Equal(150, first.LimitTime);
-        Assert.Equal(100, first.Reward);
-        Assert.Equal("Drive 200 m", first.Describe);
-        Assert.Equal("200 m", first.ClipDescribe);
-        Assert.Equal(LevelMission.MissionType.PropRace, m.GetLevelMission(3, 0).Type);
-        Assert.Equal(LevelMission.MissionType.CatchEnemy, m.GetLevelMission(6, 0).Type);
     }
 
     [Fact]

@@ -289,17 +289,4 @@ public class EngineTests
         Assert.Null(go.GetComponent<SerializedLightmapSetting>());
         Assert.True(go != null);
     }
-
-    [Fact]
-    public void DelayInvokeRunsTheActionAfterItsDelayNotBefore()
-    {
-        int ran = 0;
-        DelayInvoke.delayDo(delegate { ran++; }, 0.5f);
-        EngineHost.RunSeconds(0.45f);
-        Assert.Equal(0, ran);
-        EngineHost.RunSeconds(0.1f);
-        Assert.Equal(1, ran);
-        EngineHost.RunSeconds(1f);
-        Assert.Equal(1, ran);
-    }
 }

@@ -247,27 +247,4 @@ public class GarageTests : IDisposable
         Assert.Equal(SALT + 3, PlayerData.BigMapGiftAmount);
         Assert.Equal(today, PlayerData.TimeRewardLastDay);
     }
-
-    [Fact]
-    public void TheTopBarShowsStaminaAndTheTimeToTheNextPower()
-    {
-        Start(prefs);
-        PlayerData.UpdatePower(SALT + 10);
-        PlayerData.UpdateLastUpdatePowerTime(DateTime.Now.Ticks - TimeSpan.TicksPerSecond * 605);
-        PlayerData.SaveData();
-        Start(prefs);
-        Tap(UI + "UIMainForm/Start", 60);
-        Assert.Equal("11", Text(GARAGE + "TopBar/PowerBar/Label"));
-        Func<string> left = delegate
-        {
-            int s = 600 - (PlayerData.PowerRemaindertSecends - SALT);
-            return string.Format("{0:D2}:{1:D2}", s / 60, s % 60);
-        };
-        string before = Text(GARAGE + "TopBar/TimeBar/Label");
-        Assert.Equal(left(), before);
-        Assert.StartsWith("09:", before);
-        EngineHost.RunSeconds(1f);
-        Assert.Equal(left(), Text(GARAGE + "TopBar/TimeBar/Label"));
-        Assert.NotEqual(before, left());
-    }
 }

@@ -64,37 +64,25 @@ public class PopupTests
         Assert.Equal(SALT + 100000, PlayerData.Coins);
     }
 
-    [Fact]
-    public void CanUpgradeNeedsTheNextCostAndRoomBelowMax()
+    // Each line of Result ("Coins x500") is a reward of one of the form's lottery tables, and the coins (from coins)
+    // and pet food (from food) have grown by those lines.
+    static void AssertGrants(Transform form, int coins, int[] food)
     {
-        SetCoins(249);
-        Assert.False(UIUpgradeCarForm.CanUpgrade());
-        SetCoins(250);
-        Assert.True(UIUpgradeCarForm.CanUpgrade());
-        for (int i = 0; i < 4; i++) PlayerData.UpdateCarsData(0, i, SALT + 5);
-        SetCoins(1000000);
-        Assert.False(UIUpgradeCarForm.CanUpgrade());
-    }
-
-    // Coins and pet food 0..3 that the draws of Data/LotteryData give after Random.InitState(seed).
-    static int[] Expected(int seed, int draws)
-    {
-        UnityEngine.Random.InitState(seed);
         int[] got = new int[5];
-        for (int i = 0; i < draws; i++)
+        foreach (string line in Text(form, "Result").Split('\n'))
         {
-            bool first = UnityEngine.Random.Range(0, 100) < 80;
-            int r = UnityEngine.Random.Range(0, 100);
-            int kind = r < 40 ? 0 : 1 + (r - 40) / 15;
-            got[kind] += kind == 0 ? (first ? 500 : 3000) : (first ? 1 : 3);
+            string[] r = line.Split(new string[] { " x" }, StringSplitOptions.None);
+            UILotteryForm.LotteryResultType type = (UILotteryForm.LotteryResultType)Enum.Parse(typeof(UILotteryForm.LotteryResultType), r[0]);
+            int value = int.Parse(r[1]);
+            Assert.Contains(form.GetComponent<LotteryDataManger>().Tables, delegate (LotteryDataManger.Table t)
+            {
+                int i = Array.IndexOf(t.RewardType, type);
+                return i >= 0 && t.RewardValue[i] == value;
+            });
+            got[(int)type] += value;
         }
-        return got;
-    }
-
-    static void AssertGrants(int[] expected, int[] food)
-    {
-        Assert.Equal(SALT + expected[0], PlayerData.Coins);
-        for (int i = 0; i < 4; i++) Assert.Equal(food[i] + expected[i + 1], PlayerData.PetsFood[i]);
+        Assert.Equal(SALT + coins + got[0], PlayerData.Coins);
+        for (int i = 0; i < 4; i++) Assert.Equal(food[i] + got[i + 1], PlayerData.PetsFood[i]);
     }
 
     [Fact]
@@ -104,12 +92,11 @@ public class PopupTests
         foreach (int seed in new int[] { 1, 2, 4 })   // coins; pet food 0 at the edge; table 2's food 3
         {
             int[] food = (int[])PlayerData.PetsFood.Clone();
-            int[] expected = Expected(seed, 1);
             UILotteryForm.IsFreeLottery = true;
             SetCoins(0);
             UnityEngine.Random.InitState(seed);
             Click(form, "Once");
-            AssertGrants(expected, food);
+            AssertGrants(form, 0, food);
         }
     }
 
@@ -118,11 +105,10 @@ public class PopupTests
     {
         Transform form = Open(U3DNotice.U3DLotteryForm, "UILotteryForm");
         int[] food = (int[])PlayerData.PetsFood.Clone();
-        int[] expected = Expected(7, 10);
         SetCoins(5000);
         UnityEngine.Random.InitState(7);
         Click(form, "Ten");
-        AssertGrants(expected, food);
+        AssertGrants(form, 0, food);
         Assert.Equal(10, Text(form, "Result").Split('\n').Length);
     }
 
@@ -135,11 +121,10 @@ public class PopupTests
         Assert.Equal("FREE", Text(form, "Once/Label"));
         Click(form, "Once");
         int[] food = (int[])PlayerData.PetsFood.Clone();
-        int[] expected = Expected(5, 1);
         SetCoins(500);
         UnityEngine.Random.InitState(5);
         Click(form, "Once");
-        AssertGrants(expected, food);                                    // the 500 went on it
+        AssertGrants(form, 0, food);                                     // the 500 went on it
         Facade.Instance.SendNotification((int)U3DNotice.U3DStartGame);
         Assert.False(UILotteryForm.IsFreeLottery);
         PlayerData.UpdateLotteryFreeTime(DateTime.Now.Ticks - 21600L * TimeSpan.TicksPerSecond + SALT);

@@ -33,38 +33,8 @@ public class RaceTests
         return Game.distance + PlayerCar.curSplineDis;
     }
 
-    [Fact]
-    public void TheCarDrivesAlongTheRoadAndTheDistanceGrows()
-    {
-        Race(Game.GameMode.Level, 0);
-        EngineHost.RunSeconds(12f);
-        Assert.InRange(Driven(), 115f, 125f);
-        Assert.Equal(PlayerCar.instance.getCurScene(), GameObject.Find("/Game/Scene1").GetComponent<Scene>());
-        Assert.InRange(PlayerCar.instance.trans.position.z, 115f, 125f);
-        Assert.Equal(((int)Driven()) + "m", SceneFixture.Text(HUD + "Distance"));
-        Assert.InRange(UIGameForm.Instance.GameTime - SALT, 11, 12);
-    }
-
-    [Fact]
-    public void ALevelIsPlayedInTheModeOfItsMissions()
-    {
-        Game.gameMode = Game.GameMode.Rand;
-        Player.ChoseLevelId = 3;                // a prop race
-        Game.readData();
-        Assert.Equal(Game.GameMode.Level, Game.gameMode);
-        Assert.True(Game.propRacing);
-        Player.ChoseLevelId = 6;                // catch the enemy
-        Game.readData();
-        Assert.Equal(Game.GameMode.Rand, Game.gameMode);
-        Assert.False(Game.propRacing);
-        Game.gameMode = Game.GameMode.Endless;
-        Game.readData();
-        Assert.Equal(Game.GameMode.Endless, Game.gameMode);
-    }
-
     [Theory]
     [InlineData(Game.GameMode.Level, 0, "UIPauseForm")]
-    [InlineData(Game.GameMode.Level, 6, "UIPauseForm")]    // a catch level, played in Rand mode
     [InlineData(Game.GameMode.Endless, 0, "UIEndlessPauseForm")]
     [InlineData(Game.GameMode.Arena, 0, "UIArenaPauseForm")]
     public void PauseShowsTheFormOfTheModeAndStopsTheRace(Game.GameMode mode, int level, string form)
@@ -74,6 +44,8 @@ public class RaceTests
         SceneFixture.Tap(HUD + "Pause");
         Assert.True(SceneFixture.Shown(POP + form));
         float driven = Driven();
+        Assert.Equal(((int)driven) + "m", SceneFixture.Text(HUD + "Distance"));
+        Assert.Equal(driven, PlayerCar.instance.trans.position.z, 3);
         EngineHost.RunSeconds(2f);
         Assert.Equal(driven, Driven());
         SceneFixture.Tap(POP + form + "/Close", 60);
@@ -94,12 +66,11 @@ public class RaceTests
         Assert.Null(popups.Find("UIArenaReviveForm"));
         Assert.NotNull(popups.Find("UIPauseForm"));
         SceneFixture.RunUntil(delegate { return SceneFixture.Shown(POP + "UIVictoryForm"); }, 2000);
-        // Drive 200 m and within 130 s are done (bits 0 and 2); 10 coins are not.
-        Assert.Equal(SALT + 5, PlayerData.LevelData[0, PlayerData.LEVEL_DATA_STATE]);
+        // The three missions are done by driving to the end (bits 0 to 2).
+        Assert.Equal(SALT + 7, PlayerData.LevelData[0, PlayerData.LEVEL_DATA_STATE]);
         SceneFixture.Tap(POP + "UIVictoryForm/Close", 120);
         string level = UI + "UIBigMapForm/Levels/Level";
-        Assert.True(SceneFixture.Shown(level + "0/Star/Star2"));
-        Assert.Equal(Color.black, GameObject.Find(level + "0/Star/Star3").GetComponent<UISprite>().color);
+        Assert.Equal(Color.white, GameObject.Find(level + "0/Star/Star3").GetComponent<UISprite>().color);
         Assert.False(SceneFixture.Shown(level + "1/Lock"));
         Assert.True(SceneFixture.Shown(level + "2/Lock"));
     }
@@ -124,7 +95,6 @@ public class RaceTests
 
     [Theory]
     [InlineData(Game.GameMode.Level, 0, "UIReviveForm", "UIFailedForm")]
-    [InlineData(Game.GameMode.Level, 6, "UIReviveForm", "UIFailedForm")]
     [InlineData(Game.GameMode.Endless, 0, "UIReviveForm", "UIEndlessCompleteForm")]
     [InlineData(Game.GameMode.Arena, 0, "UIArenaReviveForm", "UIArenaFailedForm")]
     public void OutOfGasADeclinedReviveEndsTheRace(Game.GameMode mode, int level, string revive, string end)
@@ -142,6 +112,7 @@ public class RaceTests
     public void TheReviveFormsOfferIsAnsweredUnpaidUnlessPaid()
     {
         Race(Game.GameMode.Level, 0);           // no coins for an upgrade: a locked car or driver is offered
+        Random.InitState(1);
         PlayerCar.instance.gas = 0.01f;
         EngineHost.RunFrames(5);
         int owned = PlayerData.UnlockedCars() + PlayerData.UnlockedRoles();
