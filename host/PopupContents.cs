@@ -79,6 +79,9 @@ public static class PopupContents
             case "UIBuyTFPropsForm":
                 Scenes.Make(form, "Buy");
                 break;
+            case "UITimeRewardForm":
+                Scenes.Make(form, "Get");
+                break;
             case "UIVipForm":
             case "UIGiftForm":
             case "UIAstronautAndUFOForm":

@@ -280,6 +280,10 @@ public class GameUIMediator : Mediator
                 arenaPauseForm.Show();
                 PopupUIList.Add(arenaPauseForm.trans);
                 break;
+            case NorvaDex.Constant.NotificationName.POPUP_BUY_COINS:
+                buyCoinsForm.Show();
+                PopupUIList.Add(buyCoinsForm.trans);
+                break;
             case NorvaDex.Constant.NotificationName.POPUP_BUY_MISSLE:
                 buyTFPropsForm.PropsType = UIBuyTFPropsForm.TFPropsType.Missile;
                 buyTFPropsForm.Show();

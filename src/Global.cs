@@ -39,10 +39,17 @@ public class Global
     }
 
     /// <summary>
-    /// Opens the buy-coins popup.
+    /// Opens the buy-coins popup, in the race through the race's mediator.
     /// </summary>
     public static void getFreeGold()
     {
-        Facade.Instance.SendNotification((int)U3DNotice.U3DBuyCoinsForm);
+        if (GameUIMediator.Instance != null && Facade.Instance.HasMediator(GameUIMediator.Instance.MediatorName))
+        {
+            Facade.Instance.SendNotification(NorvaDex.Constant.NotificationName.POPUP_BUY_COINS);
+        }
+        else
+        {
+            Facade.Instance.SendNotification((int)U3DNotice.U3DBuyCoinsForm);
+        }
     }
 }

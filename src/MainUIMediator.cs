@@ -630,6 +630,7 @@ public class MainUIMediator : Mediator
                 break;
 
             case (int)U3DNotice.U3DBuyPowerForm:
+            case (int)U3DNotice.U3DBuyPowerOut:
                 buyPowerForm.Show();
                 PopupUIList.Add(buyPowerForm.trans);
                 break;

@@ -13,9 +13,18 @@ public class RecommendManager
     public static bool IsTestDrive = false;
     public static System.Action TestDriveCallBack;
 
+    /// <summary>
+    /// At RECOMMEND_RATE picks what GetRecommend offers; false when the rate is missed or nothing
+    /// is left to recommend.
+    /// </summary>
     public static bool Recommend()
     {
-        return false;
+        if (Random.Range(0f, 1f) >= RECOMMEND_RATE)
+        {
+            return false;
+        }
+        CurrentRecommend = GetRecommend();
+        return CurrentRecommend != RecommendType.None;
     }
 
     public static bool Recommend(int noti)
@@ -32,8 +41,6 @@ public class RecommendManager
             return false;
         }
 
-        // The parameterless overload always returns false, so IsRecommend always ends up false
-        // here.
         IsRecommend = Recommend();
         // The notification is stored even when no recommendation is made, and SendNotifications
         // sends it later.

@@ -39,7 +39,7 @@ public class UIReadyForm : UIPopupForm
         {
             if (PlayerData.Power - PlayerData.SALT < cost)
             {
-                TipsManager.AddTip("Not enough energy!");
+                Facade.Instance.SendNotification((int)U3DNotice.U3DBuyPowerOut);
                 return;
             }
             PlayerData.UpdatePower(PlayerData.Power - cost);

@@ -190,27 +190,38 @@ public class UIRecommendForm : BasePopupUI {
 			switch(RecommendManager.CurrentRecommend)
 			{
 			case RecommendManager.RecommendType.Role1 :
+				if(RiseSdk.Instance.IsPayEnabled()) RiseSdk.Instance.Pay(GameConfig.BILLING_UNLOCK_ROLE_1);
 				break;
 			case RecommendManager.RecommendType.Role2 :
+				if(RiseSdk.Instance.IsPayEnabled()) RiseSdk.Instance.Pay(GameConfig.BILLING_UNLOCK_ROLE_2);
 				break;
 			case RecommendManager.RecommendType.Role3 :
+				if(RiseSdk.Instance.IsPayEnabled()) RiseSdk.Instance.Pay(GameConfig.BILLING_UNLOCK_ROLE_3);
 				break;
 			case RecommendManager.RecommendType.Car1 :
+				if(RiseSdk.Instance.IsPayEnabled()) RiseSdk.Instance.Pay(GameConfig.BILLING_UNLOCK_CAR_1);
 				break;
 			case RecommendManager.RecommendType.Car2 :
+				if(RiseSdk.Instance.IsPayEnabled()) RiseSdk.Instance.Pay(GameConfig.BILLING_UNLOCK_CAR_2);
 				break;
 			case RecommendManager.RecommendType.Car3 :
+				if(RiseSdk.Instance.IsPayEnabled()) RiseSdk.Instance.Pay(GameConfig.BILLING_UNLOCK_CAR_3);
 				break;
 			case RecommendManager.RecommendType.Car4 :
 				break;
 			case RecommendManager.RecommendType.Car5 :
+				if(RiseSdk.Instance.IsPayEnabled()) RiseSdk.Instance.Pay(GameConfig.BILLING_UNLOCK_CAR_5);
 				break;
 			case RecommendManager.RecommendType.Car6 :
+				if(RiseSdk.Instance.IsPayEnabled()) RiseSdk.Instance.Pay(GameConfig.BILLING_UNLOCK_CAR_6);
 				break;
 			case RecommendManager.RecommendType.Car7 :
 				break;
 			case RecommendManager.RecommendType.NewGuyGift :
+				if(RiseSdk.Instance.IsPayEnabled()) RiseSdk.Instance.Pay(GameConfig.BILLING_NEW_GUY_GIFT);
+				break;
 			case RecommendManager.RecommendType.Car8 :
+				if(RiseSdk.Instance.IsPayEnabled()) RiseSdk.Instance.Pay(GameConfig.BILLING_UNLOCK_CAR_8);
 				break;
 			}
 			break;

@@ -25,19 +25,23 @@ public class UIVictoryForm : UIPopupForm
 
     /// <summary>
     /// The stars of the level are the bits of its missions done, kept with those of earlier
-    /// runs; the best score is kept and the next level is unlocked.
+    /// runs; each mission done in this race gives its reward coins; the best score is kept, the
+    /// next level is unlocked and the progress saved.
     /// </summary>
     private void SaveLevel()
     {
         int level = Player.ChoseLevelId;
         int bits = 0;
+        int coins = 0;
         for (int i = 0; i < 3; i++)
         {
             if (LevelMissionManager.GetInstace().IsCurrentMissionComplete(i))
             {
                 bits |= 1 << i;
+                coins += LevelMissionManager.GetInstace().GetCurrentMission(i).Reward;
             }
         }
+        PlayerData.UpdateCoins(PlayerData.Coins + coins);
         int state = PlayerData.LevelData[level, PlayerData.LEVEL_DATA_STATE];
         if (state > PlayerData.SALT)
         {
@@ -53,5 +57,6 @@ public class UIVictoryForm : UIPopupForm
             PlayerData.UpdateLevels(level + 1, PlayerData.LEVEL_DATA_STATE, PlayerData.LEVEL_UNLOCK);
             Player.CurrentLevel = level + 1;
         }
+        PlayerData.SaveData();
     }
 }

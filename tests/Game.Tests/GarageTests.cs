@@ -124,6 +124,24 @@ public class GarageTests : IDisposable
     }
 
     [Fact]
+    public void TheRecommendedCarsGetPaysForItUnpaidThenPaid()
+    {
+        Garage();
+        Tap(GARAGE + "ChoseCars");
+        for (int paid = 0; paid < 2; paid++)
+        {
+            Tap(GARAGE + "RightArrow");
+            Tap(GARAGE + "Start", 2);
+            EngineHost.RunSeconds(2f);                 // taps wait two seconds after it shows
+            if (paid == 1) EngineHost.PayNextPurchase();
+            Tap(POP + "UIRecommendForm/Get", 5);
+            Assert.False(Shown(POP + "UIRecommendForm"));
+            Assert.Equal(paid == 0, PlayerData.IsCarLocked(1));
+            Tap(UI + "UIBigMapForm/Back", 60);
+        }
+    }
+
+    [Fact]
     public void RolesGiftPaysUnpaidThenPaidUnlocksDriversOneToThree()
     {
         Garage();
@@ -197,8 +215,9 @@ public class GarageTests : IDisposable
         PlayerData.UpdatePower(SALT + 4);
         Tap(POP + "UIReadyForm/Start", 2);
         Assert.Equal(SALT + 4, PlayerData.Power);
+        Assert.True(Current(POP + "UIBuyPowerForm"));      // the power-out offer
+        Tap(POP + "UIBuyPowerForm/Close", 2);
         Assert.True(Current(POP + "UIReadyForm"));
-        SeeTip("Not enough energy!");
         PlayerData.UpdatePower(SALT + 30);
         Tap(POP + "UIReadyForm/Start", 2);
         Assert.Equal(SALT + 25, PlayerData.Power);

@@ -225,6 +225,20 @@ public class PopupTests
     }
 
     [Fact]
+    public void TimeRewardIsGivenWhenDueAndThenWaitsItsNextTime()
+    {
+        Transform form = Open(U3DNotice.U3DTimeRewardForm, "UITimeRewardForm");
+        SetCoins(0);
+        PlayerData.UpdateTimeRewardInterval(GameConfig.TIME_REWARD_TIME[0]);   // the first one's wait is over
+        Click(form, "Get");
+        Assert.Equal(GameConfig.TIME_REWARD_LIST[0, 0, 1], PlayerData.Coins);
+        Assert.Equal(SALT + 1, PlayerData.TimeRewardProgress);
+        Click(form, "Get");
+        Assert.Equal(GameConfig.TIME_REWARD_LIST[0, 0, 1], PlayerData.Coins);
+        Assert.Equal(SALT + 1, PlayerData.TimeRewardProgress);
+    }
+
+    [Fact]
     public void BuyButtonPaysOnlyWhenPaid()
     {
         Transform form = Open(U3DNotice.U3DBuyCoinsForm, "UIBuyCoinsForm");

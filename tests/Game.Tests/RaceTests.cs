@@ -84,6 +84,7 @@ public class RaceTests
     [Fact]
     public void ALevelStartedOnTheMapIsRacedAndItsStarsShowOnTheMap()
     {
+        int coins = PlayerData.Coins;
         SceneFixture.Tap(UI + "UIMainForm/Start", 60);
         SceneFixture.Tap(UI + "UISelectCarForm/GoToMap", 30);
         SceneFixture.Tap(UI + "UIBigMapForm/Levels/Level0", 5);
@@ -96,6 +97,10 @@ public class RaceTests
         SceneFixture.RunUntil(delegate { return SceneFixture.Shown(POP + "UIVictoryForm"); }, 2000);
         // Drive 200 m and within 130 s are done (bits 0 and 2); 10 coins are not.
         Assert.Equal(SALT + 5, PlayerData.LevelData[0, PlayerData.LEVEL_DATA_STATE]);
+        int done = PlayerData.LevelData[0, PlayerData.LEVEL_DATA_STATE] - SALT, reward = 0;
+        for (int i = 0; i < 3; i++) if ((done >> i & 1) == 1) reward += LevelMissionManager.GetInstace().GetLevelMission(0, i).Reward;
+        Assert.True(reward > 0);                // the coins of the missions done
+        Assert.Equal(coins + reward, PlayerData.Coins);
         SceneFixture.Tap(POP + "UIVictoryForm/Close", 120);
         string level = UI + "UIBigMapForm/Levels/Level";
         Assert.True(SceneFixture.Shown(level + "0/Star/Star2"));
@@ -136,6 +141,37 @@ public class RaceTests
         Assert.True(SceneFixture.Shown(POP + revive));
         SceneFixture.Tap(POP + revive + "/Close");
         Assert.True(SceneFixture.Shown(POP + end));
+    }
+
+    [Fact]
+    public void ADeclinedReviveRecommendsAtItsRateAndTheRecommendsCloseEndsTheRace()
+    {
+        PlayerData.UpdateLevels(4, PlayerData.LEVEL_DATA_STATE, PlayerData.LEVEL_UNLOCK);
+        Race(Game.GameMode.Level, 0);
+        PlayerCar.instance.gas = 0.01f;
+        EngineHost.RunFrames(5);
+        UnityEngine.Random.InitState(1);        // its draw (0.25) is under RECOMMEND_RATE
+        SceneFixture.Tap(POP + "UIReviveForm/Close");
+        Assert.True(SceneFixture.Shown(POP + "UIRecommendForm"));
+        Assert.False(SceneFixture.Shown(POP + "UIFailedForm"));
+        EngineHost.RunSeconds(2f);
+        SceneFixture.Tap(POP + "UIRecommendForm/Close", 5);
+        Assert.False(SceneFixture.Shown(POP + "UIRecommendForm"));
+        Assert.True(SceneFixture.Shown(POP + "UIFailedForm"));
+    }
+
+    [Fact]
+    public void ContinueWithTooFewCoinsOffersCoinsOverTheReviveForm()
+    {
+        Race(Game.GameMode.Level, 0);
+        PlayerCar.instance.gas = 0.01f;
+        EngineHost.RunFrames(5);
+        SceneFixture.Tap(POP + "UIReviveForm/Continue", 5);
+        Assert.True(GameUIMediator.isCurrentTransform(GameObject.Find(POP + "UIBuyCoinsForm").transform));
+        SceneFixture.Tap(POP + "UIBuyCoinsForm/Close", 5);
+        Assert.False(SceneFixture.Shown(POP + "UIBuyCoinsForm"));
+        Assert.True(SceneFixture.Shown(POP + "UIReviveForm"));
+        Assert.True(PlayerCar.failed);
     }
 
     [Fact]
