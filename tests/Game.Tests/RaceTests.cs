@@ -56,6 +56,7 @@ public class RaceTests
     [Fact]
     public void ALevelStartedOnTheMapIsRacedAndItsStarsShowOnTheMap()
     {
+        int coins = PlayerData.Coins;
         SceneFixture.Tap(UI + "UIMainForm/Start", 60);
         SceneFixture.Tap(UI + "UISelectCarForm/GoToMap", 30);
         SceneFixture.Tap(UI + "UIBigMapForm/Levels/Level0", 5);
@@ -68,6 +69,9 @@ public class RaceTests
         SceneFixture.RunUntil(delegate { return SceneFixture.Shown(POP + "UIVictoryForm"); }, 2000);
         // The three missions are done by driving to the end (bits 0 to 2).
         Assert.Equal(SALT + 7, PlayerData.LevelData[0, PlayerData.LEVEL_DATA_STATE]);
+        int reward = 0;
+        for (int i = 0; i < 3; i++) reward += LevelMissionManager.GetInstace().GetLevelMission(0, i).Reward;
+        Assert.Equal(coins + reward, PlayerData.Coins);     // the coins of the missions done
         SceneFixture.Tap(POP + "UIVictoryForm/Close", 120);
         string level = UI + "UIBigMapForm/Levels/Level";
         Assert.Equal(Color.white, GameObject.Find(level + "0/Star/Star3").GetComponent<UISprite>().color);
@@ -143,6 +147,37 @@ public class RaceTests
         Assert.Equal(System.Math.Min(SALT + metres, missions[onceDis].TargetNum + SALT), PlayerData.DailyMissionProgressArr[onceDis]);
         Assert.Equal(System.Math.Min(SALT + 10 + metres, missions[totalDis].TargetNum + SALT), PlayerData.DailyMissionProgressArr[totalDis]);
         Assert.Equal(System.Math.Min(score, missions[onceScore].TargetNum + SALT), PlayerData.DailyMissionProgressArr[onceScore]);
+    }
+
+    [Fact]
+    public void ADeclinedReviveRecommendsAtItsRateAndTheRecommendsCloseEndsTheRace()
+    {
+        PlayerData.UpdateLevels(4, PlayerData.LEVEL_DATA_STATE, PlayerData.LEVEL_UNLOCK);
+        Race(Game.GameMode.Level, 0);
+        PlayerCar.instance.gas = 0.01f;
+        EngineHost.RunFrames(5);
+        UnityEngine.Random.InitState(1);        // its draw (0.25) is under RECOMMEND_RATE
+        SceneFixture.Tap(POP + "UIReviveForm/Close");
+        Assert.True(SceneFixture.Shown(POP + "UIRecommendForm"));
+        Assert.False(SceneFixture.Shown(POP + "UIFailedForm"));
+        EngineHost.RunSeconds(2f);
+        SceneFixture.Tap(POP + "UIRecommendForm/Close", 5);
+        Assert.False(SceneFixture.Shown(POP + "UIRecommendForm"));
+        Assert.True(SceneFixture.Shown(POP + "UIFailedForm"));
+    }
+
+    [Fact]
+    public void ContinueWithTooFewCoinsOffersCoinsOverTheReviveForm()
+    {
+        Race(Game.GameMode.Level, 0);
+        PlayerCar.instance.gas = 0.01f;
+        EngineHost.RunFrames(5);
+        SceneFixture.Tap(POP + "UIReviveForm/Continue", 5);
+        Assert.True(GameUIMediator.isCurrentTransform(GameObject.Find(POP + "UIBuyCoinsForm").transform));
+        SceneFixture.Tap(POP + "UIBuyCoinsForm/Close", 5);
+        Assert.False(SceneFixture.Shown(POP + "UIBuyCoinsForm"));
+        Assert.True(SceneFixture.Shown(POP + "UIReviveForm"));
+        Assert.True(PlayerCar.failed);
     }
 
     [Fact]
