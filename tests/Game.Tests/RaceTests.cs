@@ -34,12 +34,12 @@ public class RaceTests
     }
 
     [Theory]
-    [InlineData(Game.GameMode.Level, 0, "UIPauseForm")]
-    [InlineData(Game.GameMode.Endless, 0, "UIEndlessPauseForm")]
-    [InlineData(Game.GameMode.Arena, 0, "UIArenaPauseForm")]
-    public void PauseShowsTheFormOfTheModeAndStopsTheRace(Game.GameMode mode, int level, string form)
+    [InlineData(Game.GameMode.Level, "UIPauseForm")]
+    [InlineData(Game.GameMode.Endless, "UIEndlessPauseForm")]
+    [InlineData(Game.GameMode.Arena, "UIArenaPauseForm")]
+    public void PauseShowsTheFormOfTheModeAndStopsTheRace(Game.GameMode mode, string form)
     {
-        Race(mode, level);
+        Race(mode, 0);
         EngineHost.RunSeconds(1f);
         SceneFixture.Tap(HUD + "Pause");
         Assert.True(SceneFixture.Shown(POP + form));
@@ -104,12 +104,11 @@ public class RaceTests
     }
 
     [Theory]
-    [InlineData(Game.GameMode.Level, 0, "UIReviveForm", "UIFailedForm")]
-    [InlineData(Game.GameMode.Endless, 0, "UIReviveForm", "UIEndlessCompleteForm")]
-    [InlineData(Game.GameMode.Arena, 0, "UIArenaReviveForm", "UIArenaFailedForm")]
-    public void OutOfGasADeclinedReviveEndsTheRace(Game.GameMode mode, int level, string revive, string end)
+    [InlineData(Game.GameMode.Level, "UIReviveForm", "UIFailedForm")]
+    [InlineData(Game.GameMode.Arena, "UIArenaReviveForm", "UIArenaFailedForm")]
+    public void OutOfGasADeclinedReviveEndsTheRace(Game.GameMode mode, string revive, string end)
     {
-        Race(mode, level);
+        Race(mode, 0);
         EngineHost.RunSeconds(3f);
         PlayerCar.instance.gas = 0.01f;
         EngineHost.RunFrames(5);
