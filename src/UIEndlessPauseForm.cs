@@ -1,26 +1,6 @@
-using UnityEngine;
-using NorvaDex.Patterns;
-
-public class UIEndlessPauseForm : UIPopupForm
+/// <summary>
+/// The endless run's pause: as the arena's, Home goes to the UI scene.
+/// </summary>
+public class UIEndlessPauseForm : UIArenaPauseForm
 {
-    protected override void OnShow()
-    {
-        UIGameForm.IsGamePause = true;
-    }
-
-    protected override void OnButton(GameObject obj)
-    {
-        switch (obj.name)
-        {
-            case "Home":
-                Facade.Instance.SendNotification(NorvaDex.Constant.NotificationName.LOAD_MAIN_UI_SCENE);
-                break;
-        }
-    }
-
-    public override void HideAnimationeEnd()
-    {
-        base.HideAnimationeEnd();
-        UIGameForm.IsGamePause = false;
-    }
 }
