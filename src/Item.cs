@@ -31,11 +31,12 @@ public class Item : MonoBehaviour
 
     /// <summary>
     /// A released missile flies at its aim target; when it reaches it, an NpcCar there is hit (and
-    /// takes its tracked missile off the road), any other target sees it blow up.
+    /// takes its tracked missile off the road), any other target sees it blow up. It waits while
+    /// the race is paused.
     /// </summary>
     void FixedUpdate()
     {
-        if (null != aimTarget)
+        if (null != aimTarget && !UIGameForm.IsGamePause)
         {
             transform.LookAt(aimTarget);
             float step = moveSpeed * Time.fixedDeltaTime;

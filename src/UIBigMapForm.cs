@@ -3,7 +3,7 @@ using NorvaDex.Patterns;
 
 /// <summary>
 /// The level map: its LevelButtons open the ready popup of their level, Back returns to the
-/// garage; the top bar is the garage's.
+/// main form; the top bar is the garage's.
 /// </summary>
 public class UIBigMapForm : UIPopupForm
 {
@@ -78,7 +78,7 @@ public class UIBigMapForm : UIPopupForm
     {
         IsDelay = false;
         Hide();
-        Facade.Instance.SendNotification((int)U3DNotice.U3DStartGame);
+        Facade.Instance.SendNotification((int)U3DNotice.U3DMainForm);
     }
 
     /// <summary>

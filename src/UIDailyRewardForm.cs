@@ -86,8 +86,10 @@ public class UIDailyRewardForm : UIPopupForm
     {
         int day = DayIndex();
         int[,] table = RewardTable();
+        int amount = table[day, 1] - PlayerData.SALT;
         transform.Find("Day").GetComponent<UILabel>().text = "Day " + (day + 1);
-        transform.Find("Reward").GetComponent<UILabel>().text = GameConfig.DAILY_REWARD_TYPE_DESCRIBE[table[day, 0]] + " x" + (table[day, 1] - PlayerData.SALT);
+        // A pet or a car has no amount: its name alone.
+        transform.Find("Reward").GetComponent<UILabel>().text = GameConfig.DAILY_REWARD_TYPE_DESCRIBE[table[day, 0]] + (amount > 0 ? " x" + amount : "");
         transform.Find("Sign/Label").GetComponent<UILabel>().text = Today() <= PlayerData.LastSignDay ? "SIGNED" : "SIGN";
     }
 

@@ -138,6 +138,7 @@ public class GarageTests : IDisposable
             Assert.False(Shown(POP + "UIRecommendForm"));
             Assert.Equal(paid == 0, PlayerData.IsCarLocked(1));
             Tap(UI + "UIBigMapForm/Back", 60);
+            Tap(UI + "UIMainForm/Start", 60);
         }
     }
 
@@ -231,6 +232,10 @@ public class GarageTests : IDisposable
         Assert.True(Shown(map + "2/Lock") && Shown(map + "0/LevelNum"));
         Assert.Equal(Color.white.b, GameObject.Find(map + "0/Star/Star2").GetComponent<UISprite>().color.b);
         Assert.Equal(0f, GameObject.Find(map + "0/Star/Star3").GetComponent<UISprite>().color.b);
+        Tap(UI + "UIBigMapForm/Back", 60);     // Back leads to the main form, whose Start opens the garage
+        Assert.True(Current(UI + "UIMainForm"));
+        Tap(UI + "UIMainForm/Start", 60);
+        Tap(GARAGE + "GoToMap", 2);
         Tap(map + "2", 2);
         Assert.False(Shown(POP + "UIReadyForm"));
         Tap(map + "1", 2);

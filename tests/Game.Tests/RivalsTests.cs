@@ -201,6 +201,11 @@ public class RivalsTests
         float dis = Vector3.Distance(missile.transform.position, a.carBody.position);
         EngineHost.RunFrames(5);
         Assert.True(Vector3.Distance(missile.transform.position, a.carBody.position) < dis - 1.5f);
+        SceneFixture.Tap(SceneFixture.UI + "UIGameForm/Pause");     // it waits while the race is paused
+        Vector3 at = missile.transform.position;
+        EngineHost.RunFrames(5);
+        Assert.Equal(at, missile.transform.position);
+        SceneFixture.Tap(SceneFixture.POP + "UIPauseForm/Close", 2);
         SceneFixture.RunUntil(delegate { return null == missile.getCurScene(); }, 120);
         Assert.False(missile.gameObject.activeSelf);
         Assert.True(SceneFixture.Shown("/BombEffect(Clone)"));
