@@ -34,12 +34,17 @@ public class GuideManager
     }
 
     /// <summary>
-    /// Shows the step over the form and records it as shown.
+    /// Shows the step over the form and records it as shown. The free revive (52) is the last
+    /// step: the guide ends with it.
     /// </summary>
     public void ShowGuide(int guideId, BaseUI form)
     {
         guideForm = form;
         PlayerData.UpdateGuideId(guideId, false);
+        if (guideId == 52)
+        {
+            PlayerData.UpdateIsGuiding(false);
+        }
     }
 
     /// <summary>

@@ -9,9 +9,9 @@ using NorvaDex.Patterns;
 public abstract class UIPopupForm : BasePopupUI
 {
     /// <summary>
-    /// The frame whose Escape press a form has taken: one press, one form.
+    /// The frame whose Escape press a form (or UIReviveForm) has taken: one press, one form.
     /// </summary>
-    private static int escapeFrame = -1;
+    public static int escapeFrame = -1;
 
     public override void Show()
     {

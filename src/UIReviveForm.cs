@@ -437,12 +437,13 @@ public class UIReviveForm : BasePopupUI {
 
     private void Update()
     {
-        if (Input.GetKeyDown(KeyCode.Escape))
+        if (Input.GetKeyDown(KeyCode.Escape) && UIPopupForm.escapeFrame != Time.frameCount && GameUIMediator.isCurrentTransform(trans))
         {
-            // Escape acts like Close, but is ignored during the click delay or while a guide is
-            // up.
+            // Escape acts like Close on the popup on top, once per press, but is ignored during
+            // the click delay or while a guide is up.
             if (!IsDelay && !GuideManager.Instance.IsShowGuide)
             {
+                UIPopupForm.escapeFrame = Time.frameCount;
                 IsRevive = false;
                 PlayHideAnimation();
             }

@@ -101,6 +101,28 @@ public class RaceTests
         SceneFixture.Tap(POP + "UIReviveForm/Continue");
         Assert.False(PlayerCar.failed);
         Assert.Equal(SALT + 1000, PlayerData.Coins);
+        Assert.False(PlayerData.IsGuiding);     // the free revive was the guide's last step
+        SceneFixture.Tap(HUD + "Pause");
+        SceneFixture.Tap(POP + "UIPauseForm/Home", 120);
+        SceneFixture.Tap(UI + "UIBigMapForm/Back", 60);
+        SceneFixture.Tap(UI + "UIMainForm/Start", 60);
+        Assert.True(SceneFixture.Shown("/CarsAndRoles/Platform/Pets/Egg") || SceneFixture.Shown("/CarsAndRoles/Platform/Pets/Pet0"));
+    }
+
+    [Fact]
+    public void ALevelRacedPastItsTimeLimitFailsAndItsRetryRacesItAgain()
+    {
+        int level = 10;                         // a limit the new player's car misses
+        Race(Game.GameMode.Level, level);
+        SceneFixture.RunUntil(delegate { return SceneFixture.Shown(POP + "UIReviveForm"); }, 60 * 60);
+        Assert.Equal(LevelMissionManager.GetInstace().GetLevelMission(level, 0).LimitTime + 1, UIGameForm.Instance.GameTime - SALT);
+        Assert.True(Driven() < 300f);
+        SceneFixture.Tap(POP + "UIReviveForm/Close");
+        SceneFixture.Tap(POP + "UIFailedForm/Retry", 1);
+        SceneFixture.RunUntil(delegate { return !Facade.Instance.HasMediator("GameUIMediator"); }, 60);
+        Raced();
+        Assert.False(PlayerCar.failed || SceneFixture.Shown(POP + "UIFailedForm"));
+        Assert.Equal(level, Player.ChoseLevelId);
     }
 
     [Theory]
@@ -173,7 +195,8 @@ public class RaceTests
         EngineHost.RunFrames(5);
         SceneFixture.Tap(POP + "UIReviveForm/Continue", 5);
         Assert.True(GameUIMediator.isCurrentTransform(GameObject.Find(POP + "UIBuyCoinsForm").transform));
-        SceneFixture.Tap(POP + "UIBuyCoinsForm/Close", 5);
+        EngineHost.PressKey(KeyCode.Escape);     // Escape closes only the offer on top
+        EngineHost.RunFrames(40);
         Assert.False(SceneFixture.Shown(POP + "UIBuyCoinsForm"));
         Assert.True(SceneFixture.Shown(POP + "UIReviveForm"));
         Assert.True(PlayerCar.failed);
