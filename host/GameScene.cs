@@ -14,7 +14,7 @@ public static class GameScene
     {
         EngineHost.RegisterScene(GameConfig.SCENE_GAME, Build);
         EngineHost.RegisterPrefab("Car_EN/ManNpc_EN", Driver("ManNpc_EN"));
-        EngineHost.RegisterPrefab("Car_EN/Man4_EN", Driver("Man4_EN"));
+        for (int i = 1; i <= 4; i++) EngineHost.RegisterPrefab("Car_EN/Man" + i + "_EN", Driver("Man" + i + "_EN"));
         Transform effect = new GameObject("NpcEffect").transform;
         Scenes.Child(effect, "SpeedEffect");
         Scenes.Child(effect, "ShieldEffect");
@@ -38,7 +38,7 @@ public static class GameScene
     private static Transform Driver(string name)
     {
         Transform man = new GameObject(name).transform;
-        Models.Animated(Scenes.Child(man, "Body"), Clip("Drive"), Clip("Rocket"));
+        Models.Animated(Scenes.Child(man, "Body"), Clip("Drive"), Clip("Chijing"), Clip("Huitou"), Clip("Rocket"));
         return man;
     }
 

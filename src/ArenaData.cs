@@ -68,7 +68,7 @@ public class ArenaManager
 		FullName = JsonMapper.ToObject<string[]>(NameData["FullName"].ToJson());
 		string[] names = new string[playerNum];
 		for(int i=0;i<playerNum;i++){
-			names[i] = FullName[UnityEngine.Random.Range(0,FullName.Length-1)];
+			names[i] = FullName[UnityEngine.Random.Range(0,FullName.Length)];
 		}
 		int[] ranking = new int[playerNum];
 		// Here rank means ArenaRanking - 9527. Ranks 1 to 10 are handled by hand. Above 10 the

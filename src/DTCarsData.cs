@@ -96,7 +96,7 @@ public class DTCarsData
         MaxSprintTime = (float)(double)UpgradeAdditionJD["MaxSprintTime"];
         MaxSpeed = (int)UpgradeAdditionJD["MaxSpeed"];
         MaxGas = (int)UpgradeAdditionJD["MaxGas"];
-        MaxAttack = (int)UpgradeAdditionJD["MaxGas"];
+        MaxAttack = (int)UpgradeAdditionJD["MaxAttack"];
     }
 
     /// <summary>
@@ -153,7 +153,7 @@ public class DTCarsData
     }
 
     public int GetAbbilityUpgradeCost(int CarId, CarsAbility Ability){
-        int level = PlayerData.GetCarAbilityLevel (Player.ChoseCarId, (int)Ability);
+        int level = PlayerData.GetCarAbilityLevel (CarId, (int)Ability);
         // Cost is 2^(level-1) × base + (2^(level-1) - 1) × 500. Level 1 costs base. Level 3 with
         // base 1000 costs 4000 + 1500 = 5500.
         return (int)(Mathf.Pow (2, level - 1) * (carsData [CarId].UpgradeCost [(int)Ability]) + (Mathf.Pow (2, level - 1) - 1) * 500);

@@ -138,9 +138,8 @@ public class NpcCar : MonoBehaviour
         else
         {
             int minManRoleId = Player.ChoseRoleId;
-            // Both bounds end up as 4, so the range below always yields role 4 whatever
-            // ChoseRoleId holds; the check on the next line never passes.
-            int maxManRoleId = minManRoleId = 4;
+            // A driver above the player's role, up to role 4; a player on role 4 meets role 4.
+            int maxManRoleId = 4;
             if (minManRoleId < maxManRoleId)
             {
                 minManRoleId++;
@@ -835,8 +834,7 @@ public class NpcCar : MonoBehaviour
         {
             if (manState == PlayerCar.ManAnimState.Drive)
             {
-                // This chooses another state, but the clip played is still picked by carClipName,
-                // taken from the state passed in.
+                // About half the time the man plays another clip, Chijing or Huitou, instead of Drive.
                 if (UnityEngine.Random.Range(1, 101) < (int)(0.5f * 100f))
                 {
                     if (UnityEngine.Random.Range(1, 101) < (int)(0.5f * 100f))
@@ -851,7 +849,7 @@ public class NpcCar : MonoBehaviour
             }
 
             manAnim.Stop();
-            manAnim.Play(carClipName);
+            manAnim.Play(manState.ToString());
         }
     }
 

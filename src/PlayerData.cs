@@ -272,10 +272,8 @@ public class PlayerData
                 Player.CurrentLevel = i;
             }
         }
-        // The power time is read and then SALT is added a second time here.
-        // UpdateLastUpdatePowerTime writes its value without any offset, so after a reload the
-        // field is SALT ticks larger than the value that was saved.
-        LastUpdatePowerTime = long.Parse(PlayerPrefs.GetString(LAST_UPDATE_POWER_TIME, SALT.ToString())) + SALT;
+        // UpdateLastUpdatePowerTime writes its value without any offset, so it is read back as it is.
+        LastUpdatePowerTime = long.Parse(PlayerPrefs.GetString(LAST_UPDATE_POWER_TIME, SALT.ToString()));
         PowerRemaindertSecends = PlayerPrefs.GetInt(POWER_REMAINDER_SECENDS, SALT);
         for (int i = 0; i < 9; ++i)
         {
@@ -499,8 +497,10 @@ public class PlayerData
                     return;
                 UpdateRankData(json);
                 var datas = LitJsonX.JsonMapper.ToObject<System.Collections.Generic.List<LitJsonX.JsonData>>(json);
-                // The code assumes the reply is a non-empty JSON array whose first entry has "n"
-                // and "s". An empty array would throw an exception here.
+                // The reply is a JSON array whose first entry has "n" and "s". An empty board (a
+                // first start) leaves the name and score untouched.
+                if (datas.Count == 0)
+                    return;
                 if (!string.IsNullOrEmpty((string)datas[0]["n"]))
                 {
                     SetPlayerName((string)datas[0]["n"]);

@@ -67,9 +67,9 @@ public class RotateAndZoom : MonoBehaviour
                 float xDis = Input.GetAxis("Mouse X") * xSpeed;
                 float yDis = Input.GetAxis("Mouse Y") * ySpeed;
 
-                // Moves under 1 degree are ignored, y included; with xSpeed 25, Mouse X must
-                // exceed 0.04.
-                if (Mathf.Abs(xDis) > 1.0f)
+                // Moves under 1 degree on both axes are ignored; with xSpeed 25, Mouse X must
+                // exceed 0.04, with ySpeed 12, Mouse Y 1/12.
+                if (Mathf.Abs(xDis) > 1.0f || Mathf.Abs(yDis) > 1.0f)
                 {
                     x -= xDis;
                     y += yDis;

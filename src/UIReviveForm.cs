@@ -99,9 +99,9 @@ public class UIReviveForm : BasePopupUI {
 
         RolesGift.gameObject.SetActive(false);
 
-        // This uses the same guide test as ShowAnimationEnd, so the coin price is hidden exactly
-        // when Continue will not charge.
-        bool isReviveFree = IsVipRevive || GuideManager.Instance.CheckGuide (52);
+        // This uses the same guide tests as ShowAnimationEnd, where guide 50 goes before 52, so
+        // the coin price is hidden exactly when Continue will not charge.
+        bool isReviveFree = IsVipRevive || (GuideManager.Instance.CheckGuide (52) && !(GuideManager.Instance.CheckGuide (51) && GuideManager.Instance.CheckGuide (50)));
         CoinsRevive.gameObject.SetActive(!isReviveFree);
 
         if(!IsVipRevive)

@@ -99,7 +99,11 @@ public class UISelectCarForm : BasePopupUI
 		}));
 		this.IsDelay = false;
 		RiseSdkListener.OnSNSEvent -= new Action<bool, int, int>(this.FacebookLoginResult);
-		// Any login result unlocks role 1, whatever the value of success.
+		// Only a successful login unlocks role 1.
+		if (!success)
+		{
+			return;
+		}
 		PlayerData.UnlockRole(1);
 		TipsManager.AddTip(TipsManager.TipType.TipRoles, 1);
 		this.UpdateMode();
@@ -424,7 +428,7 @@ public class UISelectCarForm : BasePopupUI
 				}
 				else
 				{
-					this.UpgradeCar.Find("Label").GetComponent<UILabel>().text = "UPGRADE";
+					this.UpgradeCar.Find("Label").GetComponent<UILabel>().text = "MAX";
 				}
 				this.UpgradeCar.Find("Dot").gameObject.SetActive(UIUpgradeCarForm.CanUpgrade());
 			}

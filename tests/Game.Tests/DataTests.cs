@@ -30,11 +30,12 @@ public class DataTests
         PlayerData.UpdateCarsData(2, (int)Ability.Attack, SALT + 6);
         Assert.Equal((120.0 + 10) / 250, d.GetAbilityValue(2, Ability.Speed), 4);
         Assert.Equal(4.0 / 10, d.GetAbilityValue(2, Ability.SprintTime), 4);
-        Assert.Equal(100.0 * 1.3 / 250, d.GetAbilityValue(2, Ability.Attack), 4);
+        Assert.Equal(100.0 * 1.3 / 225, d.GetAbilityValue(2, Ability.Attack), 4);
         Assert.Equal(11.0 * 1.04, d.GetSlineSpeed(2), 3);
 
-        // 2^(level-1) x base + (2^(level-1) - 1) x 500, at the chosen car's level
+        // 2^(level-1) x base + (2^(level-1) - 1) x 500, at the car's own level (car 2 is chosen)
         Assert.Equal(2 * 2000 + 500, d.GetAbbilityUpgradeCost(2, Ability.Speed));
+        Assert.Equal(1000 / 2 - 500 / 2, d.GetAbbilityUpgradeCost(0, Ability.Speed));
         Assert.Equal(32 * 2000 + 31 * 500, PlayerData.GetUpgradeCarCost(2, Ability.Attack));
         Assert.False(PlayerData.IsCarUpgradeMax(2, Ability.Speed));
         Assert.True(PlayerData.IsCarUpgradeMax(2, Ability.Attack));

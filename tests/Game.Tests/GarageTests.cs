@@ -143,9 +143,11 @@ public class GarageTests : IDisposable
     }
 
     [Fact]
-    public void RolesGiftPaysUnpaidThenPaidUnlocksDriversOneToThree()
+    public void AFailedSignInLeavesDriverOneLockedAndTheRolesGiftPaysUnpaidThenPaidUnlocksDriversOneToThree()
     {
         Garage();
+        Tap(GARAGE + "Facebook_Login", 2);      // the sign-in stand-in answers failure
+        Assert.True(PlayerData.IsRoleLocked(1));
         Tap(GARAGE + "RolesGift", 2);
         Tap(POP + "UIRolesGiftForm/DoBilling", 2);
         Assert.True(PlayerData.IsRoleLocked(1) && PlayerData.IsRoleLocked(3));

@@ -89,6 +89,7 @@ public class RaceTests
         EngineHost.RunSeconds(1.5f);
         Assert.True(SceneFixture.Shown(POP + "UIReviveForm"));
         Assert.True(PlayerCar.failed);
+        Assert.True(SceneFixture.Shown(POP + "UIReviveForm/Continue/Continue/Coins"));      // guide 50 goes first: this one is paid
         float driven = Driven();
         SceneFixture.Tap(POP + "UIReviveForm/Continue");
         Assert.False(SceneFixture.Shown(POP + "UIReviveForm"));
@@ -98,6 +99,7 @@ public class RaceTests
         Assert.False(SceneFixture.Shown(POP + "UIReviveForm"));
         UIGameForm.Instance.GameTime = SALT + 150;
         EngineHost.RunSeconds(1.5f);
+        Assert.False(SceneFixture.Shown(POP + "UIReviveForm/Continue/Continue/Coins"));
         SceneFixture.Tap(POP + "UIReviveForm/Continue");
         Assert.False(PlayerCar.failed);
         Assert.Equal(SALT + 1000, PlayerData.Coins);
