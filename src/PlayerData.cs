@@ -265,9 +265,9 @@ public class PlayerData
             // "level_data30". Level 3 state and level 30 state would therefore share one key.
             LevelData[i, LEVEL_DATA_STATE] = PlayerPrefs.GetInt(LEVEL_DATA + i + LEVEL_DATA_STATE, LEVEL_LOCKED);
             LevelData[i, LEVEL_DATA_SCORE] = PlayerPrefs.GetInt(LEVEL_DATA + i + LEVEL_DATA_SCORE, SALT);
-            // The state equals SALT only while a level is unlocked and has no stars. The last such
-            // level in index order becomes the current level.
-            if (LevelData[i, LEVEL_DATA_STATE] == SALT)
+            // Levels open one after another, so the last open level in index order becomes the
+            // current level; with every level won, that is the last one.
+            if (LevelData[i, LEVEL_DATA_STATE] != LEVEL_LOCKED)
             {
                 Player.CurrentLevel = i;
             }
@@ -505,9 +505,9 @@ public class PlayerData
                 {
                     SetPlayerName((string)datas[0]["n"]);
                 }
-                // The cloud score is stored exactly as received, with no SALT added. It replaces
-                // the saved EndlessBestScore.
-                UpdateEndlessBestScore((int)datas[0]["s"]);
+                // The cloud's score is plain; it replaces the saved EndlessBestScore, which is kept
+                // plus SALT.
+                UpdateEndlessBestScore((int)datas[0]["s"] + SALT);
             };
             IvyCloud.Instance.RequestCloudLeaderBoardsData("endless", 0, 20, handleRankData);
         }

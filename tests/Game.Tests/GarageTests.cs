@@ -259,8 +259,22 @@ public class GarageTests : IDisposable
     [Fact]
     public void AFirstStartSeedsTheProgressAndASecondStartReadsItBack()
     {
-        Start(prefs);
+        string old = Environment.GetEnvironmentVariable("IVYCLOUD_DIR"), cloud = prefs + ".cloud";
+        Directory.CreateDirectory(cloud);
+        File.WriteAllText(Path.Combine(cloud, "leaderboard_endless.json"), "[{\"n\":\"Ann\",\"s\":300}]");
+        Environment.SetEnvironmentVariable("IVYCLOUD_DIR", cloud);
+        try
+        {
+            Start(prefs);
+            EngineHost.RunFrames(1);
+        }
+        finally
+        {
+            Environment.SetEnvironmentVariable("IVYCLOUD_DIR", old);
+            Directory.Delete(cloud, true);
+        }
         Assert.True(PlayerData.IsFirstStart);
+        Assert.Equal(SALT + 300, PlayerData.EndlessBestScore);     // the cloud's best, kept plus SALT
         Assert.False(PlayerData.IsLevelLocked(0));
         Assert.True(PlayerData.IsLevelLocked(1));
         Assert.Equal(SALT + 30, PlayerData.Power);
@@ -269,9 +283,11 @@ public class GarageTests : IDisposable
         Assert.False(PlayerData.IsCarLocked(0) || PlayerData.IsRoleLocked(0));
         PlayerData.UpdateCoins(SALT + 1234);
         PlayerData.UnlockCar(1);
+        for (int i = 0; i < (int)Level.Count; i++) PlayerData.UpdateLevels(i, PlayerData.LEVEL_DATA_STATE, SALT + 7);
         PlayerData.SaveData();
         Start(prefs);
         Assert.False(PlayerData.IsFirstStart);
+        Assert.Equal((int)Level.Count - 1, Player.CurrentLevel);   // every level won: all stay open
         Assert.Equal(SALT + 1234, PlayerData.Coins);
         Assert.False(PlayerData.IsCarLocked(1));
         Assert.True(PlayerData.IsCarLocked(2));
