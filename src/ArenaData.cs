@@ -1,5 +1,5 @@
 using UnityEngine;
-using LitJsonX;
+using LitJson;
 
 /// <summary>
 /// Lazily created singleton. The first access to Instance parses ArenaReward, so a missing resource

@@ -1,4 +1,4 @@
-using LitJsonX;
+using LitJson;
 using UnityEngine;
 public class DTCarsData
 {

@@ -5,7 +5,7 @@ using System.Collections.Generic;
 using UnityEngine;
 
 using System;
-using LitJsonX;
+using LitJson;
 
 public class MainUIMediator : Mediator
 {

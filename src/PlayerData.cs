@@ -496,7 +496,7 @@ public class PlayerData
                 if (json == null)
                     return;
                 UpdateRankData(json);
-                var datas = LitJsonX.JsonMapper.ToObject<System.Collections.Generic.List<LitJsonX.JsonData>>(json);
+                var datas = LitJson.JsonMapper.ToObject<System.Collections.Generic.List<LitJson.JsonData>>(json);
                 // The reply is a JSON array whose first entry has "n" and "s". An empty board (a
                 // first start) leaves the name and score untouched.
                 if (datas.Count == 0)
@@ -778,15 +778,15 @@ public class PlayerData
         {
             return 0;
         }
-        var mailCount = LitJsonX.JsonMapper.ToObject<LitJsonX.JsonData>(MailRewardJson);
+        var mailCount = LitJson.JsonMapper.ToObject<LitJson.JsonData>(MailRewardJson);
         return mailCount.Count;
     }
 
     public static void AddMailReward(string mailreward)
     {
-        var json = LitJsonX.JsonMapper.ToObject<LitJsonX.JsonData>(MailRewardJson);
-        json.Add(LitJsonX.JsonMapper.ToObject(mailreward));
-        MailRewardJson = LitJsonX.JsonMapper.ToJson(json);
+        var json = LitJson.JsonMapper.ToObject<LitJson.JsonData>(MailRewardJson);
+        json.Add(LitJson.JsonMapper.ToObject(mailreward));
+        MailRewardJson = LitJson.JsonMapper.ToJson(json);
         PlayerPrefs.SetString(MAIL_REWARD_JSON, MailRewardJson);
     }
 
@@ -796,7 +796,7 @@ public class PlayerData
     /// </summary>
     public static void RemoveMailReward(string mailreward)
     {
-        var mails = LitJsonX.JsonMapper.ToObject<System.Collections.Generic.List<LitJsonX.JsonData>>(MailRewardJson);
+        var mails = LitJson.JsonMapper.ToObject<System.Collections.Generic.List<LitJson.JsonData>>(MailRewardJson);
         for (int i = 0; i < mails.Count; ++i)
         {
             if (mailreward.Equals(mails[i].ToJson()))
@@ -805,7 +805,7 @@ public class PlayerData
                 break;
             }
         }
-        var json = LitJsonX.JsonMapper.ToObject<LitJsonX.JsonData>(NONE_MAIL_STR);
+        var json = LitJson.JsonMapper.ToObject<LitJson.JsonData>(NONE_MAIL_STR);
         for (int i = 0; i < mails.Count; ++i)
         {
             json.Add(mails[i]);
@@ -817,7 +817,7 @@ public class PlayerData
         }
         else
         {
-            MailRewardJson = LitJsonX.JsonMapper.ToJson(json);
+            MailRewardJson = LitJson.JsonMapper.ToJson(json);
         }
         PlayerPrefs.SetString(MAIL_REWARD_JSON, MailRewardJson);
     }

@@ -5,7 +5,7 @@ public class UIRankForm : UIPopupForm
     /// </summary>
     public void setRankInfo(string json)
     {
-        LitJsonX.JsonData entries = LitJsonX.JsonMapper.ToObject<LitJsonX.JsonData>(json);
+        LitJson.JsonData entries = LitJson.JsonMapper.ToObject<LitJson.JsonData>(json);
         string text = "";
         for (int i = 0; i < entries.Count; i++)
         {
