@@ -242,12 +242,12 @@ public class AutoRotate : MonoBehaviour
     private void removeColliders<T>() where T : Component
 	{
 		T[] coliders = gameObject.GetComponents<T>();
-		foreach (T coli in coliders) {
-			if (coli != null)
+		foreach (T existing in coliders) {
+			if (existing != null)
 			{
 				// Destroy is deferred to the end of the frame, so the removed colliders still
 				// exist while the new one is added.
-				Destroy(coli);
+				Destroy(existing);
 			}
 		}
 	}

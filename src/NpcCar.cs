@@ -265,10 +265,10 @@ public class NpcCar : MonoBehaviour
 
         rocketObj.SetActive(false);
         effectObjs.SetActive(true);
-        Transform trans = effectObjs.transform;
-        for (int i = trans.childCount - 1; i >= 0; i--)
+        Transform effectsTrans = effectObjs.transform;
+        for (int i = effectsTrans.childCount - 1; i >= 0; i--)
         {
-            trans.GetChild(i).gameObject.SetActive(false);
+            effectsTrans.GetChild(i).gameObject.SetActive(false);
         }
 
         Vector3 pos = carBody.localPosition;
@@ -523,14 +523,14 @@ public class NpcCar : MonoBehaviour
             trackMissile.getCurScene().removeItem(trackMissile, false, false);
         }
 
-        Scene tempScene = PlayerCar.instance.getCurScene();
+        Scene playerScene = PlayerCar.instance.getCurScene();
 
         // Any scene that is not the player's scene or one next to it is replaced by the player's
         // scene; spline and length still come from the scene argument, so a replaced scene and its
         // spline can differ.
-        if (curScene != tempScene && curScene != tempScene.preScene && null != tempScene.preScene && curScene != tempScene.nextScene && null != tempScene.nextScene)
+        if (curScene != playerScene && curScene != playerScene.preScene && null != playerScene.preScene && curScene != playerScene.nextScene && null != playerScene.nextScene)
         {
-            curScene = tempScene;
+            curScene = playerScene;
         }
 
         float oldSplineLen = curSplineLen;
@@ -818,11 +818,11 @@ public class NpcCar : MonoBehaviour
 
     private void playAnim(PlayerCar.ManAnimState manState, PlayerCar.ManAnimState carState = PlayerCar.ManAnimState.None)
     {
-        string carClipName = manState.ToString();
-        if (carState == PlayerCar.ManAnimState.None && null != carAnim[carClipName])
+        string clipName = manState.ToString();
+        if (carState == PlayerCar.ManAnimState.None && null != carAnim[clipName])
         {
             carAnim.Stop();
-            carAnim.Play(carClipName);
+            carAnim.Play(clipName);
         }
         else if (null != carAnim[carState.ToString()])
         {
@@ -830,7 +830,7 @@ public class NpcCar : MonoBehaviour
             carAnim.Play(carState.ToString());
         }
 
-        if (null != manAnim[carClipName])
+        if (null != manAnim[clipName])
         {
             if (manState == PlayerCar.ManAnimState.Drive)
             {
@@ -865,11 +865,11 @@ public class NpcCar : MonoBehaviour
         return false;
     }
 
-    public void updateDisOffset(float num)
+    public void updateDisOffset(float offset)
     {
         if (slowDown)
         {
-            disOffset += num;
+            disOffset += offset;
         }
     }
 
@@ -1031,14 +1031,14 @@ public class NpcCar : MonoBehaviour
             else
             {
                 carBody.localEulerAngles = Global.VECTOR_ZERO;
-                Vector3 oldY = carBody.localPosition;
-                oldY.y = 2f; 
-                Go.to(carBody, 0.7f, new GoTweenConfig().localPosition(oldY, false)).setOnCompleteHandler((c)=> {
+                Vector3 raisedPos = carBody.localPosition;
+                raisedPos.y = 2f; 
+                Go.to(carBody, 0.7f, new GoTweenConfig().localPosition(raisedPos, false)).setOnCompleteHandler((c)=> {
                     carBody.localEulerAngles = Global.VECTOR_ZERO;
                 });
-                Vector3 rot1 = Global.VECTOR_ZERO;
-                rot1.x = 360f;
-                Go.to(carBody, 1f, new GoTweenConfig().localEulerAngles(rot1, false));
+                Vector3 rot = Global.VECTOR_ZERO;
+                rot.x = 360f;
+                Go.to(carBody, 1f, new GoTweenConfig().localEulerAngles(rot, false));
 
                 // Stops propNpcMove entirely for one second.
                 beAttackedStop = true;
@@ -1226,12 +1226,12 @@ public class NpcCar : MonoBehaviour
             aimArrowPos.gameObject.SetActive(true);
             if (aimArrowPos.childCount < 1)
             {
-                Transform missilePos = Game.instance.getTrans("AimArrow", "Props/");
-                missilePos.gameObject.SetActive(true);
-                missilePos.parent = aimArrowPos;
-                missilePos.localPosition = Global.VECTOR_ZERO;
-                missilePos.localScale = Global.VECTOR_ONE;
-                missilePos.localEulerAngles = Global.VECTOR_ZERO;
+                Transform aimArrowTrans = Game.instance.getTrans("AimArrow", "Props/");
+                aimArrowTrans.gameObject.SetActive(true);
+                aimArrowTrans.parent = aimArrowPos;
+                aimArrowTrans.localPosition = Global.VECTOR_ZERO;
+                aimArrowTrans.localScale = Global.VECTOR_ONE;
+                aimArrowTrans.localEulerAngles = Global.VECTOR_ZERO;
             }
 
             if (curPropType == Game.PropType.Shield)

@@ -20,8 +20,8 @@ public class Pet : MonoBehaviour {
     /// <summary>
     /// Call this before doSkill or animOver; it fetches the Animation from the child named Body.
     /// </summary>
-    public void reset (Transform obj) {
-        trans.parent = obj;
+    public void reset (Transform parent) {
+        trans.parent = parent;
         trans.localPosition = Global.VECTOR_ZERO;
         trans.localEulerAngles = Global.VECTOR_ZERO;
         trans.localScale = Global.VECTOR_ONE;

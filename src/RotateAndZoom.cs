@@ -13,7 +13,7 @@ public class RotateAndZoom : MonoBehaviour
     private float minDis = 2f;
     private float maxDis = 10f;
     private float wheelSpeed = 10f;
-    private bool roable = true;
+    private bool autoRotating = true;
 
 
     public bool useDamper = false;
@@ -43,10 +43,10 @@ public class RotateAndZoom : MonoBehaviour
     void Update()
     {
         // Rotate camera along Y axis      
-        if (roable && Input.anyKey)
-            roable = false;
+        if (autoRotating && Input.anyKey)
+            autoRotating = false;
 
-        if (roable)
+        if (autoRotating)
         {
             x -= Time.deltaTime * rSpeed;
             rotation = Quaternion.Euler(y, x, 0);

@@ -43,12 +43,12 @@ public class RotateObj : MonoBehaviour
     /// </summary>
     private Vector3 mouseDownPosition;
 
-    private Vector3 _mouseDownPosition;
+    private Vector3 lastMousePosition;
 
     /// <summary>
     /// 鼠标按下时系统时间；
     /// </summary>
-    private float _mouseDownTime = 0;
+    private float lastMouseTime = 0;
     
     /// <summary>
     /// 鼠标按下时系统时间；
@@ -120,14 +120,14 @@ public class RotateObj : MonoBehaviour
 
 				// While held, only the movement since the last frame counts, so the spin follows
 				// the finger.
-				Vector3 force = (_mouseDownPosition - mousePosition) * mouseMomentum / (Time.realtimeSinceStartup - _mouseDownTime);
+				Vector3 force = (lastMousePosition - mousePosition) * mouseMomentum / (Time.realtimeSinceStartup - lastMouseTime);
 				rotateSpeed.x = (originRotateSpeed.x + (force.y + force.z) * 0.5f);
 				rotateSpeed.y = (originRotateSpeed.y + (force.x + force.z) * 0.5f);
 				rotateSpeed.z = (originRotateSpeed.z + (force.x + force.y) * 0.5f);
 				// These running values are reset every frame; mouseDownPosition keeps the first
 				// press point for release.
-				_mouseDownPosition = mousePosition;
-				_mouseDownTime = Time.realtimeSinceStartup;
+				lastMousePosition = mousePosition;
+				lastMouseTime = Time.realtimeSinceStartup;
 			}
 			else if (Input.GetMouseButtonDown(0))
 			{
@@ -137,8 +137,8 @@ public class RotateObj : MonoBehaviour
 					mouseDown = true;
 					mouseDownPosition = mousePosition;
 					mouseDownTime = Time.realtimeSinceStartup;
-					_mouseDownPosition = mousePosition;
-					_mouseDownTime = Time.realtimeSinceStartup;
+					lastMousePosition = mousePosition;
+					lastMouseTime = Time.realtimeSinceStartup;
 				}
 			}
         }
