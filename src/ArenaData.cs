@@ -24,8 +24,8 @@ public class ArenaManager
 
 	private void ReadData ()
 	{
-		JsonData ArenaData = JsonMapper.ToObject<JsonData>(Resources.Load<TextAsset>("Data_EN/ArenaReward").text);
-		JsonData ArenaListData = ArenaData["ArenaReward"];
+		JsonData arenaRewardJson = JsonMapper.ToObject<JsonData>(Resources.Load<TextAsset>("Data_EN/ArenaReward").text);
+		JsonData ArenaListData = arenaRewardJson["ArenaReward"];
 		// Each row is one ranking segment. GetSegment assumes the rows run in ascending EndRanking
 		// order.
 		ArenaDatas = new ArenaData[ArenaListData.Count];

@@ -60,31 +60,31 @@ public class DailyMissionManager {
 		//先清除旧数据，防止重复添加
 		MissionArr.Clear();
 		JsonData JD = DailyData["MissionArr"];
-		DailyMission TE;
+		DailyMission mission;
 		for(int gg=0;gg<JD.Count;gg++){
 			// The JSON integer is cast straight to DailyMissionType, so it must follow the enum
 			// order.
-			TE.DMType = (DailyMissionType)(int)JD[gg]["DMType"];
-			TE.TargetNum = (int)JD[gg]["TargetNum"];
-			TE.Activeness = (int)JD[gg]["Activeness"];
-			TE.Describe = (string)JD[gg]["Describe"];
-			// TE is a struct, so Add stores a copy and reusing TE for the next row is harmless.
-			MissionArr.Add(TE);
+			mission.DMType = (DailyMissionType)(int)JD[gg]["DMType"];
+			mission.TargetNum = (int)JD[gg]["TargetNum"];
+			mission.Activeness = (int)JD[gg]["Activeness"];
+			mission.Describe = (string)JD[gg]["Describe"];
+			// DailyMission is a struct, so Add stores a copy and reusing mission for the next row is harmless.
+			MissionArr.Add(mission);
 		}
 
 		MissionReward.Clear();
 		JD = DailyData["MissionReward"];
 		for(int gg=0;gg<JD.Count;gg++){
-			JsonData JJ = JD[gg];
-			DMR d;
-			d.dmr = new DailyMissionReward[JJ.Count];
-			for(int ggg=0;ggg<JJ.Count;ggg++){
-				DailyMissionReward DTE;
-				DTE.RewardType = (GameConfig.DailyRewardType)(int)JJ[ggg]["RewardType"];
-				DTE.RewardAmount = (int)JJ[ggg]["RewardAmount"];
-				d.dmr[ggg] = DTE;
+			JsonData rewardRow = JD[gg];
+			DMR rewardSet;
+			rewardSet.dmr = new DailyMissionReward[rewardRow.Count];
+			for(int ggg=0;ggg<rewardRow.Count;ggg++){
+				DailyMissionReward reward;
+				reward.RewardType = (GameConfig.DailyRewardType)(int)rewardRow[ggg]["RewardType"];
+				reward.RewardAmount = (int)rewardRow[ggg]["RewardAmount"];
+				rewardSet.dmr[ggg] = reward;
 			}
-			MissionReward.Add(d);
+			MissionReward.Add(rewardSet);
 		}
 
 		// The array length follows the JSON, not the initial size of 4.

@@ -374,7 +374,7 @@ public class GameUIMediator : Mediator
                 // Hiding the endless result and showing the rank form happens only when
                 // leaderboard data comes back. On null the result form just stops delaying and
                 // stays up.
-                Action<string> act = (string json) =>
+                Action<string> onLeaderboardData = (string json) =>
                 {
                     Debug.LogError("RequestCloudLeaderBoardsData: " + json);
                     endlessCompleteForm.IsDelay = false;
@@ -388,7 +388,7 @@ public class GameUIMediator : Mediator
                 };
                 // Asks for the "endless" board starting at 0 with 20 entries; the callback above
                 // runs later, after IsDelay has been set to true below.
-                IvyCloud.Instance.RequestCloudLeaderBoardsData("endless", 0, 20, act);
+                IvyCloud.Instance.RequestCloudLeaderBoardsData("endless", 0, 20, onLeaderboardData);
                 // Set after the request is sent, so a callback that completes synchronously is
                 // overwritten back to true here.
                 endlessCompleteForm.IsDelay = true;
@@ -474,35 +474,35 @@ public class GameUIMediator : Mediator
     }
 
     /// <summary>
-    /// The fade runs in two stages: fade in to alpha 1 over showtime after showdelay, run actiona
-    /// at full cover, then fade out over hidetime after hidedelay and run actionb once the mask is
+    /// The fade runs in two stages: fade in to alpha 1 over showtime after showdelay, run onCovered
+    /// at full cover, then fade out over hidetime after hidedelay and run onUncovered once the mask is
     /// off. Either action may be null.
     /// </summary>
-    public static void ShowWhiteMask(float showtime, float showdelay, Action actiona, float hidetime, float hidedelay, Action actionb)
+    public static void ShowWhiteMask(float showtime, float showdelay, Action onCovered, float hidetime, float hidedelay, Action onUncovered)
     {
         Instance.WhiteMask.gameObject.SetActive(true);
         Instance.WhiteMask.alpha = 0;
-        GoKitLite.instance.propertyTween(new FloatTweenPropertyLite(Instance.WhiteMask, "alpha", 1), showtime, showdelay, delegate(float arg1, float arg2)
+        GoKitLite.instance.propertyTween(new FloatTweenPropertyLite(Instance.WhiteMask, "alpha", 1), showtime, showdelay, delegate(float elapsed, float duration)
         {
-            return GoKitLiteEasing.Linear.EaseNone(arg1, arg2);
+            return GoKitLiteEasing.Linear.EaseNone(elapsed, duration);
         }).setCompletionHandler(delegate(Transform obj)
         {
             // Pins alpha at exactly 1 so the callback always runs under a fully opaque mask,
             // whatever value the tween ends on.
             Instance.WhiteMask.alpha = 1;
-            if (actiona != null)
+            if (onCovered != null)
             {
-                actiona();
+                onCovered();
             }
-            GoKitLite.instance.propertyTween(new FloatTweenPropertyLite(Instance.WhiteMask, "alpha", 0), hidetime, hidedelay, delegate(float arg1, float arg2)
+            GoKitLite.instance.propertyTween(new FloatTweenPropertyLite(Instance.WhiteMask, "alpha", 0), hidetime, hidedelay, delegate(float elapsed, float duration)
             {
-                return GoKitLiteEasing.Linear.EaseNone(arg1, arg2);
+                return GoKitLiteEasing.Linear.EaseNone(elapsed, duration);
             }).setCompletionHandler(delegate(Transform childobj)
             {
                 Instance.WhiteMask.gameObject.SetActive(false);
-                if (actionb != null)
+                if (onUncovered != null)
                 {
-                    actionb();
+                    onUncovered();
                 }
             });
         });

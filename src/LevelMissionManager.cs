@@ -89,44 +89,44 @@ public class LevelMissionManager
             return false;
         }
 
-        int t = CurrentMission[missionid].Target;
+        int target = CurrentMission[missionid].Target;
 
         switch (CurrentMission[missionid].Type)
         {
             case LevelMission.MissionType.Score:                                                // 达成xxx分
                 // UIGameForm counters are compared after subtracting 9527. PropRaceRank and the
                 // PlayerCar values are not, so a new case must follow its own source.
-                return (UIGameForm.Instance.GameScore - 9527 >= t);
+                return (UIGameForm.Instance.GameScore - 9527 >= target);
             case LevelMission.MissionType.Time:                                                // 时间胜利
                 // Getting here means no time limit was exceeded, and that alone meets this goal.
                 return true;
             case LevelMission.MissionType.Distance:                                            // 行驶超过多少米
-                return Game.distance + PlayerCar.curSplineDis >= t;
+                return Game.distance + PlayerCar.curSplineDis >= target;
             case LevelMission.MissionType.DestroyCarNum:                                            // 撞翻几辆车
-                return (UIGameForm.Instance.DestroyCar - 9527 >= t);
+                return (UIGameForm.Instance.DestroyCar - 9527 >= target);
             case LevelMission.MissionType.BrushPastNum:                                            // 超车次数
-                return (UIGameForm.Instance.BrushPast - 9527 >= t);
+                return (UIGameForm.Instance.BrushPast - 9527 >= target);
             case LevelMission.MissionType.StuntNum:                                                // 完成几次特技
-                return (UIGameForm.Instance.Stunt - 9527 >= t);
+                return (UIGameForm.Instance.Stunt - 9527 >= target);
             case LevelMission.MissionType.ComboNum:                                                // 完成几次连锁
-                return (UIGameForm.Instance.Combo - 9527 >= t);
+                return (UIGameForm.Instance.Combo - 9527 >= target);
             case LevelMission.MissionType.MaxComboNum:                                                // 最高连锁
-                return (UIGameForm.Instance.MaxCombo - 9527 >= t);
+                return (UIGameForm.Instance.MaxCombo - 9527 >= target);
             case LevelMission.MissionType.KillBoss:                                                // 击败boss
                 return UIGameForm.Instance.KillBoss;
             case LevelMission.MissionType.CollectCoins:                                            // 收集几个金币
-                return (UIGameForm.Instance.GameCoins - 9527 >= t);
+                return (UIGameForm.Instance.GameCoins - 9527 >= target);
             case LevelMission.MissionType.CollectMedal:                                                // 收集几枚奖章
-                return (UIGameForm.Instance.CollectMedals - 9527 >= t);
+                return (UIGameForm.Instance.CollectMedals - 9527 >= target);
             case LevelMission.MissionType.CollectKey:                                            // 获得几把钥匙
-                return (UIGameForm.Instance.CollectKeys - 9527 >= t);
+                return (UIGameForm.Instance.CollectKeys - 9527 >= target);
             case LevelMission.MissionType.CatchEnemy:                                            // 抓住几个敌人
                 return UIGameForm.Instance.CatchEnemy;
             case LevelMission.MissionType.PropRace:                                                // 通关条件为名次进入前N名
                 // A lower rank is better: with Target 3, ranks up to 3 pass.
-                return (UIGameForm.Instance.PropRaceRank <= t);
+                return (UIGameForm.Instance.PropRaceRank <= target);
             case LevelMission.MissionType.TowerDefense:                                                // 最后保护的防护罩需要剩下几格
-                return (PlayerCar.defenseHurtCount <= t);
+                return (PlayerCar.defenseHurtCount <= target);
         }
 
         // A type outside the enum, which the data loader can produce, is never complete.

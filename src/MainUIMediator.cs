@@ -699,8 +699,8 @@ public class MainUIMediator : Mediator
                 break;
 
             case (int)U3DNotice.U3DRankForm:
-                Action<string> cloud_leaderboards_data_callback_3 = null;
-                cloud_leaderboards_data_callback_3 = delegate (string json)
+                Action<string> cloud_leaderboards_data_callback = null;
+                cloud_leaderboards_data_callback = delegate (string json)
                 {
                     Debug.LogError("RequestCloudLeaderBoardsData: " + json);
                     mainForm.IsDelay = false;
@@ -711,7 +711,7 @@ public class MainUIMediator : Mediator
                         PopupUIList.Add(rankForm.trans);
                     }
                 };
-                IvyCloud.Instance.RequestCloudLeaderBoardsData("endless", 0, 20, cloud_leaderboards_data_callback_3);
+                IvyCloud.Instance.RequestCloudLeaderBoardsData("endless", 0, 20, cloud_leaderboards_data_callback);
                 mainForm.IsDelay = true;
                 break;
 

@@ -778,8 +778,7 @@ public class PlayerData
         {
             return 0;
         }
-        var mailCount = LitJson.JsonMapper.ToObject<LitJson.JsonData>(MailRewardJson);
-        return mailCount.Count;
+        return LitJson.JsonMapper.ToObject<LitJson.JsonData>(MailRewardJson).Count;
     }
 
     public static void AddMailReward(string mailreward)
@@ -1271,31 +1270,31 @@ public class PlayerData
     {
         // A gain adds to the GetCoin mission and a loss adds to UseCoin. Equal values fall through
         // to UseCoin with 0 added.
-        var cost = coins - Coins;
-        if (cost > 0)
+        var change = coins - Coins;
+        if (change > 0)
         {
             DailyMissionManager.Instance.UpdateMission((int)DailyMissions.GetCoin,
-                DailyMissionProgressArr[(int)DailyMissions.GetCoin] + cost, 1f);
+                DailyMissionProgressArr[(int)DailyMissions.GetCoin] + change, 1f);
         }
         else
         {
             DailyMissionManager.Instance.UpdateMission((int)DailyMissions.UseCoin,
-                DailyMissionProgressArr[(int)DailyMissions.UseCoin] - cost, 1f);
+                DailyMissionProgressArr[(int)DailyMissions.UseCoin] - change, 1f);
         }
         Coins = coins;
         PlayerPrefs.SetInt(COINS, coins);
     }
 
-    private static bool GetBool(string key, bool isTrue = true)
+    private static bool GetBool(string key, bool defaultValue = true)
     {
-        // A missing key falls back to the marker for isTrue, so the default only matters before
-        // the first write. Note that the default for isTrue is true.
-        return PlayerPrefs.GetInt(key, isTrue ? VARIATE_TURE : VARIATE_FAlSE) == VARIATE_TURE;
+        // A missing key falls back to the marker for defaultValue, so the default only matters before
+        // the first write. Note that defaultValue itself defaults to true.
+        return PlayerPrefs.GetInt(key, defaultValue ? VARIATE_TURE : VARIATE_FAlSE) == VARIATE_TURE;
     }
 
-    private static void SetBool(string key, bool b)
+    private static void SetBool(string key, bool value)
     {
-        PlayerPrefs.SetInt(key, b ? VARIATE_TURE : VARIATE_FAlSE);
+        PlayerPrefs.SetInt(key, value ? VARIATE_TURE : VARIATE_FAlSE);
     }
 
     public static void ClearData()

@@ -295,7 +295,7 @@ public class UISelectCarForm : BasePopupUI
 		}
 	}
 
-	private void UpgradeRolesInfo()
+	private void UpdateRolesInfo()
 	{
 		this.RoleName.text = GameConfig.ROLES_NAME[Player.ChoseRoleId];
 		this.RoleDescribe.text = GameConfig.ROLES_DESCRIBE[Player.ChoseRoleId];
@@ -361,11 +361,10 @@ public class UISelectCarForm : BasePopupUI
 			if (!this.ChoseRoles.gameObject.activeSelf)
 			{
 				this.ChoseRoles.gameObject.SetActive(true);
-				AnimatorControler[] componentsInChildren = this.ChoseRoles.GetComponentsInChildren<AnimatorControler>();
-				for (int i = 0; i < componentsInChildren.Length; i++)
+				AnimatorControler[] animators = this.ChoseRoles.GetComponentsInChildren<AnimatorControler>();
+				for (int i = 0; i < animators.Length; i++)
 				{
-					AnimatorControler animatorControler = componentsInChildren[i];
-					animatorControler.Show();
+					animators[i].Show();
 				}
 			}
 			this.ChoseCars.gameObject.SetActive(false);
@@ -440,17 +439,16 @@ public class UISelectCarForm : BasePopupUI
 			{
 				this.IsDelay = false;
 			});
-			this.UpgradeRolesInfo();
+			this.UpdateRolesInfo();
 			this.StartBtn.gameObject.SetActive(true);
 			this.ChoseRoles.gameObject.SetActive(false);
 			if (!this.ChoseCars.gameObject.activeSelf)
 			{
 				this.ChoseCars.gameObject.SetActive(true);
-				AnimatorControler[] componentsInChildren2 = this.ChoseCars.GetComponentsInChildren<AnimatorControler>();
-				for (int j = 0; j < componentsInChildren2.Length; j++)
+				AnimatorControler[] animators = this.ChoseCars.GetComponentsInChildren<AnimatorControler>();
+				for (int j = 0; j < animators.Length; j++)
 				{
-					AnimatorControler animatorControler2 = componentsInChildren2[j];
-					animatorControler2.Show();
+					animators[j].Show();
 				}
 			}
 			this.RolesInfo.gameObject.SetActive(true);
