@@ -31,7 +31,7 @@ public class ObjGenerator : MonoBehaviour {
 			
 			// This is a world-space axis-aligned box, so a rotated collider lets spawn points fall
 			// outside its actual shape.
-			Bounds _colliderBounds =  ((BoxCollider)transform.GetComponent<BoxCollider>()).bounds;
+			Bounds _colliderBounds =  transform.GetComponent<BoxCollider>().bounds;
 			
 			Vector3 _tempPos = Vector3.zero;
 				

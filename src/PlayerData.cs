@@ -385,12 +385,12 @@ public class PlayerData
         {
             ResetDailyMission();
             UpdateTimeRewardLastDay(timespan.TotalDays + SALT);
-            UpdateTimeRewardInterval((int)SALT);
-            UpateteTimeRewardProgress((int)SALT);
+            UpdateTimeRewardInterval(SALT);
+            UpateteTimeRewardProgress(SALT);
             UpdateIsGetBigMapGift(false);
             // Gift amount stored as LEVEL_STAR_2_T2, which is SALT + 3, meaning 3 once the offset
             // is removed.
-            UpdateBigMapGiftAmount((int)LEVEL_STAR_2_T2);
+            UpdateBigMapGiftAmount(LEVEL_STAR_2_T2);
             UpdateGetFreeCoinTimes(SALT);
             UpdateInviteFriends(SALT);
             UpdateFacebookShare(SALT);
@@ -423,8 +423,8 @@ public class PlayerData
                                               PlayerPrefs.GetInt(ARENA_PLAYERS + i + AVATAR_ID, SALT));
 
 
-        TowerDefanceSheild = PlayerPrefs.GetInt(TOWER_DEFANCE_SHEILD, (int)LEVEL_STAR_1);
-        TowerDefanceMissile = PlayerPrefs.GetInt(TOWER_DEFANCE_MISSILE, (int)LEVEL_STAR_1);
+        TowerDefanceSheild = PlayerPrefs.GetInt(TOWER_DEFANCE_SHEILD, LEVEL_STAR_1);
+        TowerDefanceMissile = PlayerPrefs.GetInt(TOWER_DEFANCE_MISSILE, LEVEL_STAR_1);
 
         // Reading 0 as the default means a fresh install always differs from CURRENT_VERSION, so
         // CompareVersion always runs its upgrade steps once.
@@ -484,7 +484,7 @@ public class PlayerData
             UpdateLastChosePetId(SALT);
             SetBool(IS_GUIDING, true);
             // Food slot 0 is set to SALT + 5, which is 5 real units.
-            UpdatePetsFood(0, (int)LEVEL_STAR_2_T3);
+            UpdatePetsFood(0, LEVEL_STAR_2_T3);
 
 
             // The callback may run later, after Init has returned. A null reply leaves the name
@@ -842,11 +842,11 @@ public class PlayerData
     private static void ResetDailyMission()
     {
         UpdateDailyActiveness(SALT);
-        UpdateCurrentActiveness((int)SALT);
+        UpdateCurrentActiveness(SALT);
 
         for (int i = 0; i < DailyMissionProgressArr.Length; ++i)
         {
-            UpdateDailyMissionProgress(i, (int)SALT);
+            UpdateDailyMissionProgress(i, SALT);
         }
 
     }

@@ -108,7 +108,7 @@ public class UIReviveForm : BasePopupUI {
         {
             // This must stay equal to the amount checked by IsCoinsEnough in OnClick, or the shown
             // price and the real check disagree.
-            CoinsReviveCost.text = ((int)5000).ToString();
+            CoinsReviveCost.text = 5000.ToString();
         }
 
         // Another offer is recommended only when no upgrade is available and the guide pair 50/51
