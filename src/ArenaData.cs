@@ -58,7 +58,7 @@ public class ArenaManager
 		public string[] RewardList;//对于小于该名次的随机奖励，服务器随机出对应的奖励，随机出来就行奖励，这里存的进度字符串
 	}
 
-	public ArenaPlayer[] RandomArenaPlayer(int playerNum = 3){
+	public ArenaPlayer[] RandomArenaPlayer(int playerNum = GameConfig.ARENA_PLAYERS_NUM){
 		ArenaPlayer[] list = new ArenaPlayer[playerNum];
 		string[] FirstName,LastName,FullName;
 		// The name file is loaded and parsed on every call. Nothing is cached.
@@ -74,20 +74,20 @@ public class ArenaManager
 		// Here rank means ArenaRanking - 9527. Ranks 1 to 10 are handled by hand. Above 10 the
 		// draw uses GetRanking below the player. Otherwise the draw starts from the last segment's
 		// EndRanking.
-		if(PlayerData.ArenaRanking > 9527){
+		if(PlayerData.ArenaRanking > PlayerData.SALT){
 			if(PlayerData.ArenaRanking < 9538){
-				if(PlayerData.ArenaRanking <= 9527 + playerNum){
+				if(PlayerData.ArenaRanking <= PlayerData.SALT + playerNum){
 					//排名小于玩家数量
 					for(int i=1;i<=playerNum;i++){
 						// Fills ranks 1..playerNum, putting playerNum + 1 in the player's own
 						// slot. With 3 players and the player at rank 2, this gives 1, 4, 3.
-						ranking[i - 1] = (PlayerData.ArenaRanking == 9527 + i) ? playerNum + 1 : i;
+						ranking[i - 1] = (PlayerData.ArenaRanking == PlayerData.SALT + i) ? playerNum + 1 : i;
 					}
 				}else{
 					//生成一个大于玩家排名，小于playerNum个的队列，由大到小插入ranking
 					System.Collections.Generic.List<int> SortList = new System.Collections.Generic.List<int>();
 					//生成玩家排名前面至少playerNum个玩家的排名
-					for(int i=1;i<PlayerData.ArenaRanking-9527;i++){
+					for(int i=1;i<PlayerData.ArenaRanking-PlayerData.SALT;i++){
 						SortList.Add(i);
 					}
 					int index = 0;
@@ -98,17 +98,17 @@ public class ArenaManager
 					}
 				}
 			}else{
-				ranking = GetRanking(playerNum,PlayerData.ArenaRanking - 9527,Random.Range(3,6));
+				ranking = GetRanking(playerNum,PlayerData.ArenaRanking - PlayerData.SALT,Random.Range(3,6));
 			}
 		}else{
 			ranking = GetRanking(playerNum,ArenaDatas[ArenaDatas.Length - 1].EndRanking,3);
 		}
 
 		for(int i=0;i<playerNum;i++){
-			// Every value handed to ArenaPlayer has 9527 added, the same amount subtracted from
+			// Every value handed to ArenaPlayer has PlayerData.SALT added, the same amount subtracted from
 			// ArenaRanking above.
-			list[i] = new ArenaPlayer(names[i],ranking[i] + 9527,GetScore(ranking[i]) + 9527,ArenaDatas[GetSegment(ranking[i])].NeedCarQuality + 9527
-			                          ,Random.Range(1,8) + 9527
+			list[i] = new ArenaPlayer(names[i],ranking[i] + PlayerData.SALT,GetScore(ranking[i]) + PlayerData.SALT,ArenaDatas[GetSegment(ranking[i])].NeedCarQuality + PlayerData.SALT
+			                          ,Random.Range(1,8) + PlayerData.SALT
 			                          );
 		}
 		return list;	

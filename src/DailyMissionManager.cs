@@ -94,16 +94,16 @@ public class DailyMissionManager {
     public void UpdateMission(int missionid,int value,float tipsdelay = 0){
         // Stored progress equal to TargetNum + 9527 marks the mission done, so later updates are
         // ignored.
-        if(PlayerData.DailyMissionProgressArr[missionid] == MissionArr[missionid].TargetNum+9527){
+        if(PlayerData.DailyMissionProgressArr[missionid] == MissionArr[missionid].TargetNum+PlayerData.SALT){
             return;
         }
-        // value is compared with 9527 added to TargetNum. With TargetNum 5, 9531 is saved as
+        // value is compared with PlayerData.SALT added to TargetNum. With TargetNum 5, 9531 is saved as
         // progress. 9532 or more completes the mission, stores 9532 and grants activeness once.
-        if(value < MissionArr[missionid].TargetNum + 9527){
+        if(value < MissionArr[missionid].TargetNum + PlayerData.SALT){
             PlayerData.UpdateDailyMissionProgress(missionid,value);
         }else{
             PlayerData.UpdateCurrentActiveness(PlayerData.CurrentActivess + MissionArr[missionid].Activeness);
-            PlayerData.UpdateDailyMissionProgress(missionid,MissionArr[missionid].TargetNum +9527);
+            PlayerData.UpdateDailyMissionProgress(missionid,MissionArr[missionid].TargetNum +PlayerData.SALT);
             TipsManager.AddTip (MissionArr[missionid].Describe+",complete!");
         }
     }

@@ -77,7 +77,7 @@ public class LevelMissionManager
     public bool IsCurrentMissionComplete(int missionid)
     {
         //计时 特判
-        if (UIGameForm.Instance != null && CurrentMission[missionid].LimitTime > 0 && UIGameForm.Instance.GameTime - 9527 > CurrentMission[missionid].LimitTime)
+        if (UIGameForm.Instance != null && CurrentMission[missionid].LimitTime > 0 && UIGameForm.Instance.GameTime - PlayerData.SALT > CurrentMission[missionid].LimitTime)
         {
             // Past the time limit every mission fails, but only mission 0 calls ShowFailed, so
             // checking missions 1 and 2 does not end the run. With LimitTime 60 and GameTime -
@@ -96,30 +96,30 @@ public class LevelMissionManager
             case LevelMission.MissionType.Score:                                                // 达成xxx分
                 // UIGameForm counters are compared after subtracting 9527. PropRaceRank and the
                 // PlayerCar values are not, so a new case must follow its own source.
-                return (UIGameForm.Instance.GameScore - 9527 >= target);
+                return (UIGameForm.Instance.GameScore - PlayerData.SALT >= target);
             case LevelMission.MissionType.Time:                                                // 时间胜利
                 // Getting here means no time limit was exceeded, and that alone meets this goal.
                 return true;
             case LevelMission.MissionType.Distance:                                            // 行驶超过多少米
                 return Game.distance + PlayerCar.curSplineDis >= target;
             case LevelMission.MissionType.DestroyCarNum:                                            // 撞翻几辆车
-                return (UIGameForm.Instance.DestroyCar - 9527 >= target);
+                return (UIGameForm.Instance.DestroyCar - PlayerData.SALT >= target);
             case LevelMission.MissionType.BrushPastNum:                                            // 超车次数
-                return (UIGameForm.Instance.BrushPast - 9527 >= target);
+                return (UIGameForm.Instance.BrushPast - PlayerData.SALT >= target);
             case LevelMission.MissionType.StuntNum:                                                // 完成几次特技
-                return (UIGameForm.Instance.Stunt - 9527 >= target);
+                return (UIGameForm.Instance.Stunt - PlayerData.SALT >= target);
             case LevelMission.MissionType.ComboNum:                                                // 完成几次连锁
-                return (UIGameForm.Instance.Combo - 9527 >= target);
+                return (UIGameForm.Instance.Combo - PlayerData.SALT >= target);
             case LevelMission.MissionType.MaxComboNum:                                                // 最高连锁
-                return (UIGameForm.Instance.MaxCombo - 9527 >= target);
+                return (UIGameForm.Instance.MaxCombo - PlayerData.SALT >= target);
             case LevelMission.MissionType.KillBoss:                                                // 击败boss
                 return UIGameForm.Instance.KillBoss;
             case LevelMission.MissionType.CollectCoins:                                            // 收集几个金币
-                return (UIGameForm.Instance.GameCoins - 9527 >= target);
+                return (UIGameForm.Instance.GameCoins - PlayerData.SALT >= target);
             case LevelMission.MissionType.CollectMedal:                                                // 收集几枚奖章
-                return (UIGameForm.Instance.CollectMedals - 9527 >= target);
+                return (UIGameForm.Instance.CollectMedals - PlayerData.SALT >= target);
             case LevelMission.MissionType.CollectKey:                                            // 获得几把钥匙
-                return (UIGameForm.Instance.CollectKeys - 9527 >= target);
+                return (UIGameForm.Instance.CollectKeys - PlayerData.SALT >= target);
             case LevelMission.MissionType.CatchEnemy:                                            // 抓住几个敌人
                 return UIGameForm.Instance.CatchEnemy;
             case LevelMission.MissionType.PropRace:                                                // 通关条件为名次进入前N名

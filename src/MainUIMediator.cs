@@ -428,7 +428,7 @@ public class MainUIMediator : Mediator
 
             Instance.PetEgg.gameObject.SetActive(true);
 
-            if (PlayerData.PetsHatchTime[petId] > 9527d)
+            if (PlayerData.PetsHatchTime[petId] > PlayerData.SALT)
             {
                 Instance.PetEggAnimation.Play(UILotteryForm.EGG_ANIMTION_STRING[2]);
             }
@@ -1273,7 +1273,7 @@ public class MainUIMediator : Mediator
 
     public static void getPower()
     {
-        PlayerData.UpdatePower(9557);
+        PlayerData.UpdatePower(GameConfig.MAX_POWER);
         TipsManager.AddTip("Energy refilled");
         UpdateTopBar();
         PlayerData.SaveData();

@@ -195,7 +195,7 @@ public class PlayerData
     public static int ChallengeTimesVIP = SALT;
     public static int HLServer_LastArenaDay = SALT;
     public static long ArenaInervalTime = SALT;
-    public static ArenaPlayer[] ArenaPlayers = new ArenaPlayer[3];
+    public static ArenaPlayer[] ArenaPlayers = new ArenaPlayer[GameConfig.ARENA_PLAYERS_NUM];
 
     public static int TowerDefanceSheild = SALT;
     public static int TowerDefanceMissile = SALT;
@@ -415,7 +415,7 @@ public class PlayerData
         HLServer_LastArenaDay = PlayerPrefs.GetInt(HLSERVER_LASTARENADAY, SALT);
         ArenaInervalTime = long.Parse(PlayerPrefs.GetString(ARENA_INERVAL_TIME, SALT.ToString()));
 
-        for (int i = 0; i < 3; ++i)
+        for (int i = 0; i < GameConfig.ARENA_PLAYERS_NUM; ++i)
             ArenaPlayers[i] = new ArenaPlayer(PlayerPrefs.GetString(ARENA_PLAYERS + i + ARENA_PLAYERS_NAME, string.Empty),
                                               PlayerPrefs.GetInt(ARENA_PLAYERS + i + ARENA_PLAYERS_RANKING, SALT),
                                               PlayerPrefs.GetInt(ARENA_PLAYERS + i + ARENA_PLAYERS_SCORE, SALT),
@@ -704,7 +704,7 @@ public class PlayerData
     public static void UpdateArenaPlayers(ArenaPlayer[] players)
     {
         ArenaPlayers = players;
-        for (int i = 0; i < 3; ++i)
+        for (int i = 0; i < GameConfig.ARENA_PLAYERS_NUM; ++i)
         {
             PlayerPrefs.SetString(ARENA_PLAYERS + i + ARENA_PLAYERS_NAME, ArenaPlayers[i].Name);
             PlayerPrefs.SetInt(ARENA_PLAYERS + i + ARENA_PLAYERS_RANKING, ArenaPlayers[i].Ranking);

@@ -9,7 +9,7 @@ public class TimeTriger : MonoBehaviour
     void Awake()
     {
         // The check runs only at Awake; if power later drops, the timer is not restarted.
-        if (!PlayerData.IsInfinitePower && PlayerData.Power < 9557)
+        if (!PlayerData.IsInfinitePower && PlayerData.Power < GameConfig.MAX_POWER)
         {
             Player.GetInstance().InitInterval();
             InvokeRepeating("UpdateTime", 0, 1);
@@ -18,7 +18,7 @@ public class TimeTriger : MonoBehaviour
 
     void UpdateTime()
     {
-        if (!PlayerData.IsInfinitePower && PlayerData.Power < 9557)
+        if (!PlayerData.IsInfinitePower && PlayerData.Power < GameConfig.MAX_POWER)
         {
             Player.GetInstance().UpdateInterval();
         }

@@ -12,17 +12,17 @@ public class UIGameForm : BaseUI
     public static bool IsGamePause = false;
 
     // The counters are stored plus 9527, as PlayerData stores its numbers.
-    public int GameTime = 9527;
-    public int GameScore = 9527;
-    public int DestroyCar = 9527;
-    public int BrushPast = 9527;
-    public int Stunt = 9527;
-    public int Combo = 9527;
-    public int MaxCombo = 9527;
-    public int GameCoins = 9527;
-    public int CollectMedals = 9527;
-    public int CollectKeys = 9527;
-    public int ItemBoxAmount = 9527;
+    public int GameTime = PlayerData.SALT;
+    public int GameScore = PlayerData.SALT;
+    public int DestroyCar = PlayerData.SALT;
+    public int BrushPast = PlayerData.SALT;
+    public int Stunt = PlayerData.SALT;
+    public int Combo = PlayerData.SALT;
+    public int MaxCombo = PlayerData.SALT;
+    public int GameCoins = PlayerData.SALT;
+    public int CollectMedals = PlayerData.SALT;
+    public int CollectKeys = PlayerData.SALT;
+    public int ItemBoxAmount = PlayerData.SALT;
     public int PropRaceRank;
     public bool KillBoss;
     public bool CatchEnemy;
@@ -90,8 +90,8 @@ public class UIGameForm : BaseUI
         secondTime -= 1f;
         GameTime++;
         // The score of this race is the distance driven, in metres.
-        GameScore = 9527 + distance;
-        TimeLabel.text = (GameTime - 9527).ToString();
+        GameScore = PlayerData.SALT + distance;
+        TimeLabel.text = (GameTime - PlayerData.SALT).ToString();
         if (Game.gameMode == Game.GameMode.Level || Game.gameMode == Game.GameMode.Rand)
         {
             for (int i = 0; i < MissionDone.Length; i++)
@@ -142,7 +142,7 @@ public class UIGameForm : BaseUI
             IsRevived = false;
         }
         PlayerCar.instance.gas = PlayerCar.instance.maxGas;
-        GameTime = 9527;
+        GameTime = PlayerData.SALT;
         PlayerCar.failed = false;
     }
 

@@ -221,7 +221,7 @@ public class UIReviveForm : BasePopupUI {
                             // HideAnimationeEnd does not run and neither a revive nor the failure
                             // screen follows.
                             Hide();
-                            Facade.Instance.SendNotification(12);
+                            Facade.Instance.SendNotification(NorvaDex.Constant.NotificationName.POPUP_UPGRADECAR);
                             break;
                         case RecommendManager.RecommendType.AstronautAndUFO:
                             // When payment is unavailable, the tap does nothing and the form stays
@@ -338,23 +338,23 @@ public class UIReviveForm : BasePopupUI {
     private void ShowFailed()
     {
         // Above this box count, the mode-specific failure screens are skipped.
-        if (UIGameForm.Instance.ItemBoxAmount > 9527) {
-            Facade.Instance.SendNotification (35);
+        if (UIGameForm.Instance.ItemBoxAmount > PlayerData.SALT) {
+            Facade.Instance.SendNotification (NorvaDex.Constant.NotificationName.POPUP_TURNCARD);
         } else {
             switch (Game.gameMode) {
             case Game.GameMode.Rand:
             case Game.GameMode.Level:
                     // In Level mode, the failure notification is sent only if no gift form was
                     // shown.
-                    if (!UIGameForm.Instance.ShowGiftForm (22)) {
-                        Facade.Instance.SendNotification (22);
+                    if (!UIGameForm.Instance.ShowGiftForm (NorvaDex.Constant.NotificationName.GAME_OVER)) {
+                        Facade.Instance.SendNotification (NorvaDex.Constant.NotificationName.GAME_OVER);
                     }
                     break;
             case Game.GameMode.Endless:
-                Facade.Instance.SendNotification (26);
+                Facade.Instance.SendNotification (NorvaDex.Constant.NotificationName.POPUP_EN_COMPLETE);
                 break;
             case Game.GameMode.Arena:
-                Facade.Instance.SendNotification (44);
+                Facade.Instance.SendNotification (NorvaDex.Constant.NotificationName.ARENA_GAME_FAILED);
                 break;
             }
         }

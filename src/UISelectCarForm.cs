@@ -238,14 +238,14 @@ public class UISelectCarForm : BasePopupUI
 		}
 		// The power bar is shown only without infinite power and while power is below the
 		// threshold.
-		this.SetTimeBarActive(!PlayerData.IsInfinitePower && PlayerData.Power < 9557);
+		this.SetTimeBarActive(!PlayerData.IsInfinitePower && PlayerData.Power < GameConfig.MAX_POWER);
 		// VIP players get a fixed value. Others get the threshold minus the remaining seconds.
-		this.UpdateTimeBar((!PlayerData.IsVip) ? (10127 - PlayerData.PowerRemaindertSecends) : 9827);
+		this.UpdateTimeBar((!PlayerData.IsVip) ? (GameConfig.POWER_INTERVAL_TIME - PlayerData.PowerRemaindertSecends) : GameConfig.POWER_INTERVAL_TIME_VIP);
 		this.UpdateMode();
 		this.UpdateCarsInfo();
 		// DateTime ticks are 100 ns, so dividing by 10,000,000 gives seconds; 21600 seconds is six
 		// hours since LotteryFreeTime before the free lottery flag is set.
-		if ((DateTime.Now.Ticks - PlayerData.LotteryFreeTime + 9527L) / 10000000L >= 21600L)
+		if ((DateTime.Now.Ticks - PlayerData.LotteryFreeTime + PlayerData.SALT) / 10000000L >= 21600L)
 		{
 			UILotteryForm.IsFreeLottery = true;
 		}
@@ -395,21 +395,21 @@ public class UISelectCarForm : BasePopupUI
 					// The cost table holds amounts with 9527 added, so 9527 is subtracted before
 					// showing. Card values here must keep that offset or the label shows the wrong
 					// number.
-					coins = (GameConfig.UnlockCarsCost[Player.ChoseCarId, 1] - 9527).ToString();
+					coins = (GameConfig.UnlockCarsCost[Player.ChoseCarId, 1] - PlayerData.SALT).ToString();
 					break;
 				case 2:
 					lockedinfo = "Unlock free at LV20";
-					coins = (GameConfig.UnlockCarsCost[Player.ChoseCarId, 1] - 9527).ToString();
+					coins = (GameConfig.UnlockCarsCost[Player.ChoseCarId, 1] - PlayerData.SALT).ToString();
 					break;
 				case 3:
 					lockedinfo = "Unlock free at 7th-Day";
-					coins = (GameConfig.UnlockCarsCost[Player.ChoseCarId, 1] - 9527).ToString();
+					coins = (GameConfig.UnlockCarsCost[Player.ChoseCarId, 1] - PlayerData.SALT).ToString();
 					break;
 				case 8:
 					// Shows progress as "have/need", with both sides read back from offset
 					// storage. For example, a stored tree count of 9530 and a stored cost of 9537
 					// display as "3/10".
-					christmasinfo = (PlayerData.ChristmasTree - 9527) + "/" + (GameConfig.UnlockCarsCost[Player.ChoseCarId, 1] - 9527);
+					christmasinfo = (PlayerData.ChristmasTree - PlayerData.SALT) + "/" + (GameConfig.UnlockCarsCost[Player.ChoseCarId, 1] - PlayerData.SALT);
 					break;
 				}
 			}
@@ -418,7 +418,7 @@ public class UISelectCarForm : BasePopupUI
 				// The last chosen car is saved with the same 9527 offset that Hide subtracts when
 				// it restores Player.ChoseCarId. Only an unlocked car is recorded, so leaving the
 				// form falls back to the last unlocked pick.
-				PlayerData.UpdateLastChoseCarId(Player.ChoseCarId + 9527);
+				PlayerData.UpdateLastChoseCarId(Player.ChoseCarId + PlayerData.SALT);
 				this.Unlock.gameObject.SetActive(false);
 				this.UpgradeCar.gameObject.SetActive(true);
 				if (!PlayerData.IsCarUpgradeMax(Player.ChoseCarId, DTCarsData.CarsAbility.Gas) || !PlayerData.IsCarUpgradeMax(Player.ChoseCarId, DTCarsData.CarsAbility.SprintTime) || !PlayerData.IsCarUpgradeMax(Player.ChoseCarId, DTCarsData.CarsAbility.Speed) || !PlayerData.IsCarUpgradeMax(Player.ChoseCarId, DTCarsData.CarsAbility.Attack))
@@ -475,14 +475,14 @@ public class UISelectCarForm : BasePopupUI
 				case 1:
 				case 3:
 				case 4:
-					coins = (GameConfig.UnlockRolesCost[Player.ChoseRoleId, 1] - 9527).ToString();
+					coins = (GameConfig.UnlockRolesCost[Player.ChoseRoleId, 1] - PlayerData.SALT).ToString();
 					break;
 				case 2:
-					coins = (GameConfig.UnlockRolesCost[Player.ChoseRoleId, 1] - 9527).ToString();
+					coins = (GameConfig.UnlockRolesCost[Player.ChoseRoleId, 1] - PlayerData.SALT).ToString();
 					lockedinfo = "Unlock free at LV30";
 					break;
 				case 5:
-					christmasinfo = (PlayerData.ChristmasTree - 9527) + "/" + (GameConfig.UnlockRolesCost[Player.ChoseRoleId, 1] - 9527);
+					christmasinfo = (PlayerData.ChristmasTree - PlayerData.SALT) + "/" + (GameConfig.UnlockRolesCost[Player.ChoseRoleId, 1] - PlayerData.SALT);
 					break;
 				}
 			}
@@ -491,7 +491,7 @@ public class UISelectCarForm : BasePopupUI
 				this.Unlock.gameObject.SetActive(false);
 				// The role counterpart of the car save. It also keeps the +9527 offset that Hide
 				// removes.
-				PlayerData.UpdateLastChoseRoleId(Player.ChoseRoleId + 9527);
+				PlayerData.UpdateLastChoseRoleId(Player.ChoseRoleId + PlayerData.SALT);
 			}
 			break;
 		}
@@ -546,8 +546,8 @@ public class UISelectCarForm : BasePopupUI
 		// Restores the last unlocked role and car, so a locked one browsed here never stays
 		// selected after the form closes. This must run after HideCar/HideRole, which use the
 		// browsed ids.
-		Player.ChoseRoleId = PlayerData.LastChoseRoleId - 9527;
-		Player.ChoseCarId = PlayerData.LastChoseCarId - 9527;
+		Player.ChoseRoleId = PlayerData.LastChoseRoleId - PlayerData.SALT;
+		Player.ChoseCarId = PlayerData.LastChoseCarId - PlayerData.SALT;
 		this.CarsAndRoles.gameObject.SetActive(false);
 		this.CARCamera.gameObject.SetActive(false);
 		this.House.gameObject.SetActive(false);
@@ -606,7 +606,7 @@ public class UISelectCarForm : BasePopupUI
 														}
 														else
 														{
-															((INotifier)Facade.Instance).SendNotification(31);
+															((INotifier)Facade.Instance).SendNotification((int)U3DNotice.U3DLotteryForm);
 														}
 													}
 												}
@@ -638,7 +638,7 @@ public class UISelectCarForm : BasePopupUI
 								}
 								else
 								{
-									((INotifier)Facade.Instance).SendNotification(12);
+									((INotifier)Facade.Instance).SendNotification((int)U3DNotice.U3DUpgradeCarForm);
 								}
 							}
 							else if (!this.DoBilling())
@@ -680,28 +680,28 @@ public class UISelectCarForm : BasePopupUI
 				}
 				break;
 			case "Shop":
-				((INotifier)Facade.Instance).SendNotification(17);
+				((INotifier)Facade.Instance).SendNotification((int)U3DNotice.U3DShopForm);
 				break;
 			case "Vip":
-				((INotifier)Facade.Instance).SendNotification(15);
+				((INotifier)Facade.Instance).SendNotification((int)U3DNotice.U3DVipForm);
 				break;
 			case "Sign":
-				((INotifier)Facade.Instance).SendNotification(4);
+				((INotifier)Facade.Instance).SendNotification((int)U3DNotice.U3DDailyRewardForm);
 				break;
 			case "Gift":
-				((INotifier)Facade.Instance).SendNotification(28);
+				((INotifier)Facade.Instance).SendNotification((int)U3DNotice.U3DGiftForm);
 				break;
 			case "GoToMap":
 				this.GoToMap();
 				break;
 			case "DailyActiveness":
-				((INotifier)Facade.Instance).SendNotification(38);
+				((INotifier)Facade.Instance).SendNotification((int)U3DNotice.U3DDailyMissionForm);
 				break;
 			case "RolesGift":
-				((INotifier)Facade.Instance).SendNotification(29);
+				((INotifier)Facade.Instance).SendNotification((int)U3DNotice.U3DRolesGiftForm);
 				break;
 			case "GiftCenter":
-				((INotifier)Facade.Instance).SendNotification(39);
+				((INotifier)Facade.Instance).SendNotification((int)U3DNotice.U3DGiftCenterForm);
 				break;
 			case "Facebook_Login":
 				if (Application.internetReachability == NetworkReachability.NotReachable)
@@ -940,7 +940,7 @@ public class UISelectCarForm : BasePopupUI
 	public void GoToMap()
 	{
 		this.PrepareToMap = false;
-		this.FormId = 3;
+		this.FormId = (int)U3DNotice.U3DSelectCarForm;
 		this.PlayHideAnimation();
 	}
 
@@ -1004,7 +1004,7 @@ public class UISelectCarForm : BasePopupUI
 					}
 					else if (this.hit.collider.name.Equals("Pets"))
 					{
-						((INotifier)Facade.Instance).SendNotification(31);
+						((INotifier)Facade.Instance).SendNotification((int)U3DNotice.U3DLotteryForm);
 					}
 				}
 			}
@@ -1254,7 +1254,7 @@ public class UISelectCarForm : BasePopupUI
 	{
 		// The dot shows when any reward is available, including having at least 5000 coins. That
 		// value is passed without the 9527 offset that other cost checks use.
-		this.LotteryDot.SetActive(UILotteryForm.IsFreeLottery || PlayerData.IsVipLottery || PlayerData.PetLotteryCards > 9527 || PlayerData.IsCoinsEnough(5000));
+		this.LotteryDot.SetActive(UILotteryForm.IsFreeLottery || PlayerData.IsVipLottery || PlayerData.PetLotteryCards > PlayerData.SALT || PlayerData.IsCoinsEnough(5000));
 	}
 
 	public void CheckShopDot()
@@ -1277,7 +1277,7 @@ public class UISelectCarForm : BasePopupUI
 
 	private void Back()
 	{
-		this.FormId = 3;
+		this.FormId = (int)U3DNotice.U3DSelectCarForm;
 		this.PlayHideAnimation();
 	}
 }
