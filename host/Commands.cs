@@ -4,7 +4,7 @@ using System.IO;
 using System.Text;
 using UnityEngine;
 
-// The typed commands: one a line, as DESIGN.md lists them. Each does what the engine, NGUI or the player would;
+// The typed commands: one a line, as README.md lists them. Each does what the engine, NGUI or the player would;
 // `show` prints what is on screen.
 public static class Commands
 {

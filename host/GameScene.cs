@@ -1,6 +1,6 @@
 using UnityEngine;
 
-// The race scene Game_EN as the game's code looks it up (shared/gaps/own-code.md 8.3, 8.4, 8.7), with blank
+// The race scene Game_EN as the game's code looks it up, with blank
 // placeholders for the art. /LoadingRoot comes kept from Loading_EN.
 public static class GameScene
 {

@@ -2,7 +2,7 @@ using UnityEngine;
 using Xunit;
 using Ability = DTCarsData.CarsAbility;
 
-// The data readers of the first commit, against the data files under src/Resources.
+// The data readers, against the data files under src/Resources.
 public class DataTests
 {
     const int SALT = PlayerData.SALT;

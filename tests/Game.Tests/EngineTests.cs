@@ -3,7 +3,7 @@ using CommonEnum;
 using UnityEngine;
 using Xunit;
 
-// The first commit's scene components, on objects built as a scene holds them, run by the engine stand-in.
+// The scene components, on objects built as a scene holds them, run by the engine stand-in.
 public class EngineTests
 {
     public EngineTests()
